@@ -13,8 +13,8 @@ namespace DorreRix{
 			this.gameObject.SetActive (true);
 			// In the normal or boss game, auto-fire and the fish target are cleared so shooting
 			// stops behind the popup.
-			if (ScreenManager.Instance.currentScreen == GamePacket.SCREEN_CODE.INGAME_NORMAL ||
-				ScreenManager.Instance.currentScreen == GamePacket.SCREEN_CODE.INGAME_BOSS) {
+			if (ScreenManager.Instance.currentScreen == SCREEN_CODE.INGAME_NORMAL ||
+				ScreenManager.Instance.currentScreen == SCREEN_CODE.INGAME_BOSS) {
 				TouchManager.Instance.ChangeAuto (false);
 				TouchManager.Instance.ClearFishTarget ();
 				if (Singleton<UIManager>.Instance.CheckInGameView ()) {

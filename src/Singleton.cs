@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// The scene's one instance of T, found on first use; when the scene has none, a new object
+/// holding one is made.
+/// </summary>
+public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
+{
+    private static T instance;
+
+    public static T Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = FindObjectOfType<T>();
+                if (instance == null)
+                {
+                    instance = new GameObject(typeof(T).Name).AddComponent<T>();
+                }
+            }
+            return instance;
+        }
+    }
+}

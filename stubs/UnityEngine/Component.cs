@@ -1,0 +1,324 @@
+// Stand-in for the Unity engine (Component, Behaviour, MonoBehaviour): the script lifecycle
+// (Awake, OnEnable, Start, Update, OnDisable, OnDestroy) and coroutines.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        GameObject owner;
+
+        internal void Attach(GameObject go) { owner = go; }
+
+        public GameObject gameObject { get { return owner; } }
+
+        public Transform transform { get { return owner.transform; } }
+
+        public override string name { get { return owner.name; } set { owner.name = value; } }
+
+        public string tag { get { return owner.tag; } set { owner.tag = value; } }
+
+        public T GetComponent<T>() { return owner.GetComponent<T>(); }
+
+        public Component GetComponent(Type type) { return owner.GetComponent(type); }
+
+        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
+
+        public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
+
+        public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
+
+        public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
+
+        public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
+
+        public void SendMessage(string methodName) { owner.SendMessage(methodName); }
+
+        public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
+    }
+
+    public class Behaviour : Component
+    {
+        [SerializeField] bool m_Enabled = true;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set
+            {
+                if (m_Enabled == value)
+                {
+                    return;
+                }
+                m_Enabled = value;
+                if (this is MonoBehaviour b && gameObject.Live && b.awoken)
+                {
+                    if (value)
+                    {
+                        b.CallEnable();
+                    }
+                    else
+                    {
+                        b.CallDisable();
+                    }
+                }
+            }
+        }
+
+        public bool isActiveAndEnabled { get { return m_Enabled && gameObject.Live; } }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken, started, enableCalled;
+        internal readonly List<Coroutine> coroutines = new List<Coroutine>();
+
+        public bool useGUILayout { get; set; }
+
+        internal void Activated()
+        {
+            if (!awoken)
+            {
+                awoken = true;
+                Player.Call(this, "Awake");
+            }
+            if (enabled && gameObject.Live && !destroyed)
+            {
+                CallEnable();
+            }
+        }
+
+        internal void Deactivated()
+        {
+            CallDisable();
+            StopAllCoroutines();
+        }
+
+        internal void CallEnable()
+        {
+            if (!enableCalled)
+            {
+                enableCalled = true;
+                Player.Call(this, "OnEnable");
+            }
+        }
+
+        internal void CallDisable()
+        {
+            if (enableCalled)
+            {
+                enableCalled = false;
+                Player.Call(this, "OnDisable");
+            }
+        }
+
+        internal void Destroyed()
+        {
+            StopAllCoroutines();
+            if (awoken)
+            {
+                Player.Call(this, "OnDestroy");
+            }
+            destroyed = true;
+        }
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (!gameObject.Live)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                return null;
+            }
+            Coroutine c = new Coroutine(this, routine);
+            coroutines.Add(c);
+            c.Step();
+            return c;
+        }
+
+        public Coroutine StartCoroutine(string methodName)
+        {
+            return StartCoroutine((IEnumerator)GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).Invoke(this, null));
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (routine != null)
+            {
+                routine.done = true;
+                coroutines.Remove(routine);
+            }
+        }
+
+        public void StopCoroutine(IEnumerator routine)
+        {
+            foreach (Coroutine c in coroutines.Where(c => c.Runs(routine)).ToList())
+            {
+                StopCoroutine(c);
+            }
+        }
+
+        public void StopAllCoroutines()
+        {
+            foreach (Coroutine c in coroutines.ToList())
+            {
+                StopCoroutine(c);
+            }
+        }
+
+        public void Invoke(string methodName, float time)
+        {
+            StartCoroutine(InvokeLater(methodName, time));
+        }
+
+        IEnumerator InvokeLater(string methodName, float time)
+        {
+            yield return new WaitForSeconds(time);
+            Player.Call(this, methodName);
+        }
+
+        public void CancelInvoke()
+        {
+            foreach (Coroutine c in coroutines.Where(c => c.Runs(null)).ToList())
+            {
+                StopCoroutine(c);
+            }
+        }
+
+        public static void print(object message) { Debug.Log(message); }
+    }
+
+    public class YieldInstruction { }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+
+        public object Current { get { return null; } }
+
+        public bool MoveNext() { return keepWaiting; }
+
+        public void Reset() { }
+    }
+
+    public sealed class WaitUntil : CustomYieldInstruction
+    {
+        readonly Func<bool> predicate;
+
+        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
+
+        public override bool keepWaiting { get { return !predicate(); } }
+    }
+
+    public sealed class WaitWhile : CustomYieldInstruction
+    {
+        readonly Func<bool> predicate;
+
+        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
+
+        public override bool keepWaiting { get { return predicate(); } }
+    }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        readonly MonoBehaviour owner;
+        readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal bool done;
+        object waitFor;
+        float resumeAt;
+
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            this.owner = owner;
+            stack.Push(routine);
+        }
+
+        internal bool Runs(IEnumerator routine)
+        {
+            return stack.Count > 0 && (routine == null ? stack.Last().GetType().Name.Contains("InvokeLater") : stack.Last() == routine);
+        }
+
+        internal bool Ready(bool endOfFrame)
+        {
+            if (done)
+            {
+                return false;
+            }
+            switch (waitFor)
+            {
+                case WaitForEndOfFrame _:
+                    return endOfFrame;
+                case WaitForSeconds _:
+                    return !endOfFrame && Time.time >= resumeAt - 0.0001f;
+                case Coroutine other:
+                    return !endOfFrame && other.done;
+                case CustomYieldInstruction custom:
+                    return !endOfFrame && !custom.keepWaiting;
+                default:
+                    return !endOfFrame;
+            }
+        }
+
+        internal void Step()
+        {
+            while (!done)
+            {
+                IEnumerator top = stack.Peek();
+                bool moved;
+                try
+                {
+                    moved = top.MoveNext();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                    Finish();
+                    return;
+                }
+                if (!moved)
+                {
+                    stack.Pop();
+                    if (stack.Count == 0)
+                    {
+                        Finish();
+                        return;
+                    }
+                    continue;
+                }
+                object current = top.Current;
+                if (current is IEnumerator nested && !(current is CustomYieldInstruction))
+                {
+                    stack.Push(nested);
+                    continue;
+                }
+                waitFor = current;
+                if (current is WaitForSeconds w)
+                {
+                    resumeAt = Time.time + w.seconds;
+                }
+                return;
+            }
+        }
+
+        void Finish()
+        {
+            done = true;
+            owner.coroutines.Remove(this);
+        }
+    }
+}

@@ -1,0 +1,107 @@
+extern alias StandIn;
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using BaseConnect;
+using StandIn::StandIn.Server;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// Each test starts the scene as start/ does, against one server stand-in for the whole run,
+    /// and drives the player with its commands.
+    /// </summary>
+    public abstract class GameTest : IDisposable
+    {
+        static readonly ServerHost server;
+        static int accounts;
+
+        static GameTest()
+        {
+            server = StartServer();
+        }
+
+        protected static ServerHost Server { get { return server; } }
+
+        static ServerHost StartServer()
+        {
+            ServerHost host = new ServerHost();
+            host.Start();
+            Environment.SetEnvironmentVariable("GAME_WEB_API_URL", "http://127.0.0.1:" + host.HttpPort);
+            Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", "127.0.0.1:" + host.TcpPort);
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId + ".prefs"));
+            return host;
+        }
+
+        protected GameTest()
+        {
+            Player.Out = new StringWriter();
+            Start();
+        }
+
+        /// <summary>The scene as start/ makes it, with nothing of an earlier test left.</summary>
+        protected void Start()
+        {
+            Player.Reset();
+            global::Start.Scene.Build();
+        }
+
+        public virtual void Dispose()
+        {
+            string[] errors = Player.Errors.ToArray();
+            Player.Reset();
+            Assert.Empty(errors);
+        }
+
+        /// <summary>Runs player commands and returns what they print.</summary>
+        protected string Run(params string[] commands)
+        {
+            return string.Concat(commands.Select(Player.Execute));
+        }
+
+        protected string Show(string path)
+        {
+            return Player.Show(path);
+        }
+
+        /// <summary>Runs frames until `show PATH` holds the text, or fails after the time-out.</summary>
+        protected string WaitShown(string path, string text, float seconds = 5f)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            string shown = Show(path);
+            while (!shown.Contains(text))
+            {
+                Assert.True(clock.Elapsed.TotalSeconds < seconds, "'" + text + "' not shown under " + path + ":\n" + shown);
+                Player.Frame();
+                shown = Show(path);
+            }
+            return shown;
+        }
+
+        protected static string NewName()
+        {
+            return "p" + Environment.ProcessId % 10000 + "x" + ++accounts;
+        }
+
+        /// <summary>An account the server knows, with its nickname set.</summary>
+        protected static Account NewAccount(string password = "secret1")
+        {
+            string name = NewName();
+            Account account = server.CreateAccount(name, password);
+            account.NickName = "N" + name;
+            return account;
+        }
+
+        protected void WaitLoginScreen()
+        {
+            WaitShown("Canvas/LoginPanel/version", "Last version");
+        }
+
+        protected const string Popup = "Canvas/PopupPanel/CommandPopup/content";
+    }
+}
