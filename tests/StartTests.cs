@@ -33,8 +33,8 @@ namespace Tests
                 WaitShown("Canvas/PopupPanel", "CommandPopup");
                 CONFIG.CONFIG_AUTHEN_URL = url;
                 Run("click Canvas/PopupPanel/CommandPopup/btnClose");
-                Assert.Contains("LoadingPopup", Show("Canvas/PopupPanel"));
                 WaitLoginScreen();
+                Assert.DoesNotContain("CommandPopup", Show("Canvas/PopupPanel"));
             }
             finally
             {
