@@ -97,6 +97,17 @@ namespace Tests
             return account;
         }
 
+        /// <summary>Logs the account in through the login screen and waits for its lobby.</summary>
+        protected void LoginToLobby(Account account, string password = "secret1")
+        {
+            WaitLoginScreen();
+            Run("type Canvas/LoginPanel/LoginTab/NickNameInputField " + account.UserName,
+                "type Canvas/LoginPanel/LoginTab/PassInputField " + password,
+                "click Canvas/LoginPanel/LoginTab/btnLogin");
+            WaitShown("Canvas/LobbyPanel/Info/textBalance", "\"");
+            WaitShown("Canvas/LobbyPanel/btnMail", "textNumber");
+        }
+
         protected void WaitLoginScreen()
         {
             WaitShown("Canvas/LoginPanel/version", "Last version");

@@ -99,5 +99,6 @@ namespace DorreRix
         public EFeatureStatus CashOutByMobiFeature { get; set; }
         public EFeatureStatus CashOutByBitFeature { get; set; }
         public EFeatureStatus EventsStatus { get; set; }
+        public EFeatureStatus MiniGameStatus { get; set; }
     }
 }

@@ -10,6 +10,7 @@ namespace StandIn.Server
         public int[] FishMultipliers = { 2, 2, 3, 3, 4, 5, 6, 7, 8, 9, 10, 12, 15, 18, 20, 25, 30, 40, 50, 100 };
         /// <summary>1 Open, 2 Close, 3 CommingSoon.</summary>
         public int EventsStatus = 1;
+        public int MiniGameStatus = 1;
         /// <summary>Shown after login when longer than 3 characters.</summary>
         public string TextNotifiAlterLogin = "Welcome back! Good luck and happy fishing.";
         public int MaxCardCashOutInday = 5;
@@ -24,6 +25,7 @@ namespace StandIn.Server
         {
             Dictionary<string, int> featureConfig = new Dictionary<string, int>(Features);
             featureConfig["EventsStatus"] = EventsStatus;
+            featureConfig["MiniGameStatus"] = MiniGameStatus;
             return Ok(new
             {
                 ListFishConfig = FishMultipliers.Select((multi, i) => new { FishType = i + 1, FishMulti = multi }).ToList(),

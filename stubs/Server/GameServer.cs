@@ -22,6 +22,12 @@ namespace StandIn.Server
         internal Stream Stream;
         readonly object writeLock = new object();
 
+        /// <summary>Drops the link, as a server does with a session it ends.</summary>
+        public void Disconnect()
+        {
+            Client.Close();
+        }
+
         internal void Write(byte[] message)
         {
             try
@@ -84,7 +90,6 @@ namespace StandIn.Server
             }
         }
 
-        /// <summary>Changes the balance and pushes it to the account's sessions.</summary>
         /// <summary>Every balance change goes through here: it is logged for the play history and pushed.</summary>
         public long AddBalance(Account account, long amount, string description)
         {

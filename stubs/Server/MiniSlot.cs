@@ -47,11 +47,11 @@ namespace StandIn.Server
         public List<MiniSlotItem> MiniSlotItems = new List<MiniSlotItem>
         {
             new MiniSlotItem { ItemId = MiniSlotWildId, Name = "WILD", Weight = 1, Pay = 0 },
-            new MiniSlotItem { ItemId = 3, Name = "RUA", Weight = 2, Pay = 150 },
-            new MiniSlotItem { ItemId = 5, Name = "NGOC", Weight = 3, Pay = 50 },
-            new MiniSlotItem { ItemId = 7, Name = "XE", Weight = 5, Pay = 20 },
-            new MiniSlotItem { ItemId = 11, Name = "KEO", Weight = 7, Pay = 8 },
-            new MiniSlotItem { ItemId = 13, Name = "BANH_MI", Weight = 12, Pay = 4 },
+            new MiniSlotItem { ItemId = 3, Name = "RUA", Weight = 3, Pay = 150 },
+            new MiniSlotItem { ItemId = 5, Name = "NGOC", Weight = 4, Pay = 50 },
+            new MiniSlotItem { ItemId = 7, Name = "XE", Weight = 6, Pay = 20 },
+            new MiniSlotItem { ItemId = 11, Name = "KEO", Weight = 9, Pay = 8 },
+            new MiniSlotItem { ItemId = 13, Name = "BANH_MI", Weight = 15, Pay = 4 },
         };
         /// <summary>
         /// Line n (1-based) is MiniSlotLines[n - 1]: the row (0 top .. 2 bottom) in columns 1..3.

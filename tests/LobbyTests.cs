@@ -1,0 +1,143 @@
+extern alias StandIn;
+using System.Collections.Generic;
+using System.Linq;
+using BaseNetWork;
+using DorreRix;
+using ExitGames.Client.Photon;
+using StandIn::StandIn.Server;
+using Xunit;
+
+namespace Tests
+{
+    public class LobbyTests : GameTest
+    {
+        const string Chat = "Canvas/LobbyPanel/ChatLobby/";
+
+        [Fact]
+        public void LoginFillsTheLobby()
+        {
+            Account account = NewAccount();
+            LoginToLobby(account);
+            string lobby = Show("Canvas/LobbyPanel");
+            Assert.Contains("textName \"" + account.NickName + "\"", lobby);
+            Assert.Contains("textBalance \"" + Utils.formatMoney(account.Balance) + "\"", lobby);
+            Assert.Contains("textJackpot \"" + Utils.formatMoney(Server.JackpotRoom1) + "\"", lobby);
+            Assert.Contains("textJackpot \"" + Utils.formatMoney(Server.JackpotRoom2) + "\"", lobby);
+            Assert.Contains("textNumber \"1\"", lobby);
+            Assert.Contains(Server.AdminLine, lobby);
+            Assert.Contains(Server.LobbyNotices[0], lobby);
+            Assert.Contains("btnCashOut [button]", lobby);
+            Assert.Contains(Server.TextNotifiAlterLogin, Show("Canvas/PopupPanel/NotifyPopup"));
+            Assert.DoesNotContain("LoadingPopup", Show("Canvas/PopupPanel"));
+            Assert.Equal(Server.GunTakeJackpotPercent[7], JackpotManager.Instance.JackpotTakeRatePerGun(8));
+            Assert.Equal(Server.BulletPricesRoom2[0], GameConfigServer.Instance.gunConfigModelRoom2[0].BulletPrice);
+        }
+
+        [Fact]
+        public void TwoClientsSeeEachOthersChat()
+        {
+            Account mine = NewAccount(), theirs = NewAccount();
+            LoginToLobby(mine);
+            using (OtherClient other = new OtherClient())
+            {
+                other.Login(theirs.UserName, "secret1");
+                other.Run("type " + Chat + "InputField hi from " + theirs.NickName, "wait 1.1", "click " + Chat + "btnEnter");
+                WaitShown(Chat + "boxChat", "<color=#ffff00ff>" + theirs.NickName + "</color>: hi from " + theirs.NickName);
+                Run("wait 1", "type " + Chat + "InputField hello back", "key Return");
+                WaitShown(Chat + "boxChat", "<color=#ffa500ff>" + mine.NickName + "</color>: hello back");
+                other.WaitShown(Chat + "boxChat", mine.NickName + "</color>: hello back");
+            }
+        }
+
+        [Fact]
+        public void ChatNeedsTextAndASecondBetweenLines()
+        {
+            LoginToLobby(NewAccount());
+            int lines = Server.Chat.Count;
+            Run("click " + Chat + "btnEnter", "wait 1", "type " + Chat + "InputField first", "click " + Chat + "btnEnter",
+                "type " + Chat + "InputField second", "click " + Chat + "btnEnter");
+            WaitShown(Chat + "boxChat", ": first");
+            Assert.Equal(lines + 1, Server.Chat.Count);
+            Assert.Contains("InputField [input \"second\"]", Show("Canvas/LobbyPanel/ChatLobby"));
+        }
+
+        [Fact]
+        public void ABalancePushUpdatesTheLobbyAndCashOut()
+        {
+            Account account = NewAccount();
+            LoginToLobby(account);
+            lock (Server.Lock)
+            {
+                Server.AddBalance(account, -account.Balance, "test");
+            }
+            WaitShown("Canvas/LobbyPanel/Info", "textBalance \"0\"");
+            Assert.Contains("btnCashOut [button disabled]", Show("Canvas/LobbyPanel"));
+        }
+
+        [Fact]
+        public void JackpotValuesAreReadAgainFromTheWebApi()
+        {
+            LoginToLobby(NewAccount());
+            long before = Server.JackpotRoom1;
+            lock (Server.Lock)
+            {
+                Server.JackpotRoom1 = before + 777;
+            }
+            try
+            {
+                WaitShown("Canvas/LobbyPanel/Rooms/btnRoom1", Utils.formatMoney(before + 777), 12f);
+                Assert.Equal(before + 777, JackpotManager.Instance.GetValueJackpotRoom1());
+            }
+            finally
+            {
+                Server.JackpotRoom1 = before;
+            }
+        }
+
+        [Fact]
+        public void ALostLinkEndsTheSession()
+        {
+            Account account = NewAccount();
+            LoginToLobby(account);
+            lock (Server.Lock)
+            {
+                Server.Sessions.First(s => s.Account == account).Disconnect();
+            }
+            WaitShown(Popup, Server.Texts["LOST_CONNECTION"]);
+            Run("click Canvas/PopupPanel/CommandPopup/btnClose");
+            WaitLoginScreen();
+            Assert.DoesNotContain("LobbyPanel", Show("Canvas"));
+        }
+
+        static OperationResponse Reply(RESPONSE_CODE code, params (byte Key, object Value)[] values)
+        {
+            OperationResponse response = new OperationResponse { Parameters = new Dictionary<byte, object>() };
+            response[(byte)RESPONSE_CODE.CTP_TAG] = (int)code;
+            foreach ((byte key, object value) in values)
+            {
+                response[key] = value;
+            }
+            return response;
+        }
+
+        [Fact]
+        public void RepliesReachTheManagersOfTheirScreen()
+        {
+            LoginToLobby(NewAccount());
+            MyNetworkManager network = MyNetworkManager.Inst;
+            network.OnOperationResponse(Reply(RESPONSE_CODE.MST_SERVER_NEW_MAIL, (1, "{\"MailId\":900,\"MailHeader\":\"h\",\"IsReaded\":0}")));
+            Assert.Contains("textNumber \"2\"", Show("Canvas/LobbyPanel/btnMail"));
+            Assert.Equal(900, MainPlayerInfo.Instance.listMail[0].MailId);
+
+            network.OnOperationResponse(Reply(RESPONSE_CODE.MST_SERVER_CHAT, (1, "{\"NickName\":\"x1\",\"Content\":\"lobby line\"}")));
+            Assert.Contains("lobby line", Show(Chat + "boxChat"));
+
+            ScreenManager.Instance.currentScreen = SCREEN_CODE.INGAME_NORMAL;
+            network.OnOperationResponse(Reply(RESPONSE_CODE.MST_SERVER_CHAT, (1, "{\"NickName\":\"x2\",\"Content\":\"room line\"}")));
+            network.OnOperationResponse(Reply(RESPONSE_CODE.MST_SERVER_GUN_INFO, (1, new[] { "{\"BulletPrice\":7}" }), (2, new string[0])));
+            ScreenManager.Instance.currentScreen = SCREEN_CODE.LOBBY;
+            Assert.DoesNotContain("room line", Show(Chat + "boxChat"));
+            Assert.Equal(7, GameConfigServer.Instance.gunConfigModelRoom1[0].BulletPrice);
+        }
+    }
+}
