@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using BaseConnect;
+using MiniGame;
+using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -28,12 +31,12 @@ namespace DorreRix {
         /// <summary>
         /// Row views are built once, so this is how many rows one page can show.
         /// </summary>
-        private int numberRow = 5;
+        private int numberRow = 10;
         private Button nextPageBtn, previousPageBtn, pageBtn;
         private List<UnityEngine.UI.Button> listButtonPage;
         private List<EventRankingView> listRow;
-        string[] keys;
-        string[] values;
+        string[] keys = new string[0];
+        string[] values = new string[0];
 
         /// <summary>
         /// Must run before SetData or ShowRankingDetail; every child path here must exist or the
@@ -139,11 +142,39 @@ namespace DorreRix {
             }
             // Runs after the cells are spawned and activated, because EventRankingView.Init only
             // collects children that are active in the hierarchy.
+            defaultRow.gameObject.SetActive(true);
             defaultRow.Init();
+            // The other rows are copied from the template now, so they carry its new cells.
+            for (int i = 1; i < listRow.Count; i++) {
+                Destroy(listRow[i].gameObject);
+                listRow[i] = Instantiate(defaultRow.gameObject, defaultRow.transform.parent).GetComponent<EventRankingView>();
+                listRow[i].transform.localScale = Vector3.one;
+                listRow[i].Init();
+            }
             SetCurrentPage(0);
+            SendRequest(listDataRanking[indexRanking].link);
         }
 
+        /// <summary>
+        /// The link answers the table: column keys and one comma-separated row of values each.
+        /// </summary>
         void SendRequest(string link) {
+            keys = new string[0];
+            values = new string[0];
+            MyConnector.instance.GetDataNoParam(link, response => {
+                if (response.errorCode != 0) {
+                    return;
+                }
+                ResponseModel<EventRankTable> table = JsonConvert.DeserializeObject<ResponseModel<EventRankTable>>(Utils.DecryptionData(response.data));
+                if (table.Code != 0) {
+                    Singleton<MiniGameManager>.Instance.ShowCommandPopup(MyLocalization.GetText(table.Messenger), null);
+                    return;
+                }
+                keys = table.DataResponse.Keys;
+                values = table.DataResponse.Values;
+                HandleResponseData();
+                SetCurrentPage(0);
+            });
         }
 
         public void HandleResponseData() {
@@ -196,9 +227,8 @@ namespace DorreRix {
             SetStateButtonPage(listButtonPage);
 
             for (int i = 0; i < listRow.Count; i++) {
-                // The row's index into values is currentPage * 10 + i; this test compares it
-                // against the row count, not the number of values.
-                if (currentPage * 10 + i < listRow.Count) {
+                // The row's index into values is currentPage * 10 + i.
+                if (currentPage * 10 + i < values.Length) {
                     listRow[i].gameObject.SetActive(true);
                     string data = values[currentPage * 10 + i];
                     listRow[i].SetInfo(data, keys);
@@ -218,6 +248,14 @@ namespace DorreRix {
     }
 
 
+
+    /// <summary>
+    /// A ranking's table as its link answers it.
+    /// </summary>
+    public class EventRankTable {
+        public string[] Keys { get; set; }
+        public string[] Values { get; set; }
+    }
 
     /// <summary>
     /// One table row whose text cells are found by child name.

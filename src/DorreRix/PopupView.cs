@@ -24,6 +24,7 @@ namespace DorreRix
         private EventPopup eventPopup;
         private SettingPopup settingPopup;
         private HelpPopup helpPopup;
+        private HelpPopupV2 helpPopupV2;
 
         private void Awake()
         {
@@ -62,9 +63,19 @@ namespace DorreRix
             Popup(ref loadingPopup, PrefabControl.LoadingPopupPrefab).Show(ToAction(callBack));
         }
 
+        /// <summary>
+        /// An answer ends the wait, whichever loading popup shows it.
+        /// </summary>
         public void HideLoading()
         {
-            Popup(ref loadingPopup, PrefabControl.LoadingPopupPrefab).Hide();
+            if (Popup(ref loadingPopup, PrefabControl.LoadingPopupPrefab).gameObject.activeSelf)
+            {
+                loadingPopup.Hide();
+            }
+            if (miniLoadingPopup != null && miniLoadingPopup.gameObject.activeSelf)
+            {
+                miniLoadingPopup.Hide();
+            }
         }
 
         public void ShowMiniLoading(UnityAction callBack)
@@ -169,6 +180,11 @@ namespace DorreRix
         public void ShowHelp()
         {
             Popup(ref helpPopup, PrefabControl.HelpPopupPrefab).Show();
+        }
+
+        public void ShowHelpV2()
+        {
+            Popup(ref helpPopupV2, PrefabControl.HelpPopupV2Prefab).Show();
         }
 
         public void HideProflieLobby()

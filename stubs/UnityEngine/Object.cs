@@ -191,10 +191,20 @@ namespace UnityEngine
                 {
                     if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && IsSerializable(f.FieldType))
                     {
-                        f.SetValue(target, CopyValue(f.GetValue(source), map));
+                        f.SetValue(target, CopyValue(f.GetValue(source) ?? EmptyList(f.FieldType), map));
                     }
                 }
             }
+        }
+
+        /// <summary>The engine never leaves a serialized array or list null: it comes back empty.</summary>
+        static object EmptyList(Type type)
+        {
+            if (type.IsArray)
+            {
+                return Array.CreateInstance(type.GetElementType(), 0);
+            }
+            return type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? Activator.CreateInstance(type) : null;
         }
 
         static bool IsSerializable(Type type)

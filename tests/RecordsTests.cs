@@ -1,0 +1,124 @@
+extern alias StandIn;
+using DorreRix;
+using StandIn::StandIn.Server;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class RecordsTests : GameTest
+    {
+        const string History = "Canvas/PopupPanel/HistoryPopup/";
+        const string Rank = "Canvas/PopupPanel/RankPopup/";
+        const string Event = "Canvas/PopupPanel/EventPopup/";
+
+        Account LoginWith(System.Action<Account> history)
+        {
+            Account account = NewAccount();
+            lock (Server.Lock)
+            {
+                history(account);
+            }
+            LoginToLobby(account);
+            Run("click Canvas/PopupPanel/NotifyPopup/btnClose");
+            return account;
+        }
+
+        [Fact]
+        public void HistoryShowsPlayAndCardLogsInPages()
+        {
+            LoginWith(account =>
+            {
+                for (int i = 1; i <= 12; i++)
+                {
+                    Server.AddBalance(account, i, "Bonus " + i);
+                }
+                Server.AddBilling(account, 20000, "Cash In", "Cash In", 1);
+                Server.AddBilling(account, -12000, "Cash Out", "Cash Out", 2);
+            });
+            Run("click Canvas/LobbyPanel/btnHistory");
+            WaitShown(History + "Box/ContentRow", "20.000");
+            Assert.DoesNotContain("12.000", Show(History + "Box/ContentRow"));
+            Run("click " + History + "ButtonTabRight");
+            WaitShown(History + "Box/ContentRow", "12.000");
+            Run("click " + History + "ButtonTabHistory");
+            string page = WaitShown(History + "Box/ContentRow", "Bonus 12");
+            Assert.DoesNotContain("Bonus 2\"", page);
+            Run("click " + History + "Box/BtnNextPage");
+            Assert.Contains("Bonus 2\"", Show(History + "Box/ContentRow"));
+        }
+
+        [Fact]
+        public void HistoryWithoutAnAnswerShowsTheFailure()
+        {
+            LoginWith(account => { });
+            BaseNetWork.MyNetworkManager.Inst.Disconnect();
+            Run("click Canvas/LobbyPanel/btnHistory");
+            Assert.Contains("MiniLoadingPopup", Show("Canvas/PopupPanel"));
+            WaitShown(Popup, Server.Texts["FP_NOT_LOAD_INFO"], 17f);
+        }
+
+        [Fact]
+        public void RankingShowsJackpotWinnersInTwoTabs()
+        {
+            LoginWith(account =>
+            {
+                Server.RecordJackpotWin(account, 5000000, 1, 8);
+                Server.RecordJackpotWin(account, 7000000, 1, 8);
+            });
+            Run("click Canvas/LobbyPanel/btnRank");
+            WaitShown(Rank + "Box/ContentRow", "12.000.000");
+            Run("click " + Rank + "ButtonTabLeft");
+            string take = WaitShown(Rank + "Box/ContentRow", "7.000.000");
+            Assert.Contains("5.000.000", take);
+        }
+
+        [Fact]
+        public void EventsShowHelpEventsAndRankings()
+        {
+            LoginWith(account => { });
+            Run("click Canvas/LobbyPanel/btnEvent", "click " + Event + "BoxHelp/ListHelp/Fish/Button");
+            Assert.Contains("X" + Server.FishMultipliers[19], Show(Event + "BoxHelp"));
+            Run("click " + Event + "ButtonTabInfoEvent");
+            Assert.Contains("tieu de so 1", Show(Event + "BoxEvent/EventGame"));
+            Run("click " + Event + "BoxEvent/EventGame/ContentRow/EventRow/Button");
+            Assert.Contains("tieu de so 1", Show(Event + "BoxEvent/DetailEvent/Title"));
+            Run("click " + Event + "ButtonTabRankEvent");
+            WaitShown(Event + "BoxEvent/EventGame", "Fishing contest");
+            Run("click " + Event + "BoxEvent/EventGame/ContentRow/EventRow/Button");
+            string table = WaitShown(Event + "BoxEvent/RankingEvent", "Fisher01");
+            Assert.Contains("Fishing contest", table);
+            Assert.DoesNotContain("Fisher11", table);
+            Run("click " + Event + "BoxEvent/RankingEvent/TopRanking/BtnNextPage");
+            Assert.Contains("Fisher11", Show(Event + "BoxEvent/RankingEvent"));
+        }
+
+        [Fact]
+        public void SettingsKeepTheVolumesAcrossStarts()
+        {
+            LoginWith(account => { });
+            Run("click Canvas/LobbyPanel/btnSetting",
+                "set Canvas/PopupPanel/SettingPopup/Music/Scrollbar 0.3",
+                "set Canvas/PopupPanel/SettingPopup/Sound/Scrollbar 0",
+                "mouseup");
+            Assert.Equal(0.3f, GameObject.Find("BackgroundSource").GetComponent<AudioSource>().volume, 3);
+            Start();
+            WaitLoginScreen();
+            Assert.Equal(0.3f, GameObject.Find("BackgroundSource").GetComponent<AudioSource>().volume, 3);
+            Assert.Equal(0f, GameObject.Find("UISource").GetComponent<AudioSource>().volume);
+            Assert.Equal(0.3f, AudioManager.Instance.GetValueMusic(), 3);
+        }
+
+        [Fact]
+        public void HelpShowsGunPricesAndFishMultipliers()
+        {
+            LoginWith(account => { });
+            const string Content = "Canvas/PopupPanel/HelpPopupV2/Box/ContentHelp/ScrollView/Viewport/Content/";
+            Run("click Canvas/LobbyPanel/btnHelp", "click Canvas/PopupPanel/HelpPopupV2/Box/HelpPage/Tab1/ContentRow/EventRow1/Button",
+                "click " + Content + "Page1/btnRoom2");
+            Assert.Contains("textMoneyGun1 \"" + Utils.formatMoney(Server.BulletPricesRoom2[0]) + "\"", Show(Content + "Page1/Room2"));
+            Run("click Canvas/PopupPanel/HelpPopupV2/Box/ContentHelp/btnBack", "click Canvas/PopupPanel/HelpPopupV2/Box/HelpPage/Tab1/ContentRow/EventRow2/Button");
+            Assert.Contains("textMoneyFish14 \"X" + Server.FishMultipliers[13] + "\"", Show(Content + "Page2"));
+        }
+    }
+}
