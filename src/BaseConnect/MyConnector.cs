@@ -75,6 +75,14 @@ namespace BaseConnect
         }
 
         /// <summary>
+        /// Hands the app store's receipt of a paid order to the web API, which credits the gold.
+        /// </summary>
+        public void ConfirmIapOrder(string transId, string receipt, ResponseCallback callback)
+        {
+            Send(CONFIG.CONFIRM_IAP_ORDER, new Dictionary<string, string> { { "TransId", transId }, { "Receipt", receipt } }, callback);
+        }
+
+        /// <summary>
         /// A GET without a form, a POST with one.
         /// </summary>
         private void Send(string url, Dictionary<string, string> form, ResponseCallback callback)

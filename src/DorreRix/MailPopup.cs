@@ -99,6 +99,7 @@ namespace DorreRix
 
             btnCopyNumber = Utils.FindChildByName<Button>(this.gameObject, "ContentMail/btnCopyNumber");
             btnCopyNumber.onClick.AddListener(this.ClickCopyNumber);
+            notifyCipboard = Utils.FindChildByName<Animator>(this.gameObject, "ContentMail/notifyCipboard");
 
             CreateTable();
         }

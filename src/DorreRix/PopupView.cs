@@ -49,7 +49,22 @@ namespace DorreRix
 
         public NotifyPopup NotifyPopup { get { return Popup(ref notifyPopup, PrefabControl.NotifyPopupPrefab); } }
 
-        public ShopPopup ShopPopup { get { return Popup(ref shopPopup, PrefabControl.ShopPopupPrefab); } }
+        /// <summary>
+        /// The shop's prefab has its loading overlay and its value lists closed.
+        /// </summary>
+        public ShopPopup ShopPopup
+        {
+            get
+            {
+                if (shopPopup == null)
+                {
+                    Popup(ref shopPopup, PrefabControl.ShopPopupPrefab).HideLoadingShop();
+                    shopPopup.transform.Find("TabCardIn/TabCard/listBtnSelectValue").gameObject.SetActive(false);
+                    shopPopup.transform.Find("TabCardOut/listBtnSelectValueOut").gameObject.SetActive(false);
+                }
+                return shopPopup;
+            }
+        }
 
         public MailPopup MailPopup { get { return Popup(ref mailPopup, PrefabControl.MailPopupPrefab); } }
 

@@ -25,9 +25,31 @@ namespace MiniGame
             Singleton<UIManager>.Instance.PopupView.NotifyPopup.Show(content);
         }
 
+        /// <summary>
+        /// A server message (a localization key). Its code says what closing it does: open the shop
+        /// or the mail box, close the shop, or leave the room; DEFAULT only closes.
+        /// </summary>
         public void ShowTogetherConfirmMessenge(string message, CONFIRM_CODE type)
         {
-            throw new System.NotImplementedException("issue 5");
+            PopupView popupView = Singleton<UIManager>.Instance.PopupView;
+            UnityAction accept = null;
+            if (type == CONFIRM_CODE.SHOW_SHOP)
+            {
+                accept = () => popupView.ShowShop(STATUS_SHOP.CASH_IN);
+            }
+            else if (type == CONFIRM_CODE.SHOW_MAIL)
+            {
+                accept = popupView.ShowMail;
+            }
+            else if (type == CONFIRM_CODE.CLOSE_SHOP)
+            {
+                accept = popupView.HideShopPopup;
+            }
+            else if (type == CONFIRM_CODE.OUT_GAME)
+            {
+                accept = ScreenManager.Instance.LoadScreenLobby;
+            }
+            ShowCommandPopup(MyLocalization.GetText(message), accept);
         }
     }
 }

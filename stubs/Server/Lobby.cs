@@ -75,12 +75,26 @@ namespace StandIn.Server
             Send(session, RESPONSE_CODE.MST_SERVER_GUN_INFO,
                 (1, JsonList(BulletPricesRoom1, (price, i) => new { GunId = i + 1, BulletPrice = price })),
                 (2, JsonList(BulletPricesRoom2, (price, i) => new { GunId = i + 1, BulletPrice = price })));
-            Send(session, RESPONSE_CODE.MST_SERVER_GET_FEATURE_CONFIG,
-                (1, JsonList(Features, (f, i) => new { FeatureName = f.Key, FeatureStatus = f.Value })));
+            Send(session, RESPONSE_CODE.MST_SERVER_GET_FEATURE_CONFIG, (1, FeatureList()));
             Send(session, RESPONSE_CODE.MST_SERVER_CHAT_LIST, (1, JsonList(Chat)));
             Send(session, RESPONSE_CODE.MST_SERVER_NOTIFICATION_LOBBY_INFO, (1, LobbyNotices.ToArray()), (2, AdminLine));
             Send(session, RESPONSE_CODE.MST_SERVER_GET_ALLMAIL, (1, JsonList(session.Account.Mails)));
             Send(session, RESPONSE_CODE.MST_SERVER_TAKE_JACKPOT_RANK, (1, JsonList(JackpotWins)));
+        }
+
+        /// <summary>Sets a feature switch and pushes all switches to every session.</summary>
+        public void SetFeature(string name, int status)
+        {
+            lock (Lock)
+            {
+                Features[name] = status;
+                SendToAll(RESPONSE_CODE.MST_SERVER_GET_FEATURE_CONFIG, (1, FeatureList()));
+            }
+        }
+
+        string[] FeatureList()
+        {
+            return JsonList(Features, (f, i) => new { FeatureName = f.Key, FeatureStatus = f.Value });
         }
 
         /// <summary>Key 1 is the text.</summary>

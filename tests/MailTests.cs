@@ -1,0 +1,88 @@
+extern alias StandIn;
+using DorreRix;
+using StandIn::StandIn.Server;
+using UtilClipboard;
+using Xunit;
+
+namespace Tests
+{
+    public class MailTests : GameTest
+    {
+        const string Mail = "Canvas/PopupPanel/MailPopup/";
+        const string Rows = Mail + "Box/MailGame/ContentRow/";
+        const string Badge = "Canvas/LobbyPanel/btnMail";
+
+        [Fact]
+        public void TheMailBoxPagesAndOpensAMailOnce()
+        {
+            Account account = NewAccount();
+            for (int i = 1; i <= 6; i++)
+            {
+                Server.AddMail(account, "Admin", "Note " + i, "Text of note " + i);
+            }
+            LoginToLobby(account);
+            Assert.Contains("textNumber \"7\"", Show(Badge));
+            Run("click " + Badge);
+            string box = Show(Mail + "Box");
+            Assert.Contains("Note 4", box);
+            Assert.DoesNotContain("Note 5", box);
+            Assert.Contains("ButtonPage(Clone) [button]", box);
+            Assert.DoesNotContain("BtnPreviousPage", box);
+
+            Run("click " + Mail + "Box/MailGame/BtnNextPage");
+            box = Show(Mail + "Box");
+            Assert.Contains("Note 6", box);
+            Assert.DoesNotContain("Note 4", box);
+            Assert.DoesNotContain("BtnNextPage", box);
+
+            Run("click " + Rows + "HistoryMailRow(Clone)/btnShow");
+            string mail = Show(Mail + "ContentMail");
+            Assert.Contains("Header \"Note 6\"", mail);
+            Assert.Contains("Content \"Text of note 6\"", mail);
+            Assert.Contains("username \"Admin\"", mail);
+            Assert.Contains("textNumber \"6\"", Show(Badge));
+            Run("click " + Mail + "ContentMail/btnBack", "click " + Rows + "HistoryMailRow(Clone)/btnShow");
+            Assert.Contains("textNumber \"6\"", Show(Badge));
+            Run("wait 0.5");
+            Assert.Equal(1, account.Mails.Find(m => m.MailHeader == "Note 6").IsReaded);
+        }
+
+        [Fact]
+        public void AMailIsDeletedOnlyAfterTheConfirm()
+        {
+            Account account = NewAccount();
+            Server.AddMail(account, "Admin", "Old news", "Nothing new.");
+            LoginToLobby(account);
+            Run("click " + Badge, "click " + Rows + "HistoryMailRow(Clone)/btnRemoveMail", "click Canvas/PopupPanel/ConfirmPopup/btnCancel");
+            Assert.Equal(2, account.Mails.Count);
+            Run("click " + Rows + "HistoryMailRow(Clone)/btnRemoveMail", "click Canvas/PopupPanel/ConfirmPopup/btnAccept");
+            WaitShown(Badge, "textNumber \"1\"");
+            string box = Show(Mail + "Box");
+            Assert.DoesNotContain("Old news", box);
+            Assert.Contains("Welcome", box);
+            Assert.Single(account.Mails);
+        }
+
+        [Fact]
+        public void ACardMailIsCopiedOrRecastIntoTheShop()
+        {
+            Account account = NewAccount();
+            Server.AddMail(account, "System", ServerHost.CashOutMailHeader, ServerHost.CashOutMailContent("Mobifone", 20000, "1234567890123", "98765432101"));
+            LoginToLobby(account);
+            Run("click " + Badge, "click " + Rows + "HistoryMailRow(Clone)/btnShow", "click " + Mail + "ContentMail/btnCopySerial");
+            Assert.Equal("98765432101", UniClipboard.GetText());
+            Run("click " + Mail + "ContentMail/btnCopyNumber");
+            Assert.Equal("1234567890123", UniClipboard.GetText());
+
+            Run("click " + Mail + "ContentMail/btnReCast");
+            const string Card = "Canvas/PopupPanel/ShopPopup/TabCardIn/TabCard";
+            string card = Show(Card);
+            Assert.Contains("SerialIF [input \"98765432101\"]", card);
+            Assert.Contains("NumberIF [input \"1234567890123\"]", card);
+            Assert.Contains("imgIconBuy [image mobifonelogo]", card);
+            Assert.DoesNotContain("MailPopup", Show("Canvas/PopupPanel"));
+            Run("type " + Card + "/NumberIF x", "click " + Card + "/btnCopyNumber");
+            Assert.Contains("NumberIF [input \"1234567890123\"]", Show(Card));
+        }
+    }
+}
