@@ -64,6 +64,7 @@ namespace DorreRix
             Utils.FindChildByName<Button>(gameObject, "btnEvent").onClick.AddListener(() => Singleton<UIManager>.Instance.PopupView.ShowEvent());
             Utils.FindChildByName<Button>(gameObject, "btnSetting").onClick.AddListener(() => Singleton<UIManager>.Instance.PopupView.ShowSetting());
             Utils.FindChildByName<Button>(gameObject, "btnHelp").onClick.AddListener(() => Singleton<UIManager>.Instance.PopupView.ShowHelp());
+            Utils.FindChildByName<Button>(gameObject, "btnProfile").onClick.AddListener(() => Singleton<UIManager>.Instance.PopupView.ShowProfileLobby());
 
             buttonMiniGame = Instantiate(PrefabControl.ButonMiniGame, transform);
             buttonMiniGame.name = PrefabControl.ButonMiniGame.name;

@@ -24,6 +24,7 @@ namespace DorreRix
         private EventPopup eventPopup;
         private SettingPopup settingPopup;
         private HelpPopup helpPopup;
+        private ProfileLobby profileLobby;
 
         private void Awake()
         {
@@ -186,9 +187,14 @@ namespace DorreRix
             Popup(ref helpPopup, PrefabControl.HelpPopupPrefab).Show();
         }
 
+        public void ShowProfileLobby()
+        {
+            Popup(ref profileLobby, PrefabControl.ProfileLobbyPrefab).Show();
+        }
+
         public void HideProflieLobby()
         {
-            throw new NotImplementedException("issue 5");
+            Popup(ref profileLobby, PrefabControl.ProfileLobbyPrefab).Hide();
         }
 
         public void ShowProfilePopup(ActorProperties actor, ProfileFishModel[] profileFish)
