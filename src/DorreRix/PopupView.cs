@@ -25,6 +25,7 @@ namespace DorreRix
         private SettingPopup settingPopup;
         private HelpPopup helpPopup;
         private HelpPopupV2 helpPopupV2;
+        private ProfileLobby profileLobby;
 
         private void Awake()
         {
@@ -50,7 +51,22 @@ namespace DorreRix
 
         public NotifyPopup NotifyPopup { get { return Popup(ref notifyPopup, PrefabControl.NotifyPopupPrefab); } }
 
-        public ShopPopup ShopPopup { get { return Popup(ref shopPopup, PrefabControl.ShopPopupPrefab); } }
+        /// <summary>
+        /// The shop's prefab has its loading overlay and its value lists closed.
+        /// </summary>
+        public ShopPopup ShopPopup
+        {
+            get
+            {
+                if (shopPopup == null)
+                {
+                    Popup(ref shopPopup, PrefabControl.ShopPopupPrefab).HideLoadingShop();
+                    shopPopup.transform.Find("TabCardIn/TabCard/listBtnSelectValue").gameObject.SetActive(false);
+                    shopPopup.transform.Find("TabCardOut/listBtnSelectValueOut").gameObject.SetActive(false);
+                }
+                return shopPopup;
+            }
+        }
 
         public MailPopup MailPopup { get { return Popup(ref mailPopup, PrefabControl.MailPopupPrefab); } }
 
@@ -187,9 +203,14 @@ namespace DorreRix
             Popup(ref helpPopupV2, PrefabControl.HelpPopupV2Prefab).Show();
         }
 
+        public void ShowProfileLobby()
+        {
+            Popup(ref profileLobby, PrefabControl.ProfileLobbyPrefab).Show();
+        }
+
         public void HideProflieLobby()
         {
-            throw new NotImplementedException("issue 5");
+            Popup(ref profileLobby, PrefabControl.ProfileLobbyPrefab).Hide();
         }
 
         public void ShowProfilePopup(ActorProperties actor, ProfileFishModel[] profileFish)
