@@ -65,6 +65,8 @@ namespace StandIn.Server
         public long MiniPokerJackpotShare = 50;
         public long[] MiniPokerJackpots;
         public int MiniPokerHistoryKept = 100;
+        /// <summary>When set, the next spin deals these five cards (then it is cleared): tests make a round certain.</summary>
+        public List<PokerCard> MiniPokerNextDeal;
         /// <summary>Account id to its spins, newest first.</summary>
         public Dictionary<int, List<MiniPokerHistory>> MiniPokerHistories = new Dictionary<int, List<MiniPokerHistory>>();
 
@@ -108,6 +110,8 @@ namespace StandIn.Server
                 return;
             }
 
+            List<PokerCard> cards = MiniPokerNextDeal;
+            MiniPokerNextDeal = null;
             List<PokerCard> deck = new List<PokerCard>();
             for (int suit = 1; suit <= 4; suit++)
             {
@@ -121,7 +125,7 @@ namespace StandIn.Server
                 int j = Random.Shared.Next(i, deck.Count);
                 (deck[i], deck[j]) = (deck[j], deck[i]);
             }
-            List<PokerCard> cards = deck.GetRange(0, 5);
+            cards = cards ?? deck.GetRange(0, 5);
             MiniPokerHand hand = EvaluatePoker(cards);
 
             MiniPokerJackpots[room - 1] += stake / MiniPokerJackpotShare;
@@ -138,7 +142,7 @@ namespace StandIn.Server
                 MiniPokerPays.TryGetValue(hand, out times);
                 prize = stake * times;
             }
-            long balance = AddBalance(account, prize - stake, "Mini poker");
+            long balance = account.Balance + prize - stake;
 
             List<MiniPokerHistory> history;
             if (!MiniPokerHistories.TryGetValue(account.AccountId, out history))
@@ -152,9 +156,11 @@ namespace StandIn.Server
                 history.RemoveAt(history.Count - 1);
             }
 
-            // The view takes key 4 as the room's jackpot and key 5 as the new balance.
+            // The view takes key 4 as the room's jackpot and key 5 as the new balance. The reply
+            // goes before the balance push, so the client holds the prize back before the push comes.
             Send(session, RESPONSE_CODE.MST_SERVER_MINIPOKER_SPIN_RESPONSE, (1, JsonList(cards)), (2, (int)hand), (3, prize),
                 (4, MiniPokerJackpots[room - 1]), (5, balance));
+            AddBalance(account, prize - stake, "Mini poker");
         }
 
         /// <summary>A pair below jacks is BAI_CAO; the client shows it as DOI_BE. Ace counts low in A-2-3-4-5.</summary>

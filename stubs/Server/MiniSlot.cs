@@ -22,7 +22,7 @@ namespace StandIn.Server
         public long Pay;
     }
 
-    /// <summary>Serialized as the client's MiniSlotHistoryModel; WinLineCollection is extra and ignored by the current model.</summary>
+    /// <summary>Serialized as the client's MiniSlotHistoryModel.</summary>
     public class MiniSlotHistory
     {
         public int RoomType;
@@ -70,6 +70,8 @@ namespace StandIn.Server
         public long MiniSlotJackpotShare = 50;
         public long[] MiniSlotJackpots;
         public int MiniSlotHistoryKept = 100;
+        /// <summary>When set, the next spin shows these nine item ids, column by column (then it is cleared): tests make a round certain.</summary>
+        public int[] MiniSlotNextCells;
         /// <summary>Account id to its spins, newest first.</summary>
         public Dictionary<int, List<MiniSlotHistory>> MiniSlotHistories = new Dictionary<int, List<MiniSlotHistory>>();
 
@@ -129,6 +131,11 @@ namespace StandIn.Server
             MiniSlotItem[] cells = new MiniSlotItem[9];
             for (int i = 0; i < cells.Length; i++)
             {
+                if (MiniSlotNextCells != null)
+                {
+                    cells[i] = MiniSlotItems.First(item => item.ItemId == MiniSlotNextCells[i]);
+                    continue;
+                }
                 int roll = Random.Shared.Next(totalWeight);
                 foreach (MiniSlotItem item in MiniSlotItems)
                 {
@@ -141,6 +148,7 @@ namespace StandIn.Server
                 }
             }
 
+            MiniSlotNextCells = null;
             MiniSlotJackpots[room - 1] += totalBet / MiniSlotJackpotShare;
             List<int> winLines = new List<int>();
             long prize = 0;
@@ -164,7 +172,7 @@ namespace StandIn.Server
                     winLines.Add(line);
                 }
             }
-            long balance = AddBalance(account, prize - totalBet, "Mini slot");
+            long balance = account.Balance + prize - totalBet;
 
             List<MiniSlotHistory> history;
             if (!MiniSlotHistories.TryGetValue(account.AccountId, out history))
@@ -188,10 +196,12 @@ namespace StandIn.Server
                 history.RemoveAt(history.Count - 1);
             }
 
-            // The view takes keys 4..8 as total bet, total prize, the room's jackpot, jackpot hit and the new balance.
+            // The view takes keys 4..8 as total bet, total prize, the room's jackpot, jackpot hit and the new balance;
+            // the reply goes before the balance push, as in mini poker.
             Send(session, RESPONSE_CODE.MST_SERVER_MINISLOT_PLAY_SPIN, (1, room),
                 (2, JsonList(cells, (item, i) => new MiniSlotCell { ItemId = item.ItemId })), (3, winLines.ToArray()),
                 (4, totalBet), (5, prize), (6, MiniSlotJackpots[room - 1]), (7, jackpot), (8, balance));
+            AddBalance(account, prize - totalBet, "Mini slot");
         }
     }
 }
