@@ -41,6 +41,7 @@ namespace DorreRix
         private Text textNumberMail;
         private Button btnCashOut;
         private GameObject buttonMiniGame;
+        private MiniGameView miniGameView;
 
         private void Awake()
         {
@@ -67,11 +68,70 @@ namespace DorreRix
 
             buttonMiniGame = Instantiate(PrefabControl.ButonMiniGame, transform);
             buttonMiniGame.name = PrefabControl.ButonMiniGame.name;
+            miniGameView = buttonMiniGame.AddComponent<MiniGameView>();
             buttonMiniGame.SetActive(false);
+            CreateMiniGames();
 
             controller = new LobbyController();
             controller.getJackpotValue = GetJackpotValue;
             controller.getDataFail = Debug.Log;
+        }
+
+        /// <summary>
+        /// The mini games and their history and help sit on the lobby above its own content, each
+        /// hidden until opened. The room groups, the animation event relays and the parts hidden
+        /// at first are what the prefabs hold.
+        /// </summary>
+        private void CreateMiniGames()
+        {
+            GameObject poker = CreateMiniGamePanel(PrefabControl.MiniPokerPrefab);
+            GroupRooms(poker, "MainGame/RoomType/BtnType");
+            // The card and result animations raise their events on these two.
+            poker.transform.Find("MainGame/Cards").gameObject.AddComponent<ListennerEventSpin>();
+            poker.transform.Find("MainGame/TextContent").gameObject.AddComponent<ListennerEventSpin>();
+            MiniPokerView = poker.AddComponent<MiniPokerView>();
+
+            GameObject slot = CreateMiniGamePanel(PrefabControl.MiniSlotPrefab);
+            GroupRooms(slot, "Bg/PanelSelectRoom/ButtonRoom");
+            MiniSlotView = slot.AddComponent<MiniSlotView>();
+            foreach (string hidden in new[] { "Bg/PanelSelectLine", "Bg/PanelEffect/ImageFlare", "Bg/PanelEffect/PanelEffectBigWin", "Bg/PanelEffect/PanelEffectJackpot" })
+            {
+                slot.transform.Find(hidden).gameObject.SetActive(false);
+            }
+
+            HistoryMinipokerView = CreateMiniGamePanel(PrefabControl.HistoryMiniPoker).AddComponent<HistoryMiniPokerView>();
+            HelpMinipokerView = CreateMiniGamePanel(PrefabControl.HelpMiniPoker).AddComponent<HelpMiniPokerView>();
+            HistoryMiniSlotView = CreateMiniGamePanel(PrefabControl.HistoryMiniSlot).AddComponent<HistoryMiniSlotView>();
+            HistoryMiniSlotView.HideDetail();
+            GameObject helpSlot = CreateMiniGamePanel(PrefabControl.HelpMiniSlot);
+            Utils.FindChildByName<Text>(helpSlot, "PanelMask/Content/TextHelp").text = MyLocalization.GetText("MINI_SLOT_HELP");
+            HelpMiniSlotView = helpSlot.AddComponent<HelpMiniSlotView>();
+
+            foreach (MonoBehaviour view in new MonoBehaviour[] { MiniPokerView, MiniSlotView, HistoryMinipokerView, HelpMinipokerView, HistoryMiniSlotView, HelpMiniSlotView })
+            {
+                view.gameObject.SetActive(false);
+            }
+        }
+
+        private GameObject CreateMiniGamePanel(GameObject prefab)
+        {
+            GameObject panel = Instantiate(prefab, transform);
+            panel.name = prefab.name;
+            return panel;
+        }
+
+        /// <summary>
+        /// The three room toggles form one group, the first room on.
+        /// </summary>
+        private static void GroupRooms(GameObject game, string toggleName)
+        {
+            ToggleGroup group = Utils.FindChildByName<ToggleGroup>(game, toggleName.Substring(0, toggleName.LastIndexOf('/')));
+            for (int i = 1; i <= 3; i++)
+            {
+                Toggle toggle = Utils.FindChildByName<Toggle>(game, toggleName + i);
+                toggle.group = group;
+                toggle.isOn = i == 1;
+            }
         }
 
         private void Start()
@@ -122,10 +182,13 @@ namespace DorreRix
             }
         }
 
+        /// <summary>
+        /// The prizes of mini-game rounds still running are not shown yet.
+        /// </summary>
         public void UpdateInfoView(string nickName, long balance)
         {
             textName.text = nickName;
-            textBalance.text = Utils.formatMoney(balance);
+            textBalance.text = Utils.formatMoney(balance - miniGameView.HeldPrize);
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.UI;
 
 namespace DorreRix
 {
@@ -24,6 +25,7 @@ namespace DorreRix
         private EventPopup eventPopup;
         private SettingPopup settingPopup;
         private HelpPopup helpPopup;
+        private GameObject jackpotMiniGame;
 
         private void Awake()
         {
@@ -181,9 +183,24 @@ namespace DorreRix
             throw new NotImplementedException("issue 8");
         }
 
+        /// <summary>
+        /// The mini poker's jackpot prize, counted up where the game stands, until the player
+        /// closes it.
+        /// </summary>
         public void ShowJackpotMiniPoker(long prize, Vector3 position)
         {
-            throw new NotImplementedException("issue 7");
+            if (jackpotMiniGame == null)
+            {
+                jackpotMiniGame = Instantiate(PrefabControl.JackpotMiniGame, transform);
+                jackpotMiniGame.name = PrefabControl.JackpotMiniGame.name;
+                Utils.FindChildByName<Button>(jackpotMiniGame, "BtnClose").onClick.AddListener(() => jackpotMiniGame.SetActive(false));
+            }
+            jackpotMiniGame.transform.position = position;
+            jackpotMiniGame.transform.SetAsLastSibling();
+            jackpotMiniGame.SetActive(true);
+            MiniGame.TextJackpot textPrize = Utils.FindChildByName<MiniGame.TextJackpot>(jackpotMiniGame, "TextPrize");
+            textPrize.SetToNull();
+            textPrize.StartIncreaseTo(prize);
         }
     }
 }

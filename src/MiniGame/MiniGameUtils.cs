@@ -1,4 +1,3 @@
-using System;
 using DorreRix;
 using UnityEngine;
 
@@ -27,8 +26,20 @@ namespace MiniGame
             return price >= 1000 && price % 1000 == 0 ? price / 1000 + "K" : Utils.formatMoney(price);
         }
 
-        public static string GetNameCard(Card card) { throw new NotImplementedException("issue 7"); }
+        /// <summary>
+        /// The card's slice on the card sheet: value and suit, such as "A_BICH" or "MUOI_CO".
+        /// </summary>
+        public static string GetNameCard(Card card)
+        {
+            return card.CardValue + "_" + card.CardSuit;
+        }
 
-        public static string GetNameResult(CARD_RESULT_TYPE type) { throw new NotImplementedException("issue 7"); }
+        /// <summary>
+        /// The shown name of a hand, such as "Full house" for CU_LU.
+        /// </summary>
+        public static string GetNameResult(CARD_RESULT_TYPE type)
+        {
+            return MyLocalization.GetText("MINI_POKER_" + type);
+        }
     }
 }
