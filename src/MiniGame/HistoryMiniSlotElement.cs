@@ -23,6 +23,7 @@ namespace MiniGame
         public Text winMoneyText;
 
         string lineWin;
+        string winLines;
 
         Button detailBtn;
 
@@ -38,7 +39,7 @@ namespace MiniGame
             detailBtn.onClick.AddListener(ShowDetail);
         }
 
-        public void SetInfo(string room, string time, string lineSelect, string bet, string winMoney, string lineWin)
+        public void SetInfo(string room, string time, string lineSelect, string bet, string winMoney, string lineWin, string winLines)
         {
             roomText.text = room;
             timeText.text = time;
@@ -48,11 +49,12 @@ namespace MiniGame
             winMoneyText.text = winMoney;
             // Kept for the detail view opened from the TxtLineWin button.
             this.lineWin = lineWin;
+            this.winLines = winLines;
         }
 
         void ShowDetail()
         {
-            UIManager.Instance.LobbyView.HistoryMiniSlotView.ShowDetail(lineWin);
+            UIManager.Instance.LobbyView.HistoryMiniSlotView.ShowDetail(lineWin, winLines);
         }
     }
 }

@@ -26,6 +26,7 @@ namespace MiniGame
 
         private GameObject detail;
         private Image[] item;
+        private Text textLineWin;
         private Button btnCloseDetail;
         protected int numberPage = 10;
         private int currentPage = 0;        
@@ -59,6 +60,7 @@ namespace MiniGame
             {
                 item[i - 1] = MiniGameUtils.FindChild<Image>(gameObject, "MarkDetail/" + i);
             }
+            textLineWin = MiniGameUtils.FindChild<Text>(gameObject, "MarkDetail/TextLineWin");
 
             CreateTable();
         }
@@ -191,7 +193,7 @@ namespace MiniGame
                     listRowHistoryGame[i].gameObject.SetActive(true);
                     MiniSlotHistoryModel data = listDataHistoryGame[currentPage * 10 + i];
 
-                    listRowHistoryGame[i].SetInfo(data.RoomType.ToString(), data.LogTime.ToString(), data.LineCollection, Utils.formatMoney2(data.TotalBet), MiniGameUtils.formatMoney(data.TotalReward), data.TotalLineCollection);
+                    listRowHistoryGame[i].SetInfo(data.RoomType.ToString(), data.LogTime.ToString(), data.LineCollection, Utils.formatMoney2(data.TotalBet), MiniGameUtils.formatMoney(data.TotalReward), data.TotalLineCollection, data.WinLineCollection);
                 }
                 else
                     listRowHistoryGame[i].gameObject.SetActive(false);
@@ -224,10 +226,11 @@ namespace MiniGame
 
         /// <summary>
         /// Expects nine symbol names separated by ", " or " - "; the latter is normalised to commas
-        /// before splitting.
+        /// before splitting. winLines are the spin's winning lines, "1 - 5" shown as "1,5".
         /// </summary>
-        public void ShowDetail(string data)
+        public void ShowDetail(string data, string winLines)
         {
+            textLineWin.text = winLines.Replace(" - ", ",");
             data = data.Replace(" - ", ",");
             string[] dataArr = data.Split(',');
             detail.SetActive(true);
@@ -283,6 +286,7 @@ namespace MiniGame
         public int RoomType { get; set; }
         public string LineCollection { get; set; }
         public string TotalLineCollection { get; set; }
+        public string WinLineCollection { get; set; }
         public long TotalBet { get; set; }
         public long TotalReward { get; set; }
         public long AccountBalance { get; set; }
