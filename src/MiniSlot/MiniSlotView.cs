@@ -143,7 +143,7 @@ namespace MiniSlot
             autoBtn.onValueChanged.AddListener((isSelected) => {                
                 isAuto = isSelected;
                 autoBtn.isOn = isSelected;
-                if(isEndTurn)
+                if(isSelected && isEndTurn)
                     StartSpin();
             });
 
