@@ -3,26 +3,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BaseNetWork;
+using MiniGame;
 
 namespace StandIn.Server
 {
-    /// <summary>The client's CARD_RESULT_TYPE.</summary>
-    public enum MiniPokerHand
-    {
-        NONE,
-        THUNG_PHA_SANH_DAI,
-        THUNG_PHA_SANH,
-        TU_QUY,
-        CU_LU,
-        THUNG,
-        SANH,
-        SAM_CO,
-        HAI_DOI,
-        DOI,
-        BAI_CAO,
-        DOI_BE,
-    }
-
     /// <summary>Serialized as the client's MiniGame.Card: CardValue 2..14 (CARD_VALUE_TYPE, ace 14), CardSuit 1..4 (CARD_SUIT_TYPE).</summary>
     public class PokerCard
     {
@@ -48,16 +32,16 @@ namespace StandIn.Server
         /// <summary>GameType of its jackpot wins in the rankings (the client does not read it); GunType is the room.</summary>
         public const int MiniPokerGameType = 10;
         /// <summary>Prize as a multiple of the stake; the royal flush takes the room's pool instead.</summary>
-        public Dictionary<MiniPokerHand, long> MiniPokerPays = new Dictionary<MiniPokerHand, long>
+        public Dictionary<CARD_RESULT_TYPE, long> MiniPokerPays = new Dictionary<CARD_RESULT_TYPE, long>
         {
-            { MiniPokerHand.THUNG_PHA_SANH, 1000 },
-            { MiniPokerHand.TU_QUY, 150 },
-            { MiniPokerHand.CU_LU, 50 },
-            { MiniPokerHand.THUNG, 20 },
-            { MiniPokerHand.SANH, 13 },
-            { MiniPokerHand.SAM_CO, 8 },
-            { MiniPokerHand.HAI_DOI, 5 },
-            { MiniPokerHand.DOI, 2 },
+            { CARD_RESULT_TYPE.THUNG_PHA_SANH, 1000 },
+            { CARD_RESULT_TYPE.TU_QUY, 150 },
+            { CARD_RESULT_TYPE.CU_LU, 50 },
+            { CARD_RESULT_TYPE.THUNG, 20 },
+            { CARD_RESULT_TYPE.SANH, 13 },
+            { CARD_RESULT_TYPE.SAM_CO, 8 },
+            { CARD_RESULT_TYPE.HAI_DOI, 5 },
+            { CARD_RESULT_TYPE.DOI, 2 },
         };
         /// <summary>A pool starts (and restarts after a win) at this multiple of its room's stake.</summary>
         public long MiniPokerJackpotInitTimes = 2000;
@@ -126,11 +110,11 @@ namespace StandIn.Server
                 (deck[i], deck[j]) = (deck[j], deck[i]);
             }
             cards = cards ?? deck.GetRange(0, 5);
-            MiniPokerHand hand = EvaluatePoker(cards);
+            CARD_RESULT_TYPE hand = EvaluatePoker(cards);
 
             MiniPokerJackpots[room - 1] += stake / MiniPokerJackpotShare;
             long prize;
-            if (hand == MiniPokerHand.THUNG_PHA_SANH_DAI)
+            if (hand == CARD_RESULT_TYPE.THUNG_PHA_SANH_DAI)
             {
                 prize = MiniPokerJackpots[room - 1];
                 MiniPokerJackpots[room - 1] = stake * MiniPokerJackpotInitTimes;
@@ -164,7 +148,7 @@ namespace StandIn.Server
         }
 
         /// <summary>A pair below jacks is BAI_CAO; the client shows it as DOI_BE. Ace counts low in A-2-3-4-5.</summary>
-        public static MiniPokerHand EvaluatePoker(IList<PokerCard> cards)
+        public static CARD_RESULT_TYPE EvaluatePoker(IList<PokerCard> cards)
         {
             List<IGrouping<int, PokerCard>> groups = cards.GroupBy(c => c.CardValue).OrderByDescending(g => g.Count()).ToList();
             List<int> values = cards.Select(c => c.CardValue).OrderBy(v => v).ToList();
@@ -172,37 +156,37 @@ namespace StandIn.Server
             bool straight = groups.Count == 5 && (values[4] - values[0] == 4 || values.SequenceEqual(new[] { 2, 3, 4, 5, 14 }));
             if (straight && flush)
             {
-                return values[0] == 10 ? MiniPokerHand.THUNG_PHA_SANH_DAI : MiniPokerHand.THUNG_PHA_SANH;
+                return values[0] == 10 ? CARD_RESULT_TYPE.THUNG_PHA_SANH_DAI : CARD_RESULT_TYPE.THUNG_PHA_SANH;
             }
             if (groups[0].Count() == 4)
             {
-                return MiniPokerHand.TU_QUY;
+                return CARD_RESULT_TYPE.TU_QUY;
             }
             if (groups[0].Count() == 3 && groups[1].Count() == 2)
             {
-                return MiniPokerHand.CU_LU;
+                return CARD_RESULT_TYPE.CU_LU;
             }
             if (flush)
             {
-                return MiniPokerHand.THUNG;
+                return CARD_RESULT_TYPE.THUNG;
             }
             if (straight)
             {
-                return MiniPokerHand.SANH;
+                return CARD_RESULT_TYPE.SANH;
             }
             if (groups[0].Count() == 3)
             {
-                return MiniPokerHand.SAM_CO;
+                return CARD_RESULT_TYPE.SAM_CO;
             }
             if (groups[0].Count() == 2 && groups[1].Count() == 2)
             {
-                return MiniPokerHand.HAI_DOI;
+                return CARD_RESULT_TYPE.HAI_DOI;
             }
             if (groups[0].Count() == 2 && groups[0].Key >= 11)
             {
-                return MiniPokerHand.DOI;
+                return CARD_RESULT_TYPE.DOI;
             }
-            return MiniPokerHand.BAI_CAO;
+            return CARD_RESULT_TYPE.BAI_CAO;
         }
     }
 }
