@@ -130,7 +130,8 @@ namespace BaseNetWork
 
         /// <summary>
         /// TogetherLogicManager and MiniGameLogicManager take their own codes; any other reply goes
-        /// to the in-game router in a room and to the lobby router elsewhere.
+        /// to the in-game router in a room (the join reply, which makes the room, too) and to the
+        /// lobby router elsewhere.
         /// </summary>
         public void OnOperationResponse(OperationResponse operationResponse)
         {
@@ -148,7 +149,7 @@ namespace BaseNetWork
             if (!together && !miniGame)
             {
                 SCREEN_CODE screen = ScreenManager.Instance.currentScreen;
-                if (screen == SCREEN_CODE.INGAME_NORMAL || screen == SCREEN_CODE.INGAME_BOSS)
+                if (screen == SCREEN_CODE.INGAME_NORMAL || screen == SCREEN_CODE.INGAME_BOSS || code == RESPONSE_CODE.MST_SERVER_PLAYER_JOIN_ROOM)
                 {
                     InGameLogicManager.Instance.InGameHandleResponse(operationResponse);
                 }

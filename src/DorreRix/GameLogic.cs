@@ -1,28 +1,400 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using BaseNetWork;
+using DG.Tweening;
+using MiniGame;
+using Newtonsoft.Json;
+using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 namespace DorreRix
 {
     /// <summary>
-    /// The room game.
+    /// The room game: the players in their seats, the fish on their paths and the bullets, kept in
+    /// step with what the server says. One is made for each room joined.
     /// </summary>
     public class GameLogic
     {
-        public void CreateIngameNormal(ActorProperties mainProperties, ActorProperties[] actorProperties, long syncTime, RoomProperties roomProperties) { throw new NotImplementedException("issue 8"); }
-        public void CreateOtherJoinRoom(ActorProperties actor) { throw new NotImplementedException("issue 8"); }
-        public void OtherExitRoom(ActorProperties actor) { throw new NotImplementedException("issue 8"); }
-        public void LeaveRoom(long actorKey) { throw new NotImplementedException("issue 8"); }
-        public void HandleClearInGame() { throw new NotImplementedException("issue 8"); }
-        public void CreateFish(DorreRixperties[] fishes) { throw new NotImplementedException("issue 8"); }
-        public void KillFish(int fishId, int ownerId, long deathTime, long hitValue, long balance) { throw new NotImplementedException("issue 8"); }
-        public void NotFindFish(int fishId) { throw new NotImplementedException("issue 8"); }
-        public void ClearSpecialFish(int fishId) { throw new NotImplementedException("issue 8"); }
-        public void ClearAllNormalFish() { throw new NotImplementedException("issue 8"); }
-        public void UpdateRoomInfo(ActorProperties[] actors, DorreRixperties[] fishes) { throw new NotImplementedException("issue 8"); }
-        public void Shooting(string inputData, long syncTime, long balance) { throw new NotImplementedException("issue 8"); }
-        public void ChangeGun(int playerId, int newGunId) { throw new NotImplementedException("issue 8"); }
-        public void UpdateBalane(int playerId, long newBalance) { throw new NotImplementedException("issue 8"); }
-        public void ChatEmoticon(string nickName, int emoteId) { throw new NotImplementedException("issue 8"); }
-        public void NotifyInGame(NotifyData notify) { throw new NotImplementedException("issue 8"); }
+        /// <summary>
+        /// Seconds between two shots of this player.
+        /// </summary>
+        public const float SHOT_INTERVAL = 0.3f;
+        public const float FISH_RADIUS = 50f;
+        /// <summary>
+        /// The fish types the server clears one by one (ClearSpecialFish); a new wave
+        /// (ClearAllNormalFish) leaves them.
+        /// </summary>
+        public const int BOMB_FISH = 21, JACKPOT_FISH = 22;
+
+        private static readonly Vector3[] SeatPositions = { new Vector3(-320, -320), new Vector3(320, -320), new Vector3(320, 320), new Vector3(-320, 320) };
+
+        private InGameView view;
+        private ActorProperties mainPlayer;
+        private RoomProperties room;
+        private readonly Dictionary<int, ActorProperties> players = new Dictionary<int, ActorProperties>();
+        private readonly Dictionary<int, GameObject> seats = new Dictionary<int, GameObject>();
+        private readonly Dictionary<int, FishView> fishes = new Dictionary<int, FishView>();
+        private int lastBulletId;
+        private float nextShotTime;
+        private int targetFishId;
+
+        public void CreateIngameNormal(ActorProperties mainProperties, ActorProperties[] actorProperties, long syncTime, RoomProperties roomProperties)
+        {
+            view = Singleton<UIManager>.Instance.InGameView;
+            view.SetGameLogic(this);
+            mainPlayer = mainProperties;
+            room = roomProperties;
+            Singleton<SyncTimeControl>.Instance.SetServerTime(syncTime);
+            AddPlayer(mainProperties);
+            foreach (ActorProperties actor in actorProperties)
+            {
+                AddPlayer(actor);
+            }
+        }
+
+        public void CreateOtherJoinRoom(ActorProperties actor)
+        {
+            AddPlayer(actor);
+        }
+
+        public void OtherExitRoom(ActorProperties actor)
+        {
+            RemovePlayer(actor.AccountId);
+        }
+
+        /// <summary>
+        /// The server has taken this player out of the room: back to the lobby.
+        /// </summary>
+        public void LeaveRoom(long actorKey)
+        {
+            HandleClearInGame();
+            Singleton<BackgroundManager>.Instance.Init(UI_SCREEN_CODE.LOBBY);
+            ScreenManager.Instance.LoadScreenLobby();
+        }
+
+        public void HandleClearInGame()
+        {
+            foreach (int fishId in fishes.Keys.ToList())
+            {
+                RemoveFish(fishId);
+            }
+            foreach (int playerId in players.Keys.ToList())
+            {
+                RemovePlayer(playerId);
+            }
+        }
+
+        private void AddPlayer(ActorProperties actor)
+        {
+            GameObject seat = Object.Instantiate(PrefabControl.ActorInfoPrefab, view.Seats);
+            seat.name = "Seat" + (actor.Seat + 1);
+            seat.transform.localPosition = SeatPositions[actor.Seat];
+            Utils.FindChildByName<Text>(seat, "textName").text = actor.NickName;
+            Utils.FindChildByName<Button>(seat, "btnInfo").onClick.AddListener(() => SendRequest.MST_Client_Get_Info(new Dictionary<byte, object> { { 1, actor.AccountId } }));
+            seat.transform.Find("Emoticon").gameObject.SetActive(false);
+            players[actor.AccountId] = actor;
+            seats[actor.AccountId] = seat;
+            UpdateBalane(actor.AccountId, actor.Balance);
+            ChangeGun(actor.AccountId, actor.GunId);
+        }
+
+        private void RemovePlayer(int playerId)
+        {
+            GameObject seat;
+            if (seats.TryGetValue(playerId, out seat))
+            {
+                Object.Destroy(seat);
+                seats.Remove(playerId);
+                players.Remove(playerId);
+            }
+        }
+
+        public void CreateFish(DorreRixperties[] fishes)
+        {
+            foreach (DorreRixperties data in fishes)
+            {
+                if (!this.fishes.ContainsKey(data.FishId))
+                {
+                    GameObject fish = Object.Instantiate(InGameObjectFactory.Instance.GetFishPrefabByFishType(data.FishType), view.FishLayer);
+                    fish.name = "Fish_" + data.FishId;
+                    FishView fishView = fish.AddComponent<FishView>();
+                    this.fishes[data.FishId] = fishView;
+                    fishView.Init(this, data);
+                }
+            }
+        }
+
+        public void RemoveFish(int fishId)
+        {
+            FishView fish;
+            if (fishes.TryGetValue(fishId, out fish))
+            {
+                fishes.Remove(fishId);
+                Object.Destroy(fish.gameObject);
+            }
+        }
+
+        public FishView GetFish(int fishId)
+        {
+            FishView fish;
+            fishes.TryGetValue(fishId, out fish);
+            return fish;
+        }
+
+        /// <summary>
+        /// The fish within reach of a point; with a fish id, only that fish.
+        /// </summary>
+        public FishView FishAt(Vector3 point, int fishId = 0)
+        {
+            return fishes.Values.FirstOrDefault(f => (fishId == 0 || f.data.FishId == fishId) && Vector3.Distance(f.transform.localPosition, point) < FISH_RADIUS);
+        }
+
+        /// <summary>
+        /// The fish died by ownerId's bullet: its reward goes to that player's seat.
+        /// </summary>
+        public void KillFish(int fishId, int ownerId, long deathTime, long hitValue, long balance)
+        {
+            FishView fish = GetFish(fishId);
+            if (fish != null)
+            {
+                ShowReward(fish.transform.localPosition, ownerId, hitValue);
+                RemoveFish(fishId);
+            }
+            UpdateBalane(ownerId, balance);
+            AudioManager.Instance.PlayKillFish();
+        }
+
+        /// <summary>
+        /// The reward rises over the place the fish died, and a coin flies from there to the seat.
+        /// </summary>
+        private void ShowReward(Vector3 position, int ownerId, long reward)
+        {
+            GameObject score = Object.Instantiate(PrefabControl.ScorePrefab, view.PlayArea);
+            score.name = "Score";
+            score.transform.localPosition = position;
+            score.GetComponent<Text>().text = Utils.formatMoney(reward, true);
+            score.transform.DOLocalMove(position + new Vector3(0, 60), 1f);
+            Object.Destroy(score, 1.5f);
+            GameObject coin = Object.Instantiate(PrefabControl.CoinPrefab, view.PlayArea);
+            coin.name = "Coin";
+            coin.transform.localPosition = position;
+            if (players.ContainsKey(ownerId))
+            {
+                coin.transform.DOLocalMove(SeatPositions[players[ownerId].Seat], 1f);
+            }
+            Object.Destroy(coin, 1.2f);
+        }
+
+        /// <summary>
+        /// The server no longer has this fish.
+        /// </summary>
+        public void NotFindFish(int fishId)
+        {
+            RemoveFish(fishId);
+        }
+
+        public void ClearSpecialFish(int fishId)
+        {
+            RemoveFish(fishId);
+        }
+
+        /// <summary>
+        /// A new wave: every fish goes but the bomb and jackpot fish.
+        /// </summary>
+        public void ClearAllNormalFish()
+        {
+            foreach (FishView fish in fishes.Values.ToList())
+            {
+                if (fish.data.FishType != BOMB_FISH && fish.data.FishType != JACKPOT_FISH)
+                {
+                    RemoveFish(fish.data.FishId);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The whole room as the server has it: players and fish it lacks go, those missing here
+        /// come.
+        /// </summary>
+        public void UpdateRoomInfo(ActorProperties[] actors, DorreRixperties[] fishes)
+        {
+            foreach (int playerId in players.Keys.ToList())
+            {
+                if (!actors.Any(a => a.AccountId == playerId))
+                {
+                    RemovePlayer(playerId);
+                }
+            }
+            foreach (ActorProperties actor in actors)
+            {
+                if (players.ContainsKey(actor.AccountId))
+                {
+                    UpdateBalane(actor.AccountId, actor.Balance);
+                    ChangeGun(actor.AccountId, actor.GunId);
+                }
+                else
+                {
+                    AddPlayer(actor);
+                }
+            }
+            foreach (int fishId in this.fishes.Keys.ToList())
+            {
+                if (!fishes.Any(f => f.FishId == fishId))
+                {
+                    RemoveFish(fishId);
+                }
+            }
+            CreateFish(fishes);
+        }
+
+        /// <summary>
+        /// This player shoots at a point of the play area, at most once each SHOT_INTERVAL and
+        /// only while the balance pays for the gun.
+        /// </summary>
+        public void Shoot(Vector3 point)
+        {
+            if (Time.time < nextShotTime)
+            {
+                return;
+            }
+            if (MainPlayerInfo.Instance.InGameBalance < GunPrice(mainPlayer.GunId))
+            {
+                Singleton<MiniGameManager>.Instance.ShowCommandPopup(MyLocalization.GetText("NOT_ENOUGH_MONEY_SHOOT"));
+                return;
+            }
+            nextShotTime = Time.time + SHOT_INTERVAL;
+            ShotModel shot = new ShotModel { BulletId = ++lastBulletId, X = point.x, Y = point.y, FishId = targetFishId };
+            SendRequest.MST_Client_Shot_Ingame(new Dictionary<byte, object> { { 1, JsonConvert.SerializeObject(shot) } });
+        }
+
+        public void ClearFishTarget()
+        {
+            targetFishId = 0;
+        }
+
+        /// <summary>
+        /// A player's shot: the bullet leaves that player's gun, and the balance shown is the one
+        /// after paying for it.
+        /// </summary>
+        public void Shooting(string inputData, long syncTime, long balance)
+        {
+            ShotModel shot = JsonConvert.DeserializeObject<ShotModel>(inputData);
+            UpdateBalane(shot.PlayerId, balance);
+            GameObject seat;
+            if (!seats.TryGetValue(shot.PlayerId, out seat))
+            {
+                return;
+            }
+            Vector3 from = seat.transform.localPosition;
+            Vector3 direction = (new Vector3(shot.X, shot.Y) - from).normalized;
+            seat.transform.Find("Gun").localEulerAngles = new Vector3(0, 0, Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg - 90);
+            GameObject bullet = Object.Instantiate(InGameObjectFactory.Instance.GetBulletPrefabByFishType(shot.GunId), view.BulletLayer);
+            bullet.name = "Bullet_" + shot.PlayerId + "_" + shot.BulletId;
+            bullet.transform.localPosition = from;
+            bullet.AddComponent<BulletView>().Init(this, shot, direction);
+        }
+
+        /// <summary>
+        /// A bullet met a fish: this player's own bullets tell the server, which decides the catch.
+        /// </summary>
+        public void BulletHit(BulletView bullet, FishView fish)
+        {
+            Object.Destroy(bullet.gameObject);
+            if (bullet.shot.PlayerId != mainPlayer.AccountId)
+            {
+                return;
+            }
+            Dictionary<byte, object> hit = new Dictionary<byte, object> { { 1, fish.data.FishId }, { 2, bullet.shot.BulletId } };
+            SendRequest.MST_Client_Fish_Collision(hit);
+        }
+
+        /// <summary>
+        /// The price of a bullet of the gun in this room.
+        /// </summary>
+        public long GunPrice(int gunId)
+        {
+            return Guns()[gunId - 1].BulletPrice;
+        }
+
+        private GunConfigModel[] Guns()
+        {
+            return room.RoomType == (int)ROOM_TYPE.ROOM_TYPE_2 ? GameConfigServer.Instance.gunConfigModelRoom2 : GameConfigServer.Instance.gunConfigModelRoom1;
+        }
+
+        /// <summary>
+        /// Asks for the next gun up (step 1) or down (step -1), going round the room's guns.
+        /// </summary>
+        public void SendChangeGun(int step)
+        {
+            int count = Guns().Length;
+            int gunId = (mainPlayer.GunId - 1 + step + count) % count + 1;
+            SendRequest.MST_Client_Change_Gun(new Dictionary<byte, object> { { 1, gunId } });
+        }
+
+        public void ChangeGun(int playerId, int newGunId)
+        {
+            GameObject seat;
+            if (!seats.TryGetValue(playerId, out seat))
+            {
+                return;
+            }
+            players[playerId].GunId = newGunId;
+            Utils.FindChildByName<Image>(seat, "Gun").sprite = PrefabControl.ImageBullet(newGunId);
+            Utils.FindChildByName<Text>(seat, "Gun/textPrice").text = Utils.formatMoney(GunPrice(newGunId));
+        }
+
+        /// <summary>
+        /// A seat's balance; this player's is kept for the lobby too.
+        /// </summary>
+        public void UpdateBalane(int playerId, long newBalance)
+        {
+            if (playerId == MainPlayerInfo.Instance.PlayerID)
+            {
+                MainPlayerInfo.Instance.InGameBalance = newBalance;
+            }
+            GameObject seat;
+            if (seats.TryGetValue(playerId, out seat))
+            {
+                players[playerId].Balance = newBalance;
+                Utils.FindChildByName<Text>(seat, "textBalance").text = Utils.formatMoney(newBalance);
+            }
+        }
+
+        /// <summary>
+        /// The emoticon shows over the player's seat for a while.
+        /// </summary>
+        public void ChatEmoticon(string nickName, int emoteId)
+        {
+            ActorProperties actor = players.Values.FirstOrDefault(p => p.NickName == nickName);
+            if (actor == null)
+            {
+                return;
+            }
+            Image emoticon = Utils.FindChildByName<Image>(seats[actor.AccountId], "Emoticon");
+            emoticon.sprite = PrefabControl.ChatInGameSprite(emoteId);
+            emoticon.gameObject.SetActive(true);
+            view.HideLater(emoticon.gameObject, 3f);
+        }
+
+        /// <summary>
+        /// Server notices go into the room's chat. A bomb catch is told as a big catch; an admin
+        /// notice carries its text in NickName.
+        /// </summary>
+        public void NotifyInGame(NotifyData notify)
+        {
+            NOTIFICATION_TYPE type = (NOTIFICATION_TYPE)notify.NoticationType;
+            if (type == NOTIFICATION_TYPE.ADMIN)
+            {
+                view.ChatInGame.ShowMessengerAdmin(MyLocalization.GetText("ADMIN"), notify.NickName, type);
+            }
+            else
+            {
+                view.ChatInGame.ShowMessengerNotify(notify.NickName, notify.Reward, type == NOTIFICATION_TYPE.BOOM_FISH ? NOTIFICATION_TYPE.BIG_FISH : type);
+            }
+        }
+
         public void TakeJackpot(int fishId, long balance, int bulletId, long time, long pot) { throw new NotImplementedException("issue 9"); }
         public void TakeBombFish(int[] fishIds, int[] data, int[] bulletIds, long time, int playerUsingId, long pot) { throw new NotImplementedException("issue 9"); }
         public void UsingItem(int ownerId, int itemId) { throw new NotImplementedException("issue 9"); }

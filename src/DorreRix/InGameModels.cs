@@ -9,22 +9,41 @@ namespace DorreRix
     [Obfuscation(Feature = "renaming", Exclude = true)]
     public class ActorProperties
     {
+        public int AccountId { get; set; }
+        public string NickName { get; set; }
+        public long Balance { get; set; }
+        /// <summary>
+        /// 0 to 3: bottom left, bottom right, top right, top left.
+        /// </summary>
+        public int Seat { get; set; }
+        /// <summary>
+        /// 1 to 8, an index into the room's gun list.
+        /// </summary>
+        public int GunId { get; set; }
     }
 
     /// <summary>
-    /// The room a player joins.
+    /// The room a player joins; RoomType is a ROOM_TYPE and picks the room's gun prices.
     /// </summary>
     [Obfuscation(Feature = "renaming", Exclude = true)]
     public class RoomProperties
     {
+        public int RoomId { get; set; }
+        public int RoomType { get; set; }
     }
 
     /// <summary>
-    /// A fish of the room.
+    /// A fish of the room. It sets off at CreateTime (server time, ms) and goes along Path, the
+    /// points x0, y0, x1, y1... of the play area, in LiveTime ms.
     /// </summary>
     [Obfuscation(Feature = "renaming", Exclude = true)]
     public class DorreRixperties
     {
+        public int FishId { get; set; }
+        public int FishType { get; set; }
+        public float[] Path { get; set; }
+        public long CreateTime { get; set; }
+        public long LiveTime { get; set; }
     }
 
     /// <summary>
@@ -33,6 +52,21 @@ namespace DorreRix
     [Obfuscation(Feature = "renaming", Exclude = true)]
     public class ItemModel
     {
+    }
+
+    /// <summary>
+    /// A shot: the client sends its bullet id and aim (and the locked fish, if any); the server
+    /// adds the player and gun and sends it to the room.
+    /// </summary>
+    [Obfuscation(Feature = "renaming", Exclude = true)]
+    public class ShotModel
+    {
+        public int PlayerId { get; set; }
+        public int BulletId { get; set; }
+        public int GunId { get; set; }
+        public float X { get; set; }
+        public float Y { get; set; }
+        public int FishId { get; set; }
     }
 
     /// <summary>

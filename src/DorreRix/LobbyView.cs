@@ -64,6 +64,9 @@ namespace DorreRix
             Utils.FindChildByName<Button>(gameObject, "btnEvent").onClick.AddListener(() => Singleton<UIManager>.Instance.PopupView.ShowEvent());
             Utils.FindChildByName<Button>(gameObject, "btnSetting").onClick.AddListener(() => Singleton<UIManager>.Instance.PopupView.ShowSetting());
             Utils.FindChildByName<Button>(gameObject, "btnHelp").onClick.AddListener(() => Singleton<UIManager>.Instance.PopupView.ShowHelp());
+            Utils.FindChildByName<Button>(gameObject, "Rooms/btnRoom1").onClick.AddListener(() => JoinRoom(ROOM_TYPE.ROOM_TYPE_1));
+            Utils.FindChildByName<Button>(gameObject, "Rooms/btnRoom2").onClick.AddListener(() => JoinRoom(ROOM_TYPE.ROOM_TYPE_2));
+            Utils.FindChildByName<Button>(gameObject, "Rooms/btnRoom3").onClick.AddListener(() => Singleton<MiniGameManager>.Instance.ShowCommandPopup(MyLocalization.GetText("COMMING_SOON")));
 
             buttonMiniGame = Instantiate(PrefabControl.ButonMiniGame, transform);
             buttonMiniGame.name = PrefabControl.ButonMiniGame.name;
@@ -120,6 +123,22 @@ namespace DorreRix
                 controller.GetJackpotValue(GameConfig.Instance.gameData.UrlGameLogic.JackpotUrl);
                 yield return new WaitForSeconds(JACKPOT_REFRESH);
             }
+        }
+
+        /// <summary>
+        /// A room lets in a player who can pay for its cheapest bullet.
+        /// </summary>
+        private void JoinRoom(ROOM_TYPE roomType)
+        {
+            GunConfigModel[] guns = roomType == ROOM_TYPE.ROOM_TYPE_2 ? GameConfigServer.Instance.gunConfigModelRoom2 : GameConfigServer.Instance.gunConfigModelRoom1;
+            RoomConfig room = new RoomConfig { RoomId = (int)roomType, MinMoney = guns[0].BulletPrice };
+            if (MainPlayerInfo.Instance.InGameBalance < room.MinMoney)
+            {
+                Singleton<MiniGameManager>.Instance.ShowCommandPopup(string.Format(MyLocalization.GetText("NOT_ENOUGH_MONEY_ROOM"), Utils.formatMoney(room.MinMoney)));
+                return;
+            }
+            Singleton<UIManager>.Instance.PopupView.ShowLoading();
+            SendRequest.MST_Client_Join_Room(new Dictionary<byte, object> { { 1, room.RoomId } });
         }
 
         public void UpdateInfoView(string nickName, long balance)

@@ -24,6 +24,7 @@ namespace DorreRix
         private EventPopup eventPopup;
         private SettingPopup settingPopup;
         private HelpPopup helpPopup;
+        private ProfilePopup profilePopup;
 
         private void Awake()
         {
@@ -178,7 +179,7 @@ namespace DorreRix
 
         public void ShowProfilePopup(ActorProperties actor, ProfileFishModel[] profileFish)
         {
-            throw new NotImplementedException("issue 8");
+            Popup(ref profilePopup, PrefabControl.ProfilePopupPrefab).Show(actor, profileFish);
         }
 
         public void ShowJackpotMiniPoker(long prize, Vector3 position)

@@ -40,6 +40,7 @@ namespace StandIn.Server
             RegisterEvents();
             RegisterMiniPoker();
             RegisterMiniSlot();
+            RegisterRoom();
         }
 
         public void Start()
