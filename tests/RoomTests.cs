@@ -12,15 +12,15 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The room game. Fish come only when a test puts them in, and stay nearly still, unless a
+    /// Tests in a room. Fish come only when a test puts them in, and stay nearly still, unless a
     /// test says otherwise.
     /// </summary>
-    public class RoomTests : GameTest
+    public abstract class RoomTest : GameTest
     {
         protected const string Area = "Canvas/InGamePanel/PlayArea";
         protected const string Chat = "Canvas/InGamePanel/ChatInGame";
 
-        public RoomTests()
+        protected RoomTest()
         {
             lock (Server.Lock)
             {
@@ -98,6 +98,10 @@ namespace Tests
             return response;
         }
 
+    }
+
+    public class RoomTests : RoomTest
+    {
         [Fact]
         public void TwoClientsJoinOneRoomSeeEachOtherAndLeave()
         {
@@ -131,10 +135,12 @@ namespace Tests
         {
             Account account = EnterRoom(1);
             Room room = RoomOf(account);
+            double bombChance = Server.BombFishChance, jackpotChance = Server.JackpotFishChance;
             lock (Server.Lock)
             {
                 Server.MaxFish = 2;
                 Server.FishLiveTime = 20000;
+                Server.BombFishChance = Server.JackpotFishChance = 0;
             }
             WaitShown(Area + "/Fish", "Fish_");
             Fish swimmer;
@@ -142,6 +148,8 @@ namespace Tests
             {
                 swimmer = room.Fish[0];
                 Server.MaxFish = 0;
+                Server.BombFishChance = bombChance;
+                Server.JackpotFishChance = jackpotChance;
             }
             Transform fish = Player.FindPath(Area + "/Fish/Fish_" + swimmer.FishId).transform;
             Vector3 start = fish.localPosition;

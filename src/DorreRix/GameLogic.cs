@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using BaseNetWork;
@@ -23,6 +22,10 @@ namespace DorreRix
         public const float SHOT_INTERVAL = 0.3f;
         public const float FISH_RADIUS = 50f;
         /// <summary>
+        /// A bomb fish takes the fish this near it along.
+        /// </summary>
+        public const float BOMB_RADIUS = 300f;
+        /// <summary>
         /// The fish types the server clears one by one (ClearSpecialFish); a new wave
         /// (ClearAllNormalFish) leaves them.
         /// </summary>
@@ -39,6 +42,12 @@ namespace DorreRix
         private int lastBulletId;
         private float nextShotTime;
         private int targetFishId;
+        private readonly Dictionary<int, ItemModel> items = new Dictionary<int, ItemModel>();
+        private bool isSpeed;
+        private bool isTarget;
+        private int freeTurns;
+        private int spins;
+        private long[] spinRewards;
 
         public void CreateIngameNormal(ActorProperties mainProperties, ActorProperties[] actorProperties, long syncTime, RoomProperties roomProperties)
         {
@@ -133,6 +142,10 @@ namespace DorreRix
             {
                 fishes.Remove(fishId);
                 Object.Destroy(fish.gameObject);
+                if (fishId == targetFishId)
+                {
+                    targetFishId = 0;
+                }
             }
         }
 
@@ -171,20 +184,26 @@ namespace DorreRix
         /// </summary>
         private void ShowReward(Vector3 position, int ownerId, long reward)
         {
-            GameObject score = Object.Instantiate(PrefabControl.ScorePrefab, view.PlayArea);
-            score.name = "Score";
-            score.transform.localPosition = position;
+            GameObject score = Effect(PrefabControl.ScorePrefab, position, 1.5f);
             score.GetComponent<Text>().text = Utils.formatMoney(reward, true);
             score.transform.DOLocalMove(position + new Vector3(0, 60), 1f);
-            Object.Destroy(score, 1.5f);
-            GameObject coin = Object.Instantiate(PrefabControl.CoinPrefab, view.PlayArea);
-            coin.name = "Coin";
-            coin.transform.localPosition = position;
+            GameObject coin = Effect(PrefabControl.CoinPrefab, position, 1.2f);
             if (players.ContainsKey(ownerId))
             {
                 coin.transform.DOLocalMove(SeatPositions[players[ownerId].Seat], 1f);
             }
-            Object.Destroy(coin, 1.2f);
+        }
+
+        /// <summary>
+        /// An effect on the play area, named as its prefab, gone after the seconds given.
+        /// </summary>
+        private GameObject Effect(GameObject prefab, Vector3 position, float seconds)
+        {
+            GameObject effect = Object.Instantiate(prefab, view.PlayArea);
+            effect.name = prefab.name;
+            effect.transform.localPosition = position;
+            Object.Destroy(effect, seconds);
+            return effect;
         }
 
         /// <summary>
@@ -250,11 +269,24 @@ namespace DorreRix
         }
 
         /// <summary>
-        /// This player shoots at a point of the play area, at most once each SHOT_INTERVAL and
-        /// only while the balance pays for the gun.
+        /// This player shoots at a point of the play area, at most once each SHOT_INTERVAL (half
+        /// that with the speed item) and only while the balance pays for the gun. With the target
+        /// item a touch on a fish locks it, and the shots go after the locked fish.
         /// </summary>
         public void Shoot(Vector3 point)
         {
+            FishView touched = isTarget ? FishAt(point) : null;
+            if (touched != null && touched.data.FishId != targetFishId)
+            {
+                ClearFishTarget();
+                targetFishId = touched.data.FishId;
+                Object.Instantiate(PrefabControl.ItemLockFishPrefab, touched.transform).name = "ItemLockFish";
+            }
+            FishView target = GetFish(targetFishId);
+            if (target != null)
+            {
+                point = target.transform.localPosition;
+            }
             if (Time.time < nextShotTime)
             {
                 return;
@@ -264,13 +296,18 @@ namespace DorreRix
                 Singleton<MiniGameManager>.Instance.ShowCommandPopup(MyLocalization.GetText("NOT_ENOUGH_MONEY_SHOOT"));
                 return;
             }
-            nextShotTime = Time.time + SHOT_INTERVAL;
+            nextShotTime = Time.time + (isSpeed ? SHOT_INTERVAL / 2 : SHOT_INTERVAL);
             ShotModel shot = new ShotModel { BulletId = ++lastBulletId, X = point.x, Y = point.y, FishId = targetFishId };
             SendRequest.MST_Client_Shot_Ingame(new Dictionary<byte, object> { { 1, JsonConvert.SerializeObject(shot) } });
         }
 
         public void ClearFishTarget()
         {
+            FishView target = GetFish(targetFishId);
+            if (target != null)
+            {
+                Object.Destroy(target.transform.Find("ItemLockFish").gameObject);
+            }
             targetFishId = 0;
         }
 
@@ -307,7 +344,19 @@ namespace DorreRix
                 return;
             }
             Dictionary<byte, object> hit = new Dictionary<byte, object> { { 1, fish.data.FishId }, { 2, bullet.shot.BulletId } };
-            SendRequest.MST_Client_Fish_Collision(hit);
+            if (fish.data.FishType == BOMB_FISH)
+            {
+                hit[3] = fishes.Values.Where(f => f != fish && Vector3.Distance(f.transform.localPosition, fish.transform.localPosition) < BOMB_RADIUS).Select(f => f.data.FishId).ToArray();
+                SendRequest.MST_Client_Shooting_Bomb_Fish(hit);
+            }
+            else if (fish.data.FishType == JACKPOT_FISH)
+            {
+                SendRequest.MST_Client_Shooting_Jackpot(hit);
+            }
+            else
+            {
+                SendRequest.MST_Client_Fish_Collision(hit);
+            }
         }
 
         /// <summary>
@@ -341,6 +390,10 @@ namespace DorreRix
                 return;
             }
             players[playerId].GunId = newGunId;
+            if (playerId == mainPlayer.AccountId)
+            {
+                view.ShowJackpotRate(JackpotManager.Instance.JackpotTakeRatePerGun(newGunId));
+            }
             Utils.FindChildByName<Image>(seat, "Gun").sprite = PrefabControl.ImageBullet(newGunId);
             Utils.FindChildByName<Text>(seat, "Gun/textPrice").text = Utils.formatMoney(GunPrice(newGunId));
         }
@@ -395,18 +448,195 @@ namespace DorreRix
             }
         }
 
-        public void TakeJackpot(int fishId, long balance, int bulletId, long time, long pot) { throw new NotImplementedException("issue 9"); }
-        public void TakeBombFish(int[] fishIds, int[] data, int[] bulletIds, long time, int playerUsingId, long pot) { throw new NotImplementedException("issue 9"); }
-        public void UsingItem(int ownerId, int itemId) { throw new NotImplementedException("issue 9"); }
-        public void GetItemInfo(ItemModel itemModel) { throw new NotImplementedException("issue 9"); }
-        public void TakeItemInfo(ItemModel itemModel, int playerId) { throw new NotImplementedException("issue 9"); }
-        public void GetFreeTurn(int numberFree) { throw new NotImplementedException("issue 9"); }
-        public void UpdateNumberFreeTurn(int numberFree) { throw new NotImplementedException("issue 9"); }
-        public void PlayFreeTurn(long stage, long pot, int userId) { throw new NotImplementedException("issue 9"); }
-        public void UpdateMainBalance(long balance) { throw new NotImplementedException("issue 9"); }
-        public void GetItemSpin(int numberSpin) { throw new NotImplementedException("issue 9"); }
-        public void UpdateNumberSpin(int numberSpin) { throw new NotImplementedException("issue 9"); }
-        public void UpdateListReward(long[] listReward) { throw new NotImplementedException("issue 9"); }
-        public void UpdateSpinResult(long stage, long pot, int userId) { throw new NotImplementedException("issue 9"); }
+        /// <summary>
+        /// This player caught the jackpot fish and won pot; balance is the one after.
+        /// </summary>
+        public void TakeJackpot(int fishId, long balance, int bulletId, long time, long pot)
+        {
+            RemoveFish(fishId);
+            GameObject effect = Effect(PrefabControl.KillJackpotPrefab, Vector3.zero, 3f);
+            Utils.FindChildByName<Text>(effect, "textValue").text = Utils.formatMoney(pot);
+            AudioManager.Instance.PlayMegaWin();
+            UpdateBalane(mainPlayer.AccountId, balance);
+        }
+
+        /// <summary>
+        /// A bomb fish went off: the fish of fishIds die, each paying its data to playerUsingId,
+        /// pot in all.
+        /// </summary>
+        public void TakeBombFish(int[] fishIds, int[] data, int[] bulletIds, long time, int playerUsingId, long pot)
+        {
+            for (int i = 0; i < fishIds.Length; i++)
+            {
+                FishView fish = GetFish(fishIds[i]);
+                if (fish != null)
+                {
+                    bool bomb = fish.data.FishType == BOMB_FISH;
+                    Effect(bomb ? PrefabControl.BoomPrefab : PrefabControl.BoomNormalPrefab, fish.transform.localPosition, 1.5f);
+                    ShowReward(fish.transform.localPosition, playerUsingId, data[i]);
+                    RemoveFish(fishIds[i]);
+                }
+            }
+            AudioManager.Instance.PlayFishBoomSound();
+            ActorProperties player;
+            if (players.TryGetValue(playerUsingId, out player))
+            {
+                UpdateBalane(playerUsingId, player.Balance + pot);
+            }
+        }
+
+        /// <summary>
+        /// The item button: an item at hand is used; auto fire in use is turned on or off.
+        /// </summary>
+        public void ClickItem(ITEM_TYPE itemType)
+        {
+            ItemModel item;
+            if (!items.TryGetValue((int)itemType, out item))
+            {
+                return;
+            }
+            if (item.State == (int)STATE_ITEM.USED && itemType == ITEM_TYPE.AUTO)
+            {
+                SetAuto(!view.IsAutoShown());
+            }
+            else if (item.State == (int)STATE_ITEM.NONE && item.Number > 0)
+            {
+                SendRequest.MST_Client_Use_Item(new Dictionary<byte, object> { { 1, item.ItemId } });
+            }
+        }
+
+        private void SetAuto(bool isAuto)
+        {
+            TouchManager.Instance.ChangeAuto(isAuto);
+            if (isAuto)
+            {
+                view.ShowUIAuto();
+            }
+            else
+            {
+                view.HideUIAuto();
+            }
+        }
+
+        /// <summary>
+        /// A player used an item; this player's own starts working.
+        /// </summary>
+        public void UsingItem(int ownerId, int itemId)
+        {
+            if (ownerId != mainPlayer.AccountId)
+            {
+                return;
+            }
+            if (itemId == (int)ITEM_TYPE.AUTO)
+            {
+                SetAuto(true);
+            }
+            else if (itemId == (int)ITEM_TYPE.SPEED)
+            {
+                isSpeed = true;
+            }
+            else
+            {
+                isTarget = true;
+            }
+        }
+
+        /// <summary>
+        /// The server's word on one of this player's items; an item no longer in use stops.
+        /// </summary>
+        public void GetItemInfo(ItemModel itemModel)
+        {
+            items[itemModel.ItemId] = itemModel;
+            view.ShowItem(itemModel);
+            if (itemModel.State == (int)STATE_ITEM.USED)
+            {
+                return;
+            }
+            if (itemModel.ItemId == (int)ITEM_TYPE.AUTO)
+            {
+                SetAuto(false);
+            }
+            else if (itemModel.ItemId == (int)ITEM_TYPE.SPEED)
+            {
+                isSpeed = false;
+            }
+            else
+            {
+                isTarget = false;
+                ClearFishTarget();
+            }
+        }
+
+        /// <summary>
+        /// A player won an item by a catch.
+        /// </summary>
+        public void TakeItemInfo(ItemModel itemModel, int playerId)
+        {
+            if (playerId == mainPlayer.AccountId)
+            {
+                GetItemInfo(itemModel);
+            }
+        }
+
+        public void GetFreeTurn(int numberFree)
+        {
+            freeTurns = numberFree;
+            view.FreeTurn.GetFreeTurn(numberFree);
+        }
+
+        public void UpdateNumberFreeTurn(int numberFree)
+        {
+            freeTurns = numberFree;
+            view.FreeTurn.UpdateNumberFreeTurn(numberFree);
+        }
+
+        /// <summary>
+        /// A free turn played: stage is the gold it won and pot the balance after, which is shown
+        /// once the envelope is opened.
+        /// </summary>
+        public void PlayFreeTurn(long stage, long pot, int userId)
+        {
+            freeTurns--;
+            view.FreeTurn.PlayFreeTurn(this, stage, pot, freeTurns);
+        }
+
+        public void UpdateMainBalance(long balance)
+        {
+            UpdateBalane(mainPlayer.AccountId, balance);
+        }
+
+        public void GetItemSpin(int numberSpin)
+        {
+            UpdateNumberSpin(numberSpin);
+        }
+
+        public void UpdateNumberSpin(int numberSpin)
+        {
+            spins = numberSpin;
+            view.ShowSpins(numberSpin);
+        }
+
+        public void UpdateListReward(long[] listReward)
+        {
+            spinRewards = listReward;
+        }
+
+        /// <summary>
+        /// The lucky wheel, with the rewards it can give and the spins left.
+        /// </summary>
+        public void ShowLuckySpin()
+        {
+            Singleton<UIManager>.Instance.PopupView.LuckySpin.Show(spinRewards, spins);
+        }
+
+        /// <summary>
+        /// A spin played: stage is the gold it won and pot the balance after, shown when the wheel
+        /// stops.
+        /// </summary>
+        public void UpdateSpinResult(long stage, long pot, int userId)
+        {
+            UpdateNumberSpin(spins - 1);
+            Singleton<UIManager>.Instance.PopupView.LuckySpin.PlaySpin(stage, spins, () => UpdateMainBalance(pot));
+        }
     }
 }

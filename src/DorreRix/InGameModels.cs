@@ -47,11 +47,16 @@ namespace DorreRix
     }
 
     /// <summary>
-    /// A player's item.
+    /// A player's item: ItemId is an ITEM_TYPE, State a STATE_ITEM, and Time the seconds left of
+    /// that state (its use, then its cool-down).
     /// </summary>
     [Obfuscation(Feature = "renaming", Exclude = true)]
     public class ItemModel
     {
+        public int ItemId { get; set; }
+        public int Number { get; set; }
+        public int State { get; set; }
+        public int Time { get; set; }
     }
 
     /// <summary>

@@ -25,6 +25,7 @@ namespace DorreRix
         private SettingPopup settingPopup;
         private HelpPopup helpPopup;
         private ProfilePopup profilePopup;
+        private LuckySpin luckySpin;
 
         private void Awake()
         {
@@ -176,6 +177,8 @@ namespace DorreRix
         {
             throw new NotImplementedException("issue 5");
         }
+
+        public LuckySpin LuckySpin { get { return Popup(ref luckySpin, PrefabControl.LuckySpinPrefab); } }
 
         public void ShowProfilePopup(ActorProperties actor, ProfileFishModel[] profileFish)
         {

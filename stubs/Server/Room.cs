@@ -108,7 +108,7 @@ namespace StandIn.Server
         static string Actor(Seat seat)
         {
             Account account = seat.Session.Account;
-            return Json(new { account.AccountId, account.NickName, Balance = account.Balance, Seat = seat.Index, seat.GunId });
+            return Json(new { account.AccountId, account.NickName, account.Balance, Seat = seat.Index, seat.GunId });
         }
 
         public long BulletPrice(Seat seat)
@@ -121,6 +121,7 @@ namespace StandIn.Server
         {
             if (session.Account == null) return;
             InSeat(session, Leave);
+            DropGoneSeats();
             int roomType = RequestValue<int>(request, 1);
             Room room = Rooms.Find(r => r.RoomType == roomType && r.Seats.Count < 4);
             if (room == null)
@@ -135,6 +136,7 @@ namespace StandIn.Server
             session.RoomId = room.RoomId;
             Send(session, RESPONSE_CODE.MST_SERVER_PLAYER_JOIN_ROOM, (1, others), (2, Json(new { room.RoomId, room.RoomType })), (3, Now), (4, Actor(seat)));
             Send(session, RESPONSE_CODE.MST_SERVER_CREATE_FISH, (1, JsonList(room.Fish)));
+            SendExtras(session);
         }
 
         /// <summary>The leaver hears its account id (a long); the others hear who left.</summary>
@@ -148,24 +150,31 @@ namespace StandIn.Server
             if (room.Seats.Count == 0) Rooms.Remove(room);
         }
 
+        /// <summary>A player whose link dropped leaves the room.</summary>
+        void DropGoneSeats()
+        {
+            foreach (Seat gone in Rooms.SelectMany(r => r.Seats).Where(s => !Sessions.Contains(s.Session)).ToList()) Leave(gone);
+        }
+
         void RoomTick()
         {
             long now = Now;
+            DropGoneSeats();
             foreach (Room room in Rooms.ToList())
             {
-                // A player whose link dropped leaves the room.
-                foreach (Seat gone in room.Seats.Where(s => !Sessions.Contains(s.Session)).ToList()) Leave(gone);
+                foreach (Seat seat in room.Seats) TickItems(seat);
                 foreach (Fish fish in room.Fish.Where(f => now > f.CreateTime + f.LiveTime).ToList())
                 {
                     room.Fish.Remove(fish);
-                    if (IsSpecial(fish)) SendToRoom(room.RoomId, RESPONSE_CODE.MST_SERVER_SEND_CLEAR_SPECIAL_FISH, (1, fish.FishId));
+                    if (fish.FishType == JackpotFishType) SendToRoom(room.RoomId, RESPONSE_CODE.MST_SERVER_REMOVE_JACKPOT);
+                    else if (IsSpecial(fish)) SendToRoom(room.RoomId, RESPONSE_CODE.MST_SERVER_SEND_CLEAR_SPECIAL_FISH, (1, fish.FishId));
                 }
                 if (now >= room.NextWave) NewWave(room);
                 if (now >= room.NextSpawn)
                 {
                     room.NextSpawn = now + SpawnMilliseconds;
                     Fish[] made = Enumerable.Range(0, Math.Max(0, Math.Min(FishPerSpawn, MaxFish - room.Fish.Count)))
-                        .Select(i => AddFish(room, Random.Shared.Next(1, FishMultipliers.Length + 1))).ToArray();
+                        .Select(i => AddFish(room, NextFishType(room))).ToArray();
                     if (made.Length > 0) SendToRoom(room.RoomId, RESPONSE_CODE.MST_SERVER_CREATE_FISH, (1, JsonList(made)));
                 }
             }
@@ -177,13 +186,14 @@ namespace StandIn.Server
             return fish.FishType > FishMultipliers.Length;
         }
 
-        /// <summary>A fish swims from one side of the play area to the other.</summary>
+        /// <summary>A fish swims from one side of the play area to the other; the jackpot fish has its own id.</summary>
         Fish AddFish(Room room, int fishType)
         {
             float x = Random.Shared.Next(2) == 0 ? -700 : 700;
+            if (nextFishId == JackpotFishId) nextFishId++;
             Fish fish = new Fish
             {
-                FishId = nextFishId++, FishType = fishType, CreateTime = Now, LiveTime = FishLiveTime,
+                FishId = fishType == JackpotFishType ? JackpotFishId : nextFishId++, FishType = fishType, CreateTime = Now, LiveTime = FishLiveTime,
                 Path = new float[] { x, Random.Shared.Next(-250, 251), -x, Random.Shared.Next(-250, 251) },
             };
             room.Fish.Add(fish);
@@ -214,41 +224,54 @@ namespace StandIn.Server
             shot.PlayerId = session.Account.AccountId;
             shot.GunId = seat.GunId;
             seat.Bullets[shot.BulletId] = BulletPrice(seat);
+            AddToJackpot(seat.Room, BulletPrice(seat) * JackpotPercent / 100);
             long balance = AddBalance(session.Account, -BulletPrice(seat), "Fish shooting: bullet");
             SendToRoom(seat.Room.RoomId, RESPONSE_CODE.MST_SERVER_SHOOTING, (1, Json(shot)), (2, Now), (3, balance));
         }
 
-        /// <summary>Key 1 the fish id, key 2 the bullet id; each bullet counts once.</summary>
-        void FishCollision(Session session, Dictionary<byte, object> request)
+        /// <summary>
+        /// Key 1 the fish id, key 2 the bullet id: the fish the bullet killed, gone from the room, or
+        /// null. Each bullet counts once; a fish the room lacks is told NOT_FIND_FISH.
+        /// </summary>
+        Fish Hit(Session session, Dictionary<byte, object> request, out Seat seat, out long price)
         {
-            Seat seat = SeatOf(session);
-            long price;
-            if (seat == null || !seat.Bullets.Remove(RequestValue<int>(request, 2), out price)) return;
+            seat = SeatOf(session);
+            price = 0;
+            if (seat == null || !seat.Bullets.Remove(RequestValue<int>(request, 2), out price)) return null;
             int fishId = RequestValue<int>(request, 1);
             Fish fish = seat.Room.Fish.Find(f => f.FishId == fishId);
             if (fish == null)
             {
                 Send(session, RESPONSE_CODE.MST_SERVER_NOT_FIND_FISH, (1, fishId));
-                return;
+                return null;
             }
-            int multiplier = FishMultipliers[fish.FishType - 1];
-            if (Random.Shared.NextDouble() < CatchFactor / multiplier)
-            {
-                long balance = Catch(seat, fish, price * multiplier);
-                SendToRoom(seat.Room.RoomId, RESPONSE_CODE.MST_SERVER_FISH_DEATH, (1, fish.FishId.ToString()), (2, session.Account.AccountId), (3, Now), (4, price * multiplier), (5, balance));
-                if (multiplier >= BigFishMultiplier) SendRoomNotice(seat.Room, session.Account.NickName, 1, price * multiplier);
-            }
+            if (Random.Shared.NextDouble() >= CatchFactor / Multiplier(fish.FishType)) return null;
+            Caught(seat, fish);
+            return fish;
         }
 
-        /// <summary>The fish leaves the room and its reward is paid; returns the new balance.</summary>
-        long Catch(Seat seat, Fish fish, long reward)
+        /// <summary>A killed fish pays the bullet's price times its multiplier.</summary>
+        void FishCollision(Session session, Dictionary<byte, object> request)
+        {
+            Seat seat;
+            long price;
+            Fish fish = Hit(session, request, out seat, out price);
+            if (fish == null) return;
+            long reward = price * Multiplier(fish.FishType);
+            long balance = AddBalance(session.Account, reward, "Fish shooting: catch");
+            SendToRoom(seat.Room.RoomId, RESPONSE_CODE.MST_SERVER_FISH_DEATH, (1, fish.FishId.ToString()), (2, session.Account.AccountId), (3, Now), (4, reward), (5, balance));
+            if (Multiplier(fish.FishType) >= BigFishMultiplier) SendRoomNotice(seat.Room, session.Account.NickName, 1, reward);
+            Earn(seat);
+        }
+
+        /// <summary>The fish leaves the room and counts as caught.</summary>
+        void Caught(Seat seat, Fish fish)
         {
             seat.Room.Fish.Remove(fish);
-            Account account = seat.Session.Account;
-            if (!FishCaught.ContainsKey(account.AccountId)) FishCaught[account.AccountId] = new Dictionary<int, int>();
-            FishCaught[account.AccountId].TryGetValue(fish.FishType, out int caught);
-            FishCaught[account.AccountId][fish.FishType] = caught + 1;
-            return AddBalance(account, reward, "Fish shooting: catch");
+            int accountId = seat.Session.Account.AccountId;
+            if (!FishCaught.ContainsKey(accountId)) FishCaught[accountId] = new Dictionary<int, int>();
+            FishCaught[accountId].TryGetValue(fish.FishType, out int caught);
+            FishCaught[accountId][fish.FishType] = caught + 1;
         }
 
         /// <summary>The client's NotifyData; type is a NOTIFICATION_TYPE (1 big fish, 2 bomb, 3 jackpot, 4 admin, whose text goes in NickName).</summary>

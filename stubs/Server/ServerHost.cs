@@ -41,6 +41,7 @@ namespace StandIn.Server
             RegisterMiniPoker();
             RegisterMiniSlot();
             RegisterRoom();
+            RegisterRoomExtras();
         }
 
         public void Start()
