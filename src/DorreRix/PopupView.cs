@@ -28,6 +28,8 @@ namespace DorreRix
         private HelpPopupV2 helpPopupV2;
         private ProfileLobby profileLobby;
         private GameObject jackpotMiniGame;
+        private ProfilePopup profilePopup;
+        private LuckySpin luckySpin;
 
         private void Awake()
         {
@@ -215,9 +217,11 @@ namespace DorreRix
             Popup(ref profileLobby, PrefabControl.ProfileLobbyPrefab).Hide();
         }
 
+        public LuckySpin LuckySpin { get { return Popup(ref luckySpin, PrefabControl.LuckySpinPrefab); } }
+
         public void ShowProfilePopup(ActorProperties actor, ProfileFishModel[] profileFish)
         {
-            throw new NotImplementedException("issue 8");
+            Popup(ref profilePopup, PrefabControl.ProfilePopupPrefab).Show(actor, profileFish);
         }
 
         /// <summary>

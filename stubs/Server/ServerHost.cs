@@ -40,6 +40,8 @@ namespace StandIn.Server
             RegisterEvents();
             RegisterMiniPoker();
             RegisterMiniSlot();
+            RegisterRoom();
+            RegisterRoomExtras();
         }
 
         public void Start()
