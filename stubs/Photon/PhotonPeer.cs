@@ -43,34 +43,18 @@ namespace ExitGames.Client.Photon
             get
             {
                 object value;
-                return Parameters != null && Parameters.TryGetValue(parameterCode, out value) ? value : null;
+                return Parameters.TryGetValue(parameterCode, out value) ? value : null;
             }
             set
             {
-                if (Parameters == null) Parameters = new Dictionary<byte, object>();
                 Parameters[parameterCode] = value;
             }
         }
     }
 
+    /// <summary>Events are not sent by the server stand-in; the type is the listener's.</summary>
     public class EventData
     {
-        public byte Code;
-        public Dictionary<byte, object> Parameters = new Dictionary<byte, object>();
-
-        public object this[byte key]
-        {
-            get
-            {
-                object value;
-                return Parameters != null && Parameters.TryGetValue(key, out value) ? value : null;
-            }
-            set
-            {
-                if (Parameters == null) Parameters = new Dictionary<byte, object>();
-                Parameters[key] = value;
-            }
-        }
     }
 
     /// <summary>
@@ -97,17 +81,11 @@ namespace ExitGames.Client.Photon
             this.listener = listener;
         }
 
-        public PeerStateValue PeerState { get { return state; } }
-
         public bool Connect(string serverAddress, string applicationName)
         {
-            if (state != PeerStateValue.Disconnected)
-            {
-                return false;
-            }
             int colon = serverAddress.LastIndexOf(':');
             int port;
-            if (colon < 0 || !int.TryParse(serverAddress.Substring(colon + 1), out port))
+            if (state != PeerStateValue.Disconnected || colon < 0 || !int.TryParse(serverAddress.Substring(colon + 1), out port))
             {
                 return false;
             }
@@ -133,19 +111,20 @@ namespace ExitGames.Client.Photon
             catch (Exception e)
             {
                 current.Client.Close();
-                if (current.Closed) return;
-                state = PeerStateValue.Disconnected;
-                Enqueue(() => listener.DebugReturn(DebugLevel.ERROR, e.Message));
-                Enqueue(() => listener.OnStatusChanged(StatusCode.ExceptionOnConnect));
+                End(current, StatusCode.ExceptionOnConnect, e.Message);
                 return;
             }
-            if (current.Closed)
+            lock (pending)
             {
-                current.Client.Close();
-                return;
+                if (current.Closed)
+                {
+                    current.Client.Close();
+                    return;
+                }
+                state = PeerStateValue.Connected;
+                pending.Enqueue(() => listener.OnStatusChanged(StatusCode.Connect));
             }
-            state = PeerStateValue.Connected;
-            Enqueue(() => listener.OnStatusChanged(StatusCode.Connect));
+            string error = null;
             try
             {
                 byte[] frame;
@@ -158,14 +137,31 @@ namespace ExitGames.Client.Photon
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                error = e.Message;
             }
             current.Client.Close();
-            if (current.Closed) return;
-            current.Closed = true;
-            state = PeerStateValue.Disconnected;
-            Enqueue(() => listener.OnStatusChanged(StatusCode.DisconnectByServer));
+            End(current, StatusCode.DisconnectByServer, error);
+        }
+
+        /// <summary>The link ended on its own: the listener hears why, unless Disconnect ended it first.</summary>
+        void End(Link current, StatusCode status, string error)
+        {
+            lock (pending)
+            {
+                if (current.Closed)
+                {
+                    return;
+                }
+                current.Closed = true;
+                state = PeerStateValue.Disconnected;
+                if (error != null)
+                {
+                    pending.Enqueue(() => listener.DebugReturn(DebugLevel.ERROR, error));
+                }
+                pending.Enqueue(() => listener.OnStatusChanged(status));
+            }
         }
 
         void Enqueue(Action action)
@@ -178,18 +174,21 @@ namespace ExitGames.Client.Photon
 
         public void Disconnect()
         {
-            Link current = link;
-            if (state == PeerStateValue.Disconnected || current == null || current.Closed)
+            lock (pending)
             {
-                return;
+                Link current = link;
+                if (state == PeerStateValue.Disconnected || current == null || current.Closed)
+                {
+                    return;
+                }
+                current.Closed = true;
+                if (current.Client != null)
+                {
+                    current.Client.Close();
+                }
+                state = PeerStateValue.Disconnected;
+                pending.Enqueue(() => listener.OnStatusChanged(StatusCode.Disconnect));
             }
-            current.Closed = true;
-            if (current.Client != null)
-            {
-                current.Client.Close();
-            }
-            state = PeerStateValue.Disconnected;
-            Enqueue(() => listener.OnStatusChanged(StatusCode.Disconnect));
         }
 
         public void Service()
@@ -199,7 +198,10 @@ namespace ExitGames.Client.Photon
                 Action next;
                 lock (pending)
                 {
-                    if (pending.Count == 0) return;
+                    if (pending.Count == 0)
+                    {
+                        return;
+                    }
                     next = pending.Dequeue();
                 }
                 next();

@@ -129,15 +129,24 @@ namespace ExitGames.Client.Photon
                 case Enum v: w.Write(TInt); w.Write(Convert.ToInt32(v)); break;
                 case int[] v:
                     w.Write(TIntArray); w.Write(v.Length);
-                    foreach (int x in v) w.Write(x);
+                    foreach (int x in v)
+                    {
+                        w.Write(x);
+                    }
                     break;
                 case long[] v:
                     w.Write(TLongArray); w.Write(v.Length);
-                    foreach (long x in v) w.Write(x);
+                    foreach (long x in v)
+                    {
+                        w.Write(x);
+                    }
                     break;
                 case string[] v:
                     w.Write(TStringArray); w.Write(v.Length);
-                    foreach (string x in v) WriteValue(w, x);
+                    foreach (string x in v)
+                    {
+                        WriteValue(w, x);
+                    }
                     break;
                 case Dictionary<byte, object> v:
                     w.Write(TDictionary); w.Write(v.Count);
@@ -169,19 +178,28 @@ namespace ExitGames.Client.Photon
                 case TIntArray:
                 {
                     int[] a = new int[r.ReadInt32()];
-                    for (int i = 0; i < a.Length; i++) a[i] = r.ReadInt32();
+                    for (int i = 0; i < a.Length; i++)
+                    {
+                        a[i] = r.ReadInt32();
+                    }
                     return a;
                 }
                 case TLongArray:
                 {
                     long[] a = new long[r.ReadInt32()];
-                    for (int i = 0; i < a.Length; i++) a[i] = r.ReadInt64();
+                    for (int i = 0; i < a.Length; i++)
+                    {
+                        a[i] = r.ReadInt64();
+                    }
                     return a;
                 }
                 case TStringArray:
                 {
                     string[] a = new string[r.ReadInt32()];
-                    for (int i = 0; i < a.Length; i++) a[i] = (string)ReadValue(r);
+                    for (int i = 0; i < a.Length; i++)
+                    {
+                        a[i] = (string)ReadValue(r);
+                    }
                     return a;
                 }
                 case TDictionary:

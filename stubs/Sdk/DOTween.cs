@@ -1,21 +1,18 @@
 // Stand-in for DOTween (DG.Tweening): tweens and sequences that advance with the engine's frame
-// time, linearly whatever the ease; delays and callbacks run in order.
+// time, linearly whatever the ease; delays run in order.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace DG.Tweening
 {
-    public delegate void TweenCallback();
-
     public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InBack, OutBack, InOutBack, OutBounce }
 
     public abstract class Tween
     {
         internal float delay;
         internal float elapsed;
-        internal bool killed, completed;
-        internal TweenCallback onComplete;
+        internal bool completed;
 
         internal abstract float Duration { get; }
 
@@ -32,24 +29,10 @@ namespace DG.Tweening
             if (t - delay >= Duration)
             {
                 completed = true;
-                onComplete?.Invoke();
             }
         }
 
         internal abstract void Apply(float t);
-
-        public void Kill(bool complete = false)
-        {
-            if (complete && !completed)
-            {
-                Goto(Span);
-            }
-            killed = true;
-        }
-
-        public bool IsActive() { return !killed && !completed; }
-
-        public void Play() { }
     }
 
     public class Tweener : Tween
@@ -80,18 +63,11 @@ namespace DG.Tweening
             }
             setter(Vector3.Lerp(start, end, duration <= 0 ? 1 : t / duration));
         }
-
-        public Tweener From(Vector3 from)
-        {
-            setter(from);
-            return this;
-        }
     }
 
     public sealed class Sequence : Tween
     {
         readonly List<KeyValuePair<float, Tween>> parts = new List<KeyValuePair<float, Tween>>();
-        readonly List<KeyValuePair<float, TweenCallback>> callbacks = new List<KeyValuePair<float, TweenCallback>>();
         float length;
 
         internal override float Duration { get { return length; } }
@@ -103,26 +79,11 @@ namespace DG.Tweening
             length = Math.Max(length, at + t.Span);
         }
 
-        internal void AddInterval(float interval) { length += interval; }
-
-        internal void AddCallback(TweenCallback callback) { callbacks.Add(new KeyValuePair<float, TweenCallback>(length, callback)); }
-
         internal override void Apply(float t)
         {
             foreach (KeyValuePair<float, Tween> part in parts)
             {
-                if (!part.Value.killed)
-                {
-                    part.Value.Goto(t - part.Key);
-                }
-            }
-            foreach (KeyValuePair<float, TweenCallback> callback in callbacks.ToArray())
-            {
-                if (t >= callback.Key)
-                {
-                    callbacks.Remove(callback);
-                    callback.Value();
-                }
+                part.Value.Goto(t - part.Key);
             }
         }
     }
@@ -133,17 +94,6 @@ namespace DG.Tweening
         static Updater updater;
 
         public static Sequence Sequence() { return Add(new Sequence()); }
-
-        public static int KillAll(bool complete = false)
-        {
-            int n = running.Count;
-            foreach (Tween t in running.ToArray())
-            {
-                t.Kill(complete);
-            }
-            running.Clear();
-            return n;
-        }
 
         internal static T Add<T>(T tween) where T : Tween
         {
@@ -171,12 +121,9 @@ namespace DG.Tweening
             {
                 foreach (Tween t in running.ToArray())
                 {
-                    if (!t.killed)
-                    {
-                        t.elapsed += Time.deltaTime;
-                        t.Goto(t.elapsed);
-                    }
-                    if (t.killed || t.completed)
+                    t.elapsed += Time.deltaTime;
+                    t.Goto(t.elapsed);
+                    if (t.completed)
                     {
                         running.Remove(t);
                     }
@@ -202,11 +149,6 @@ namespace DG.Tweening
             return DOTween.To(() => target.localScale, v => target.localScale = v, endValue, duration);
         }
 
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration)
-        {
-            return DOTween.To(() => target.eulerAngles, v => target.eulerAngles = v, endValue, duration);
-        }
-
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration)
         {
             return DOTween.To(() => target.localEulerAngles, v => target.localEulerAngles = v, endValue, duration);
@@ -221,24 +163,6 @@ namespace DG.Tweening
             return s;
         }
 
-        public static Sequence Join(this Sequence s, Tween t)
-        {
-            s.Add(0, t);
-            return s;
-        }
-
-        public static Sequence AppendInterval(this Sequence s, float interval)
-        {
-            s.AddInterval(interval);
-            return s;
-        }
-
-        public static Sequence AppendCallback(this Sequence s, TweenCallback callback)
-        {
-            s.AddCallback(callback);
-            return s;
-        }
-
         public static T SetDelay<T>(this T t, float delay) where T : Tween
         {
             t.delay = delay;
@@ -246,11 +170,5 @@ namespace DG.Tweening
         }
 
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { return t; }
-
-        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
-        {
-            t.onComplete = action;
-            return t;
-        }
     }
 }

@@ -39,7 +39,6 @@ namespace Facebook.Unity
     public sealed class FB
     {
         public static bool IsInitialized { get; private set; }
-        public static bool IsLoggedIn { get; private set; }
 
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
         {
@@ -52,12 +51,11 @@ namespace Facebook.Unity
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
         {
             string token = Environment.GetEnvironmentVariable("FACEBOOK_ACCESS_TOKEN");
-            IsLoggedIn = !string.IsNullOrEmpty(token);
-            LoginResult result = IsLoggedIn ? new LoginResult { AccessToken = new AccessToken(token) } : new LoginResult { Cancelled = true };
+            LoginResult result = !string.IsNullOrEmpty(token) ? new LoginResult { AccessToken = new AccessToken(token) } : new LoginResult { Cancelled = true };
             callback?.Invoke(result);
         }
 
-        public static void LogOut() { IsLoggedIn = false; }
+        public static void LogOut() { }
 
         public sealed class Mobile
         {

@@ -19,14 +19,5 @@ namespace Firebase.Messaging
             }
             return Task.CompletedTask;
         }
-
-        public static Task UnsubscribeAsync(string topic)
-        {
-            lock (topics)
-            {
-                topics.Remove(topic);
-            }
-            return Task.CompletedTask;
-        }
     }
 }

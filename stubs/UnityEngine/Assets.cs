@@ -12,39 +12,27 @@ namespace UnityEngine
     {
         readonly string content;
 
-        public TextAsset() : this(string.Empty) { }
-
         public TextAsset(string text) { content = text; }
 
         public string text { get { return content; } }
-
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(content); } }
 
         public override string ToString() { return content; }
     }
 
     public class Texture : Object
     {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
     }
 
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, DXT1 = 10, DXT5 = 12 }
+    public enum TextureFormat { RGBA32 = 4, DXT1 = 10 }
 
+    /// <summary>Keeps the image bytes it is given; nothing is decoded or drawn.</summary>
     public sealed class Texture2D : Texture
     {
         internal byte[] data;
 
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
-
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
-            this.width = width;
-            this.height = height;
-            format = textureFormat;
         }
-
-        public TextureFormat format { get; private set; }
 
         public bool LoadImage(byte[] bytes)
         {
@@ -56,20 +44,10 @@ namespace UnityEngine
     public sealed class Sprite : Object
     {
         public Sprite() { }
-
-        public Texture2D texture { get; internal set; }
-
-        public Rect rect { get; internal set; }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            return new Sprite { texture = texture, rect = rect, name = texture != null ? texture.name : string.Empty };
-        }
     }
 
     public sealed class AudioClip : Object
     {
-        public float length { get; internal set; }
     }
 
     public static class Resources
@@ -87,9 +65,6 @@ namespace UnityEngine
 
         public static Object[] LoadAll(string path) { return AssetStore.LoadAll(Path.Combine(AssetStore.Root, "Resources", path)); }
 
-        public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path).OfType<T>().ToArray(); }
-
-        public static void UnloadUnusedAssets() { }
     }
 
     /// <summary>A bundle here is a folder: an asset's name is its path under that folder.</summary>
@@ -102,17 +77,13 @@ namespace UnityEngine
             return Directory.Exists(path) ? new AssetBundle { folder = path, name = Path.GetFileName(path) } : null;
         }
 
-        public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
-
-        public Object LoadAsset(string name, Type type)
+        public T LoadAsset<T>(string name) where T : Object
         {
             string file = Path.Combine(folder, name);
-            return AssetStore.Load(file, File.Exists(file) ? file : null, type);
+            return (T)AssetStore.Load(file, File.Exists(file) ? file : null, typeof(T));
         }
 
         public Object[] LoadAssetWithSubAssets(string name) { return AssetStore.LoadAll(Path.Combine(folder, name)); }
-
-        public void Unload(bool unloadAllLoadedObjects) { }
     }
 
     internal static class AssetStore
@@ -136,11 +107,11 @@ namespace UnityEngine
             }
             else if (type == typeof(Sprite))
             {
-                asset = new Sprite { texture = new Texture2D(1, 1) { name = name } };
+                asset = new Sprite();
             }
             else if (type == typeof(Texture2D) || type == typeof(Texture))
             {
-                asset = new Texture2D(1, 1);
+                asset = new Texture2D(1, 1, TextureFormat.RGBA32, false);
             }
             else if (type == typeof(AudioClip))
             {

@@ -19,8 +19,6 @@ namespace UnityEngine
 
         public override string name { get { return owner.name; } set { owner.name = value; } }
 
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
-
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
 
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
@@ -29,19 +27,6 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 
-        public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
-
-        public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
-
-        public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
-
-        public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-
-        public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
     }
 
     public class Behaviour : Component
@@ -80,10 +65,12 @@ namespace UnityEngine
         internal bool awoken, started, enableCalled;
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
-        public bool useGUILayout { get; set; }
-
         internal void Activated()
         {
+            if (destroyed || !gameObject.Live)
+            {
+                return;
+            }
             if (!awoken)
             {
                 awoken = true;
@@ -142,56 +129,14 @@ namespace UnityEngine
             return c;
         }
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine((IEnumerator)GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).Invoke(this, null));
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.done = true;
-                coroutines.Remove(routine);
-            }
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in coroutines.Where(c => c.Runs(routine)).ToList())
-            {
-                StopCoroutine(c);
-            }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in coroutines.ToList())
             {
-                StopCoroutine(c);
+                c.done = true;
             }
+            coroutines.Clear();
         }
-
-        public void Invoke(string methodName, float time)
-        {
-            StartCoroutine(InvokeLater(methodName, time));
-        }
-
-        IEnumerator InvokeLater(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            Player.Call(this, methodName);
-        }
-
-        public void CancelInvoke()
-        {
-            foreach (Coroutine c in coroutines.Where(c => c.Runs(null)).ToList())
-            {
-                StopCoroutine(c);
-            }
-        }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }
@@ -216,24 +161,6 @@ namespace UnityEngine
         public void Reset() { }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-
-        public override bool keepWaiting { get { return predicate(); } }
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         readonly MonoBehaviour owner;
@@ -241,16 +168,12 @@ namespace UnityEngine
         internal bool done;
         object waitFor;
         float resumeAt;
+        int yieldFrame;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
             stack.Push(routine);
-        }
-
-        internal bool Runs(IEnumerator routine)
-        {
-            return stack.Count > 0 && (routine == null ? stack.Last().GetType().Name.Contains("InvokeLater") : stack.Last() == routine);
         }
 
         internal bool Ready(bool endOfFrame)
@@ -266,11 +189,11 @@ namespace UnityEngine
                 case WaitForSeconds _:
                     return !endOfFrame && Time.time >= resumeAt - 0.0001f;
                 case Coroutine other:
-                    return !endOfFrame && other.done;
+                    return !endOfFrame && Time.frameCount > yieldFrame && other.done;
                 case CustomYieldInstruction custom:
-                    return !endOfFrame && !custom.keepWaiting;
+                    return !endOfFrame && Time.frameCount > yieldFrame && !custom.keepWaiting;
                 default:
-                    return !endOfFrame;
+                    return !endOfFrame && Time.frameCount > yieldFrame;
             }
         }
 
@@ -307,6 +230,7 @@ namespace UnityEngine
                     continue;
                 }
                 waitFor = current;
+                yieldFrame = Time.frameCount;
                 if (current is WaitForSeconds w)
                 {
                     resumeAt = Time.time + w.seconds;

@@ -16,21 +16,13 @@ namespace UnityEngine.EventSystems
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
-
-        public GameObject selectedObject { get { return EventSystem.current?.currentSelectedGameObject; } }
     }
-
-    public enum PointerButton { Left, Right, Middle }
 
     public class PointerEventData : BaseEventData
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
         public Vector2 position { get; set; }
-        public PointerButton button { get; set; }
-        public GameObject pointerPress { get; set; }
-        public GameObject pointerEnter { get; set; }
-        public int clickCount { get; set; } = 1;
     }
 
     public abstract class UIBehaviour : MonoBehaviour
@@ -71,7 +63,7 @@ namespace UnityEngine.EventSystems
             {
                 foreach (IDeselectHandler h in this.selected.GetComponents<IDeselectHandler>())
                 {
-                    h.OnDeselect(data);
+                    Player.Handle(() => h.OnDeselect(data));
                 }
             }
             this.selected = selected;
@@ -79,13 +71,11 @@ namespace UnityEngine.EventSystems
             {
                 foreach (ISelectHandler h in selected.GetComponents<ISelectHandler>())
                 {
-                    h.OnSelect(data);
+                    Player.Handle(() => h.OnSelect(data));
                 }
             }
             alreadySelecting = false;
         }
-
-        public bool IsPointerOverGameObject() { return false; }
 
         /// <summary>The object itself or its nearest ancestor that has a handler of type T.</summary>
         public static GameObject GetEventHandler<T>(GameObject target) where T : IEventSystemHandler

@@ -7,15 +7,12 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public sealed class GameObject : Object
     {
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal readonly List<Component> components = new List<Component>();
         internal readonly Transform transformComponent;
         internal bool activeSelf_ = true;
-        internal bool dontDestroy;
         internal bool isAsset;
         /// <summary>A placeholder stands in for missing prefab content: it grows children and components on demand.</summary>
         internal bool isPlaceholder;
@@ -23,14 +20,6 @@ namespace UnityEngine
         public GameObject() : this("New Game Object") { }
 
         public GameObject(string name) : this(name, false) { }
-
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
-        }
 
         internal GameObject(string name, bool asset)
         {
@@ -55,10 +44,6 @@ namespace UnityEngine
         {
             get { return activeSelf_ && (transformComponent.parent == null || transformComponent.parent.gameObject.activeInHierarchy); }
         }
-
-        public string tag { get; set; } = "Untagged";
-
-        public int layer { get; set; }
 
         internal bool InScene { get { return !transformComponent.root.gameObject.isAsset && !destroyed; } }
 
@@ -166,26 +151,6 @@ namespace UnityEngine
             return isPlaceholder ? GetComponent<T>() : default(T);
         }
 
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            return Tree().Where(go => includeInactive || go.activeInHierarchy).SelectMany(go => go.components.OfType<T>()).ToArray();
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transformComponent; t != null; t = t.parent)
-            {
-                T found = t.gameObject.components.OfType<T>().FirstOrDefault();
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return default(T);
-        }
-
         public static GameObject Find(string name)
         {
             foreach (GameObject root in roots.ToArray())
@@ -199,29 +164,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            bool received = false;
-            foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToArray())
-            {
-                MethodInfo m = b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .FirstOrDefault(mi => mi.Name == methodName && mi.GetParameters().Length <= 1);
-                if (m != null)
-                {
-                    received = true;
-                    Player.Invoke(b, m, m.GetParameters().Length == 0 ? null : new[] { value });
-                }
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            }
         }
 
         internal void RemoveComponent(Component c)
@@ -252,7 +194,7 @@ namespace UnityEngine
                     b.Destroyed();
                 }
             }
-            transformComponent.SetParent(null);
+            transformComponent.Reparent(null);
             roots.Remove(this);
             foreach (GameObject go in Tree().ToList())
             {
@@ -294,7 +236,6 @@ namespace UnityEngine
             copy.isAsset = isRoot;
             copy.activeSelf_ = activeSelf_;
             copy.isPlaceholder = isPlaceholder;
-            copy.tag = tag;
             copy.transformComponent.CopyPlacement(transformComponent);
             map[this] = copy;
             map[transformComponent] = copy.transformComponent;

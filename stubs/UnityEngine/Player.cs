@@ -98,6 +98,19 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>A script's exception is logged and the player goes on, as the engine does.</summary>
+        internal static void Handle(Action call)
+        {
+            try
+            {
+                call();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+        }
+
         internal static void Invoke(object target, MethodInfo m, object[] args)
         {
             try
@@ -124,7 +137,7 @@ namespace UnityEngine
             return found;
         }
 
-        /// <summary>One frame: Start, Update, coroutines, LateUpdate, end-of-frame coroutines, then what was destroyed.</summary>
+        /// <summary>One frame: Start, Update, coroutines, end-of-frame coroutines, then what was destroyed.</summary>
         public static void Frame()
         {
             TimeSpan due = wallStart + TimeSpan.FromSeconds((Time.frameCount + 1) * (double)FrameTime);
@@ -154,13 +167,6 @@ namespace UnityEngine
                 }
             }
             RunCoroutines(false);
-            foreach (MonoBehaviour b in live)
-            {
-                if (b.isActiveAndEnabled)
-                {
-                    Call(b, "LateUpdate");
-                }
-            }
             RunCoroutines(true);
             foreach (KeyValuePair<Object, float> pending in pendingDestroy.ToList())
             {
@@ -272,7 +278,7 @@ namespace UnityEngine
                         Application.Quit();
                         return string.Empty;
                     case "mouseup":
-                        Input.mouseUp[0] = true;
+                        Input.mouseUp = true;
                         break;
                     case "key":
                         Input.keysDown.Add((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
@@ -389,8 +395,7 @@ namespace UnityEngine
         static PointerEventData Pointer(GameObject target)
         {
             Vector3 at = target.transform.position;
-            Input.mousePosition = at;
-            return new PointerEventData(EventSystem.current) { position = at, pointerEnter = target };
+            return new PointerEventData(EventSystem.current) { position = at };
         }
 
         static void Click(GameObject target)
@@ -406,7 +411,6 @@ namespace UnityEngine
             {
                 EventSystem.current.SetSelectedGameObject(EventSystem.GetEventHandler<ISelectHandler>(target));
             }
-            data.pointerPress = click ?? down;
             Execute<IPointerDownHandler>(down, h => h.OnPointerDown(data));
             Execute<IPointerUpHandler>(down, h => h.OnPointerUp(data));
             Execute<IPointerClickHandler>(click, h => h.OnPointerClick(data));
@@ -420,7 +424,7 @@ namespace UnityEngine
                 {
                     if (!(handler is Behaviour b) || b.isActiveAndEnabled)
                     {
-                        action(handler);
+                        Handle(() => action(handler));
                     }
                 }
             }
@@ -454,7 +458,7 @@ namespace UnityEngine
             }
             field.Select();
             field.text = text;
-            if (TouchScreenKeyboard.current != null && TouchScreenKeyboard.current.active)
+            if (TouchScreenKeyboard.current != null)
             {
                 TouchScreenKeyboard.current.text = text;
             }
@@ -463,20 +467,8 @@ namespace UnityEngine
 
         static void Set(GameObject target, float value)
         {
-            Scrollbar bar = target.components.OfType<Scrollbar>().FirstOrDefault();
-            Slider slider = target.components.OfType<Slider>().FirstOrDefault();
-            if (bar != null)
-            {
-                bar.value = value;
-            }
-            else if (slider != null)
-            {
-                slider.value = value;
-            }
-            else
-            {
-                throw new CommandException("nothing to set: " + target.name);
-            }
+            Scrollbar bar = target.components.OfType<Scrollbar>().FirstOrDefault() ?? throw new CommandException("nothing to set: " + target.name);
+            bar.value = value;
         }
 
         static void Send(GameObject target, string call)
@@ -556,9 +548,6 @@ namespace UnityEngine
                         sb.Append(" [toggle ").Append(t.isOn ? "on" : "off").Append(t.interactable ? "" : " disabled").Append(']');
                         break;
                     case Scrollbar s:
-                        sb.Append(" [value ").Append(s.value.ToString(CultureInfo.InvariantCulture)).Append(']');
-                        break;
-                    case Slider s:
                         sb.Append(" [value ").Append(s.value.ToString(CultureInfo.InvariantCulture)).Append(']');
                         break;
                     case Button btn:

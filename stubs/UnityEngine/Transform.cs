@@ -84,8 +84,6 @@ namespace UnityEngine
             return current;
         }
 
-        public int GetSiblingIndex() { return parentTransform == null ? GameObject.roots.IndexOf(gameObject) : parentTransform.children.IndexOf(this); }
-
         public void SetSiblingIndex(int index)
         {
             if (parentTransform == null)
@@ -101,18 +99,6 @@ namespace UnityEngine
 
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.parentTransform)
-            {
-                if (t == p)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
         public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
 
         public Vector3 localScale { get { return localScl; } set { localScl = value; } }
@@ -121,28 +107,14 @@ namespace UnityEngine
 
         public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 
-        public Vector3 lossyScale { get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); } }
+        Vector3 lossyScale { get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); } }
 
-        /// <summary>World placement composes parents' offsets and scales; rotation is kept but not applied.</summary>
+        /// <summary>World placement composes parents' offsets and scales; rotation is not applied.</summary>
         public Vector3 position
         {
             get { return parentTransform == null ? localPos : parentTransform.position + Vector3.Scale(parentTransform.lossyScale, localPos); }
             set { localPos = parentTransform == null ? value : Vector3.Scale(value - parentTransform.position, Inverse(parentTransform.lossyScale)); }
         }
-
-        public Quaternion rotation { get { return localRot; } set { localRot = value; } }
-
-        public Vector3 eulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
-
-        public Vector3 up { get { return localRot * Vector3.up; } }
-
-        public Vector3 right { get { return localRot * Vector3.right; } }
-
-        public void Translate(Vector3 translation) { localPos += translation; }
-
-        public void Rotate(Vector3 eulers) { localRot = Quaternion.Euler(localRot.eulerAngles + eulers); }
-
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
         static Vector3 Inverse(Vector3 s)
         {
@@ -161,25 +133,12 @@ namespace UnityEngine
     {
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
 
-        public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
-
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-
-        public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
-
         internal override void CopyPlacement(Transform source)
         {
             base.CopyPlacement(source);
             if (source is RectTransform r)
             {
                 sizeDelta = r.sizeDelta;
-                pivot = r.pivot;
-                anchorMin = r.anchorMin;
-                anchorMax = r.anchorMax;
             }
         }
     }
