@@ -77,7 +77,12 @@ namespace Tests
         [Fact]
         public void JackpotValuesAreReadAgainFromTheWebApi()
         {
-            LoginToLobby(NewAccount());
+            Account account = NewAccount();
+            LoginToLobby(account);
+            Run("click Canvas/LobbyPanel/Rooms/btnRoom1");
+            WaitShown("Canvas/InGamePanel/PlayArea/Seats", account.NickName);
+            Run("click Canvas/InGamePanel/btnLeave");
+            WaitShown("Canvas", "LobbyPanel");
             long before = Server.JackpotRoom1;
             lock (Server.Lock)
             {

@@ -176,10 +176,16 @@ namespace Tests
             Assert.DoesNotContain("MailPopup", shown);
             Assert.DoesNotContain("CommandPopup", shown);
 
-            // Leaving a room: the lobby hidden behind it comes back.
-            UIManager.Instance.LobbyView.gameObject.SetActive(false);
+            // Leaving a room as its Leave button does: the seat is given up and the lobby comes back.
+            Run("click Canvas/LobbyPanel/Rooms/btnRoom1");
+            WaitShown("Canvas/InGamePanel/PlayArea/Seats", account.NickName);
             message(ServerHost.ConfirmOutGame);
-            Assert.Contains("LobbyPanel", Show("Canvas"));
+            WaitShown("Canvas", "LobbyPanel");
+            Assert.DoesNotContain("InGamePanel", Show("Canvas"));
+            lock (Server.Lock)
+            {
+                Assert.DoesNotContain(Server.Rooms.SelectMany(r => r.Seats), seat => seat.Session.Account == account);
+            }
         }
 
         [Fact]

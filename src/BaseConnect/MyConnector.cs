@@ -90,7 +90,7 @@ namespace BaseConnect
             HttpRequestMessage request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, url);
             if (form != null)
             {
-                request.Content = new FormUrlEncodedContent(form.Select(f => new KeyValuePair<string, string>(f.Key, f.Value ?? string.Empty)));
+                request.Content = new FormUrlEncodedContent(form);
             }
             if (!string.IsNullOrEmpty(Cookies))
             {

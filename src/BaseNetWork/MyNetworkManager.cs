@@ -78,6 +78,7 @@ namespace BaseNetWork
         public void HandleDisconnect()
         {
             leaving = true;
+            connected = false;
             peer.Disconnect();
         }
 

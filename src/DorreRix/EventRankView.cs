@@ -163,6 +163,7 @@ namespace DorreRix {
             values = new string[0];
             MyConnector.instance.GetDataNoParam(link, response => {
                 if (response.errorCode != 0) {
+                    Singleton<MiniGameManager>.Instance.ShowCommandPopup(MyLocalization.GetText("FP_NOT_LOAD_INFO"), null);
                     return;
                 }
                 ResponseModel<EventRankTable> table = JsonConvert.DeserializeObject<ResponseModel<EventRankTable>>(Utils.DecryptionData(response.data));
@@ -248,14 +249,6 @@ namespace DorreRix {
     }
 
 
-
-    /// <summary>
-    /// A ranking's table as its link answers it.
-    /// </summary>
-    public class EventRankTable {
-        public string[] Keys { get; set; }
-        public string[] Values { get; set; }
-    }
 
     /// <summary>
     /// One table row whose text cells are found by child name.

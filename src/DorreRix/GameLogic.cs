@@ -79,7 +79,6 @@ namespace DorreRix
         public void LeaveRoom(long actorKey)
         {
             HandleClearInGame();
-            Singleton<BackgroundManager>.Instance.Init(UI_SCREEN_CODE.LOBBY);
             ScreenManager.Instance.LoadScreenLobby();
         }
 
@@ -141,7 +140,10 @@ namespace DorreRix
             if (fishes.TryGetValue(fishId, out fish))
             {
                 fishes.Remove(fishId);
-                Object.Destroy(fish.gameObject);
+                if (fish != null)
+                {
+                    Object.Destroy(fish.gameObject);
+                }
                 if (fishId == targetFishId)
                 {
                     targetFishId = 0;
@@ -432,8 +434,7 @@ namespace DorreRix
         }
 
         /// <summary>
-        /// Server notices go into the room's chat. A bomb catch is told as a big catch; an admin
-        /// notice carries its text in NickName.
+        /// Server notices go into the room's chat; an admin notice carries its text in NickName.
         /// </summary>
         public void NotifyInGame(NotifyData notify)
         {
@@ -444,7 +445,7 @@ namespace DorreRix
             }
             else
             {
-                view.ChatInGame.ShowMessengerNotify(notify.NickName, notify.Reward, type == NOTIFICATION_TYPE.BOOM_FISH ? NOTIFICATION_TYPE.BIG_FISH : type);
+                view.ChatInGame.ShowMessengerNotify(notify.NickName, notify.Reward, type);
             }
         }
 

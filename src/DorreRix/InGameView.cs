@@ -91,7 +91,7 @@ namespace DorreRix
 
         public void ShowNotifyCash(string userName, long cash, NSP_TYPE type)
         {
-            textNotifyCash.text = string.Format(MyLocalization.GetText("NOTIFY_CASH_OUT"), Utils.formatUsername(userName, 12), Utils.formatMoney(cash), type);
+            textNotifyCash.text = Utils.formatNotifyCash(userName, cash, type);
         }
 
         /// <summary>

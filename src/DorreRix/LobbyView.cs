@@ -30,6 +30,7 @@ namespace DorreRix
         private const float JACKPOT_REFRESH = 10f;
 
         private LobbyController controller;
+        private bool configLoaded;
         private ChatLobby chatLobby;
         private Text textName;
         private Text textBalance;
@@ -144,11 +145,17 @@ namespace DorreRix
         }
 
         /// <summary>
-        /// Back from a room: the balance may have changed there.
+        /// Back from a room: the balance may have changed there, and hiding the lobby stopped the
+        /// jackpot refresh.
         /// </summary>
         private void OnEnable()
         {
             UpdateInfoView(MainPlayerInfo.Instance.NickName, (long)MainPlayerInfo.Instance.InGameBalance);
+            CheckCastOut();
+            if (configLoaded)
+            {
+                StartCoroutine(RefreshJackpot());
+            }
         }
 
         private void GameConfigLoaded(string error)
@@ -159,6 +166,7 @@ namespace DorreRix
                 Singleton<MiniGameManager>.Instance.ShowCommandPopup(MyLocalization.GetText(error), ScreenManager.Instance.LoadScreenLobby);
                 return;
             }
+            configLoaded = true;
             StartCoroutine(RefreshJackpot());
             MyNetworkManager.Inst.SetConnectCallback(SendLogin);
             MyNetworkManager.Inst.HandleConnect();
@@ -278,7 +286,7 @@ namespace DorreRix
 
         public void ShowNotifyCash(string userName, long cash, NSP_TYPE type)
         {
-            textNotifyCash.text = string.Format(MyLocalization.GetText("NOTIFY_CASH_OUT"), Utils.formatUsername(userName, 12), Utils.formatMoney(cash), type);
+            textNotifyCash.text = Utils.formatNotifyCash(userName, cash, type);
         }
 
         public void SetInfoTopJackpot(TopTakeJackpotModel[] data)

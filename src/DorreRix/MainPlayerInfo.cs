@@ -11,7 +11,6 @@ namespace DorreRix
         private static MainPlayerInfo instance;
 
         public long PlayerID;
-        public string UserName;
         public string NickName;
         public double InGameBalance;
         public string PhoneNumber;
@@ -40,7 +39,6 @@ namespace DorreRix
         public void SetUpInfo(AccountModel accountModel)
         {
             PlayerID = accountModel.AccountId;
-            UserName = accountModel.UserName;
             NickName = accountModel.NickName;
             InGameBalance = accountModel.IngameBalance;
             PhoneNumber = accountModel.PhoneNumber;
@@ -52,7 +50,6 @@ namespace DorreRix
         public void SetUpInfo(UserProperties userProperties)
         {
             PlayerID = userProperties.AccountId;
-            UserName = userProperties.Username;
             NickName = userProperties.NickName;
             InGameBalance = userProperties.IngameBalance;
             PhoneNumber = userProperties.PhoneNumber;

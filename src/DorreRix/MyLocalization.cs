@@ -15,7 +15,7 @@ namespace DorreRix
         /// </summary>
         public static void ReadLocalizationCfg(string cfg)
         {
-            texts = JsonConvert.DeserializeObject<Dictionary<string, string>>(cfg) ?? new Dictionary<string, string>();
+            texts = JsonConvert.DeserializeObject<Dictionary<string, string>>(cfg);
         }
 
         /// <summary>

@@ -36,6 +36,10 @@ namespace DorreRix
         public void ShowScreen(SCREEN_CODE screen)
         {
             currentScreen = screen;
+            if (screen == SCREEN_CODE.LOGIN || screen == SCREEN_CODE.LOBBY || screen == SCREEN_CODE.LOBBY_BOSS)
+            {
+                Singleton<BackgroundManager>.Instance.Init(screen == SCREEN_CODE.LOGIN ? UI_SCREEN_CODE.LOGIN : UI_SCREEN_CODE.LOBBY);
+            }
             if (screen == SCREEN_CODE.LOGIN)
             {
                 Close(ref lobbyPanel);

@@ -53,6 +53,14 @@ namespace DorreRix
             return Shorten(name, maxLength);
         }
 
+        /// <summary>
+        /// A player's cash-out as the lobby and the room announce it.
+        /// </summary>
+        public static string formatNotifyCash(string userName, long cash, NSP_TYPE type)
+        {
+            return string.Format(MyLocalization.GetText("NOTIFY_CASH_OUT"), formatUsername(userName, 12), formatMoney(cash), type);
+        }
+
         public static string formatMail(string text, int maxLength)
         {
             return Shorten(text, maxLength);

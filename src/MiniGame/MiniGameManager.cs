@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using BaseNetWork;
 using DorreRix;
 using UnityEngine;
 using UnityEngine.Events;
@@ -27,7 +29,8 @@ namespace MiniGame
 
         /// <summary>
         /// A server message (a localization key). Its code says what closing it does: open the shop
-        /// or the mail box, close the shop, or leave the room; DEFAULT only closes.
+        /// or the mail box, close the shop, or leave the room as its Leave button does; DEFAULT
+        /// only closes.
         /// </summary>
         public void ShowTogetherConfirmMessenge(string message, CONFIRM_CODE type)
         {
@@ -47,7 +50,7 @@ namespace MiniGame
             }
             else if (type == CONFIRM_CODE.OUT_GAME)
             {
-                accept = ScreenManager.Instance.LoadScreenLobby;
+                accept = () => SendRequest.MST_Client_LeaveRoom(new Dictionary<byte, object>());
             }
             ShowCommandPopup(MyLocalization.GetText(message), accept);
         }

@@ -185,7 +185,8 @@ namespace StandIn.Server
             SendToRoom(seat.Room.RoomId, RESPONSE_CODE.MST_SERVER_TAKE_BOOM_FISH, (1, dead.Select(f => f.FishId).ToArray()), (2, rewards),
                 (3, Enumerable.Repeat(RequestValue<int>(request, 2), dead.Count).ToArray()), (4, Now), (5, session.Account.AccountId), (6, pot));
             AddBalance(session.Account, pot, "Fish shooting: bomb");
-            SendRoomNotice(seat.Room, session.Account.NickName, 2, pot);
+            // The room's chat words a bomb's haul as a big catch (NOTIFICATION_TYPE.BIG_FISH).
+            SendRoomNotice(seat.Room, session.Account.NickName, 1, pot);
             Earn(seat);
         }
 
