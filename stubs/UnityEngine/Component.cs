@@ -7,13 +7,31 @@ using System.Linq;
 
 namespace UnityEngine
 {
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
+    }
+
     public class Component : Object
     {
         GameObject owner;
 
         internal void Attach(GameObject go) { owner = go; }
 
-        public GameObject gameObject { get { return owner; } }
+        internal GameObject Owner { get { return owner; } }
+
+        /// <summary>Like the engine, a destroyed component has no object to give.</summary>
+        public GameObject gameObject
+        {
+            get
+            {
+                if (destroyed)
+                {
+                    throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
+                }
+                return owner;
+            }
+        }
 
         public Transform transform { get { return owner.transform; } }
 
@@ -43,7 +61,7 @@ namespace UnityEngine
                     return;
                 }
                 m_Enabled = value;
-                if (this is MonoBehaviour b && gameObject.Live && b.awoken)
+                if (this is MonoBehaviour b && Owner.Live && b.awoken)
                 {
                     if (value)
                     {
@@ -57,7 +75,7 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled { get { return m_Enabled && gameObject.Live; } }
+        public bool isActiveAndEnabled { get { return m_Enabled && Owner.Live; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -67,7 +85,7 @@ namespace UnityEngine
 
         internal void Activated()
         {
-            if (destroyed || !gameObject.Live)
+            if (destroyed || !Owner.Live)
             {
                 return;
             }
@@ -76,7 +94,7 @@ namespace UnityEngine
                 awoken = true;
                 Player.Call(this, "Awake");
             }
-            if (enabled && gameObject.Live && !destroyed)
+            if (enabled && Owner.Live && !destroyed)
             {
                 CallEnable();
             }
@@ -118,7 +136,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            if (!gameObject.Live)
+            if (!Owner.Live)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;

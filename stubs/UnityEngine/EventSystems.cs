@@ -82,9 +82,9 @@ namespace UnityEngine.EventSystems
         {
             for (Transform t = target.transform; t != null; t = t.parent)
             {
-                if (t.gameObject.components.Any(c => c is T && (!(c is Behaviour b) || b.isActiveAndEnabled)))
+                if (t.Owner.components.Any(c => c is T && (!(c is Behaviour b) || b.isActiveAndEnabled)))
                 {
-                    return t.gameObject;
+                    return t.Owner;
                 }
             }
             return null;

@@ -42,10 +42,10 @@ namespace UnityEngine
 
         public bool activeInHierarchy
         {
-            get { return activeSelf_ && (transformComponent.parent == null || transformComponent.parent.gameObject.activeInHierarchy); }
+            get { return activeSelf_ && (transformComponent.parent == null || transformComponent.parent.Owner.activeInHierarchy); }
         }
 
-        internal bool InScene { get { return !transformComponent.root.gameObject.isAsset && !destroyed; } }
+        internal bool InScene { get { return !transformComponent.root.Owner.isAsset && !destroyed; } }
 
         internal bool Live { get { return InScene && activeInHierarchy; } }
 
@@ -90,7 +90,7 @@ namespace UnityEngine
             yield return this;
             foreach (Transform child in transformComponent.children.ToArray())
             {
-                foreach (GameObject go in child.gameObject.Tree())
+                foreach (GameObject go in child.Owner.Tree())
                 {
                     yield return go;
                 }
@@ -252,7 +252,7 @@ namespace UnityEngine
             }
             foreach (Transform child in transformComponent.children)
             {
-                GameObject childCopy = child.gameObject.CopyTree(map, false);
+                GameObject childCopy = child.Owner.CopyTree(map, false);
                 childCopy.transformComponent.parentTransform = copy.transformComponent;
                 copy.transformComponent.children.Add(childCopy.transformComponent);
             }

@@ -61,8 +61,8 @@ namespace UnityEngine
             }
             if (original is Component c)
             {
-                GameObject clone = c.gameObject.CloneTree(parent);
-                int index = c.gameObject.components.IndexOf(c);
+                GameObject clone = c.Owner.CloneTree(parent);
+                int index = c.Owner.components.IndexOf(c);
                 return clone.components[index];
             }
             Object copy = (Object)original.MemberwiseClone();
@@ -92,11 +92,11 @@ namespace UnityEngine
             }
             else if (obj is Transform t)
             {
-                t.gameObject.DestroyTree();
+                t.Owner.DestroyTree();
             }
             else if (obj is Component c)
             {
-                c.gameObject.RemoveComponent(c);
+                c.Owner.RemoveComponent(c);
             }
             else
             {

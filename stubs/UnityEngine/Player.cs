@@ -375,7 +375,7 @@ namespace UnityEngine
                 }
                 level = current.children;
             }
-            return current?.gameObject;
+            return current?.Owner;
         }
 
         static GameObject Resolve(string path)
@@ -564,7 +564,7 @@ namespace UnityEngine
             {
                 seen.TryGetValue(child.name, out int n);
                 seen[child.name] = n + 1;
-                Describe(child.gameObject, n == 0 ? child.name : child.name + "#" + n, depth + 1, sb);
+                Describe(child.Owner, n == 0 ? child.name : child.name + "#" + n, depth + 1, sb);
             }
         }
     }

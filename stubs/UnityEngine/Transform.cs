@@ -31,9 +31,9 @@ namespace UnityEngine
             {
                 return;
             }
-            List<MonoBehaviour> before = gameObject.LiveBehaviours();
+            List<MonoBehaviour> before = Owner.LiveBehaviours();
             Reparent(p);
-            gameObject.ApplyActivation(before);
+            Owner.ApplyActivation(before);
         }
 
         internal void Reparent(Transform p)
@@ -44,16 +44,16 @@ namespace UnityEngine
             }
             else
             {
-                GameObject.roots.Remove(gameObject);
+                GameObject.roots.Remove(Owner);
             }
             parentTransform = p;
             if (p != null)
             {
                 p.children.Add(this);
             }
-            else if (!gameObject.isAsset && !gameObject.destroyed)
+            else if (!Owner.isAsset && !Owner.destroyed)
             {
-                GameObject.roots.Add(gameObject);
+                GameObject.roots.Add(Owner);
             }
         }
 
@@ -73,7 +73,7 @@ namespace UnityEngine
                 }
                 if (next == null)
                 {
-                    if (!current.gameObject.isPlaceholder)
+                    if (!current.Owner.isPlaceholder)
                     {
                         return null;
                     }
