@@ -205,6 +205,12 @@ namespace Tests
                 Assert.Equal(start - Server.BulletPricesRoom1[0] + reward, mine.Balance);
                 Assert.Contains(Server.Texts["FP_WIN_BIG_FISH"], Show(Chat));
                 other.WaitShown(SeatPath(mine), "textBalance \"" + balance + "\"");
+                // A change of balance outside a shot (a jackpot, a free turn, a lucky spin) reaches the room too.
+                lock (Server.Lock)
+                {
+                    Server.AddBalance(mine, 1000, "test");
+                }
+                other.WaitShown(SeatPath(mine), "textBalance \"" + Utils.formatMoney(start - Server.BulletPricesRoom1[0] + reward + 1000) + "\"");
 
                 other.Run("click Canvas/InGamePanel/btnGunUp", "wait 0.5", "click " + Area + "/Bullets");
                 string seat = WaitShown(SeatPath(theirs), "textBalance \"" + Utils.formatMoney(Server.StartBalance - Server.BulletPricesRoom1[1]) + "\"", 15f);

@@ -78,7 +78,7 @@ namespace StandIn.Server
             SendWhere(s => s.Account != null && s.Account.AccountId == accountId, code, values);
         }
 
-        void SendWhere(Predicate<Session> match, RESPONSE_CODE code, (byte Key, object Value)[] values)
+        void SendWhere(Predicate<Session> match, RESPONSE_CODE code, params (byte Key, object Value)[] values)
         {
             byte[] message = Message(code, values);
             lock (Lock)
@@ -90,14 +90,19 @@ namespace StandIn.Server
             }
         }
 
-        /// <summary>Every balance change goes through here: it is logged for the play history and pushed.</summary>
+        /// <summary>
+        /// Every balance change goes through here: it is logged for the play history and pushed to
+        /// the account's sessions and to the players seated in its room.
+        /// </summary>
         public long AddBalance(Account account, long amount, string description)
         {
             lock (Lock)
             {
                 account.Balance += amount;
                 account.PlayLog.Add(new AccountLog { Nickname = account.NickName, NewAccountBalance = account.Balance, ActionDescription = description, DateTime = DateTime.Now });
-                SendToAccount(account.AccountId, RESPONSE_CODE.MST_SERVER_UPDATE_PLAYER_BALANCE, (1, account.AccountId), (2, account.Balance));
+                Room room = Rooms.Find(r => r.Seats.Exists(s => s.Session.Account == account));
+                SendWhere(s => s.Account != null && (s.Account.AccountId == account.AccountId || room != null && s.RoomId == room.RoomId),
+                    RESPONSE_CODE.MST_SERVER_UPDATE_PLAYER_BALANCE, (1, account.AccountId), (2, account.Balance));
                 return account.Balance;
             }
         }
