@@ -51,11 +51,19 @@ namespace Tests
             global::Start.Scene.Build();
         }
 
+        /// <summary>Fails the test on an error the game logged or an exception a server handler threw.</summary>
         public virtual void Dispose()
         {
             string[] errors = Player.Errors.ToArray();
             Player.Reset();
+            Exception[] serverErrors;
+            lock (server.Lock)
+            {
+                serverErrors = server.Errors.ToArray();
+                server.Errors.Clear();
+            }
             Assert.Empty(errors);
+            Assert.Empty(serverErrors);
         }
 
         /// <summary>Runs player commands and returns what they print.</summary>

@@ -50,6 +50,8 @@ namespace StandIn.Server
         public readonly List<Session> Sessions = new List<Session>();
         TcpListener tcp;
         int nextSessionId = 1;
+        /// <summary>Exceptions thrown by handlers, kept (under Lock) for the tests to see.</summary>
+        public readonly List<Exception> Errors = new List<Exception>();
 
         /// <summary>Registers the handler of a request code; it gets the request's parameters.</summary>
         public void On(REQUEST_CODE code, Action<Session, Dictionary<byte, object>> handler)
@@ -174,6 +176,25 @@ namespace StandIn.Server
             }
         }
 
+        /// <summary>Runs a handler under Lock; an exception it throws is logged and kept in Errors.</summary>
+        bool Guarded(Action handler)
+        {
+            lock (Lock)
+            {
+                try
+                {
+                    handler();
+                    return true;
+                }
+                catch (Exception e)
+                {
+                    Console.Error.WriteLine(e);
+                    Errors.Add(e);
+                    return false;
+                }
+            }
+        }
+
         void ReadLoop(Session session)
         {
             try
@@ -190,17 +211,7 @@ namespace StandIn.Server
                     {
                         continue;
                     }
-                    lock (Lock)
-                    {
-                        try
-                        {
-                            handler(session, request.Parameters);
-                        }
-                        catch (Exception e)
-                        {
-                            Console.Error.WriteLine(e);
-                        }
-                    }
+                    Guarded(() => handler(session, request.Parameters));
                 }
             }
             catch (Exception)
