@@ -50,7 +50,7 @@ namespace StandIn.Server
         public readonly List<Session> Sessions = new List<Session>();
         TcpListener tcp;
         int nextSessionId = 1;
-        /// <summary>Exceptions thrown by handlers, kept (under Lock) for the tests to see.</summary>
+        /// <summary>Exceptions thrown by handlers and the room timer, kept (under Lock) for the tests to see.</summary>
         public readonly List<Exception> Errors = new List<Exception>();
 
         /// <summary>Registers the handler of a request code; it gets the request's parameters.</summary>
@@ -130,10 +130,16 @@ namespace StandIn.Server
             Thread thread = new Thread(() => AcceptLoop(current));
             thread.IsBackground = true;
             thread.Start();
+            roomTimer = new Timer(state => Guarded(RoomTick), null, 250, 250);
         }
 
         void StopGame()
         {
+            if (roomTimer != null)
+            {
+                roomTimer.Dispose();
+                roomTimer = null;
+            }
             if (tcp != null)
             {
                 tcp.Stop();
@@ -176,7 +182,7 @@ namespace StandIn.Server
             }
         }
 
-        /// <summary>Runs a handler under Lock; an exception it throws is logged and kept in Errors.</summary>
+        /// <summary>Runs a handler or a timer tick under Lock; an exception it throws is logged and kept in Errors.</summary>
         bool Guarded(Action handler)
         {
             lock (Lock)

@@ -90,7 +90,6 @@ namespace StandIn.Server
             On(REQUEST_CODE.MST_CLIENT_GET_PLAYER_INFO, PlayerInfo);
             On(REQUEST_CODE.MST_CLIENT_UPDATE_ROOM_INFO, (session, request) => InSeat(session, seat =>
                 Send(session, RESPONSE_CODE.MST_SERVER_UPDATE_ROOM_INFO, (1, seat.Room.Seats.Select(Actor).ToArray()), (2, JsonList(seat.Room.Fish)))));
-            roomTimer = new Timer(state => { lock (Lock) { RoomTick(); } }, null, 250, 250);
         }
 
         Seat SeatOf(Session session)
