@@ -101,8 +101,7 @@ namespace StandIn.Server
             Account account;
             if (!(token is string) || !WebSessions.TryGetValue((string)token, out account) || !(id is int) || account.AccountId != (int)id)
             {
-                // Key 2 is CONFIRM_CODE.DEFAULT.
-                Send(session, RESPONSE_CODE.MST_SERVER_CONFIRM_MESSAGE, (1, "Login failed. Please log in again."), (2, 2));
+                SendConfirm(session, "SESSION_EXPIRED", ConfirmDefault);
                 return;
             }
             session.Account = account;
