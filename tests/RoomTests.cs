@@ -203,7 +203,7 @@ namespace Tests
                 WaitShown(SeatPath(mine), "textBalance \"" + balance + "\"");
                 Assert.DoesNotContain("Fish_" + fish.FishId, Show(Area + "/Fish"));
                 Assert.Equal(start - Server.BulletPricesRoom1[0] + reward, mine.Balance);
-                Assert.Contains(Server.Texts["FP_WIN_BIG_FISH"], Show(Chat));
+                WaitShown(Chat, Server.Texts["FP_WIN_BIG_FISH"]);
                 other.WaitShown(SeatPath(mine), "textBalance \"" + balance + "\"");
                 // A change of balance outside a shot (a jackpot, a free turn, a lucky spin) reaches the room too.
                 lock (Server.Lock)

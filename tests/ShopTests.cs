@@ -96,10 +96,10 @@ namespace Tests
             LoginToLobby(account);
             long balance = account.Balance;
             Run("click Canvas/LobbyPanel/btnCashIn");
-            WaitShown(Iap + "Item3", "TextCoin");
+            long gold = Server.IapProducts[2].GoldReward;
+            WaitShown(Iap + "Item3", "TextCoin \"" + Utils.formatMoney2(gold));
             AppStore.PayNextPurchase("receipt-" + account.AccountId);
             Run("click " + Iap + "Item3/Button");
-            long gold = Server.IapProducts[2].GoldReward;
             WaitShown(Popup, string.Format(Text("IAP_PURCHASE_SUCCESS"), Utils.formatMoney(gold)));
             WaitShown(Balance, "textBalance \"" + Utils.formatMoney(balance + gold) + "\"");
             Assert.True(Server.IapOrders.Values.Single(o => o.AccountId == account.AccountId).Paid);
