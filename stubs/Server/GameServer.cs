@@ -13,7 +13,6 @@ namespace StandIn.Server
     /// <summary>One client connection.</summary>
     public class Session
     {
-        public int Id;
         /// <summary>Set by a successful MST_CLIENT_LOGIN.</summary>
         public Account Account;
         /// <summary>0 while in the lobby.</summary>
@@ -49,7 +48,6 @@ namespace StandIn.Server
         readonly Dictionary<REQUEST_CODE, Action<Session, Dictionary<byte, object>>> gameHandlers = new Dictionary<REQUEST_CODE, Action<Session, Dictionary<byte, object>>>();
         public readonly List<Session> Sessions = new List<Session>();
         TcpListener tcp;
-        int nextSessionId = 1;
         /// <summary>Exceptions thrown by handlers and the room timer, kept (under Lock) for the tests to see.</summary>
         public readonly List<Exception> Errors = new List<Exception>();
 
@@ -173,7 +171,6 @@ namespace StandIn.Server
                 session.Stream = client.GetStream();
                 lock (Lock)
                 {
-                    session.Id = nextSessionId++;
                     Sessions.Add(session);
                 }
                 Thread thread = new Thread(() => ReadLoop(session));

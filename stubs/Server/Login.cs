@@ -71,7 +71,6 @@ namespace StandIn.Server
                 return Fail(-6, "NICKNAME_EXISTS");
             }
             web.Account.NickName = nickName;
-            web.NewSession = web.SessionToken;
             return Ok(web.Account.ToAccountModel());
         }
 

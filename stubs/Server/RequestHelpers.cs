@@ -6,8 +6,8 @@ namespace StandIn.Server
 {
     public partial class ServerHost
     {
-        /// <summary>The CONFIRM_CODE values the client knows.</summary>
-        public const int ConfirmNone = 0, ConfirmShowShop = 1, ConfirmDefault = 2, ConfirmCloseShop = 3, ConfirmOutGame = 4, ConfirmShowMail = 5;
+        /// <summary>The CONFIRM_CODE values the server sends.</summary>
+        public const int ConfirmShowShop = 1, ConfirmDefault = 2, ConfirmCloseShop = 3, ConfirmOutGame = 4, ConfirmShowMail = 5;
 
         /// <summary>The value under key if it has type T, else T's default.</summary>
         static T RequestValue<T>(Dictionary<byte, object> request, byte key)

@@ -41,7 +41,7 @@ namespace StandIn.Server
 
     public partial class ServerHost
     {
-        public const int TelcoLogCashIn = 1, TelcoLogCashOut = 2, TelcoLogAll = 3;
+        public const int TelcoLogCashIn = 1, TelcoLogCashOut = 2;
         /// <summary>Face value of CARD_AMOUNT_TYPE 1..7 (0 is NONE).</summary>
         public static readonly long[] CardAmounts = { 0, 10000, 20000, 30000, 50000, 100000, 200000, 500000 };
         /// <summary>Carrier name of NSP_TYPE 1..4, as the cash-out mail spells it.</summary>
@@ -194,12 +194,12 @@ namespace StandIn.Server
         {
             if (web.Account == null)
             {
-                return Fail(-4, "SESSION_EXPIRED", new { ResponseCode = 0, GoldAdd = 0L, ItemName = "", NewBalance = 0L });
+                return Fail(-4, "SESSION_EXPIRED");
             }
             IapOrder order;
             if (!IapOrders.TryGetValue(web.Field("TransId"), out order) || order.AccountId != web.Account.AccountId || order.Paid || web.Field("Receipt") == "")
             {
-                return Fail(-21, "IAP_ORDER_INVALID", new { ResponseCode = 0, GoldAdd = 0L, ItemName = "", NewBalance = web.Account.Balance });
+                return Fail(-21, "IAP_ORDER_INVALID");
             }
             order.Paid = true;
             ProductIap product = IapProducts.Find(p => p.ProductId == order.ProductId);
