@@ -82,11 +82,6 @@ namespace StandIn.Server
                 return;
             }
             int room = RequestValue<int>(request, 1);
-            if (room < 1 || room > MiniPokerStakes.Length)
-            {
-                SendConfirm(session, "MINI_GAME_INVALID_ROOM", ConfirmDefault);
-                return;
-            }
             long stake = MiniPokerStakes[room - 1];
             if (account.Balance < stake)
             {

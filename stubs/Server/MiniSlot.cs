@@ -104,21 +104,6 @@ namespace StandIn.Server
             }
             int room = RequestValue<int>(request, 1);
             int[] lines = RequestValue<int[]>(request, 2);
-            if (room < 1 || room > MiniSlotStakes.Length)
-            {
-                SendConfirm(session, "MINI_GAME_INVALID_ROOM", ConfirmDefault);
-                return;
-            }
-            if (lines == null || lines.Length == 0)
-            {
-                SendConfirm(session, "MINI_SLOT_NO_LINE", ConfirmDefault);
-                return;
-            }
-            if (lines.Any(line => line < 1 || line > MiniSlotLines.Length) || lines.Distinct().Count() != lines.Length)
-            {
-                SendConfirm(session, "MINI_SLOT_INVALID_LINE", ConfirmDefault);
-                return;
-            }
             long stake = MiniSlotStakes[room - 1];
             long totalBet = stake * lines.Length;
             if (account.Balance < totalBet)

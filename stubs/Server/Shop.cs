@@ -91,12 +91,7 @@ namespace StandIn.Server
             int nsp = RequestValue<int>(request, 2);
             string serial = RequestValue<string>(request, 3) ?? "";
             string number = RequestValue<string>(request, 4) ?? "";
-            Card card = amountType > 0 && amountType < CardAmounts.Length ? CashInCards.Find(c => c.CardPrice == CardAmounts[amountType]) : null;
-            if (card == null || nsp < 1 || nsp >= CarrierNames.Length)
-            {
-                SendConfirm(session, "CARD_TYPE_INVALID", ConfirmDefault);
-                return;
-            }
+            Card card = CashInCards.Find(c => c.CardPrice == CardAmounts[amountType]);
             if (!IsCardCode(serial) || !IsCardCode(number))
             {
                 SendConfirm(session, "CASHIN_CARD_INVALID", ConfirmDefault);
@@ -118,12 +113,7 @@ namespace StandIn.Server
             Account account = session.Account;
             int nsp = RequestValue<int>(request, 1);
             int amountType = RequestValue<int>(request, 2);
-            if (nsp < 1 || nsp >= CarrierNames.Length)
-            {
-                SendConfirm(session, "CARD_TYPE_INVALID", ConfirmDefault);
-                return;
-            }
-            Card card = amountType > 0 && amountType < CardAmounts.Length ? CashOutCards.Find(c => c.CardPrice == CardAmounts[amountType]) : null;
+            Card card = CashOutCards.Find(c => c.CardPrice == CardAmounts[amountType]);
             if (card == null)
             {
                 SendConfirm(session, "CAST_OUT_AMOUNT_ERROR", ConfirmDefault);
