@@ -85,7 +85,10 @@ namespace StandIn.Server
             {
                 foreach (Session session in Sessions)
                 {
-                    if (match(session)) session.Write(message);
+                    if (match(session))
+                    {
+                        session.Write(message);
+                    }
                 }
             }
         }

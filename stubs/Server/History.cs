@@ -15,14 +15,20 @@ namespace StandIn.Server
 
         void AccountHistory(Session session, Dictionary<byte, object> request)
         {
-            if (session.Account == null) return;
+            if (session.Account == null)
+            {
+                return;
+            }
             Send(session, RESPONSE_CODE.MST_SERVER_ACCOUNT_HISTORY, (1, JsonList(Enumerable.Reverse(session.Account.PlayLog))));
         }
 
         /// <summary>Key 1 TELCO_LOG_TYPE (int): 1 cash-ins, 2 cash-outs, anything else all.</summary>
         void TelcoHistory(Session session, Dictionary<byte, object> request)
         {
-            if (session.Account == null) return;
+            if (session.Account == null)
+            {
+                return;
+            }
             int type = RequestValue<int>(request, 1);
             IEnumerable<BillingLog> logs = Enumerable.Reverse(session.Account.BillingLog)
                 .Where(log => type != TelcoLogCashIn && type != TelcoLogCashOut || log.LogType == type);

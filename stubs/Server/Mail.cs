@@ -26,7 +26,10 @@ namespace StandIn.Server
         /// <summary>Key 1 the mail id (long). No reply: the client marks it read itself.</summary>
         void ReadMail(Session session, Dictionary<byte, object> request)
         {
-            if (session.Account == null) return;
+            if (session.Account == null)
+            {
+                return;
+            }
             long mailId = RequestValue<long>(request, 1);
             Mail mail = session.Account.Mails.Find(m => m.MailId == mailId);
             if (mail != null)
@@ -38,7 +41,10 @@ namespace StandIn.Server
         /// <summary>Key 1 the mail id (long); answers the remaining mailbox.</summary>
         void DeleteMail(Session session, Dictionary<byte, object> request)
         {
-            if (session.Account == null) return;
+            if (session.Account == null)
+            {
+                return;
+            }
             long mailId = RequestValue<long>(request, 1);
             session.Account.Mails.RemoveAll(m => m.MailId == mailId);
             Send(session, RESPONSE_CODE.MST_SERVER_DELETE_MAIL_RESPONSE, (1, JsonList(session.Account.Mails)));

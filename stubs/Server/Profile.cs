@@ -16,7 +16,10 @@ namespace StandIn.Server
         /// <summary>Key 1 the old password, key 2 the new one (strings); the new one follows LoginView.CheckPassword.</summary>
         void ChangePassword(Session session, Dictionary<byte, object> request)
         {
-            if (session.Account == null) return;
+            if (session.Account == null)
+            {
+                return;
+            }
             string oldPassword = RequestValue<string>(request, 1);
             string newPassword = RequestValue<string>(request, 2) ?? "";
             if (session.Account.Password == null || session.Account.Password != oldPassword)
@@ -41,7 +44,10 @@ namespace StandIn.Server
         /// <summary>Key 1 the phone number (string), 10 or 11 digits.</summary>
         void UpdatePhoneNumber(Session session, Dictionary<byte, object> request)
         {
-            if (session.Account == null) return;
+            if (session.Account == null)
+            {
+                return;
+            }
             string phone = RequestValue<string>(request, 1) ?? "";
             if (!Regex.IsMatch(phone, "^[0-9]{10,11}$"))
             {

@@ -100,7 +100,10 @@ namespace StandIn.Server
         void InSeat(Session session, Action<Seat> action)
         {
             Seat seat = SeatOf(session);
-            if (seat != null) action(seat);
+            if (seat != null)
+            {
+                action(seat);
+            }
         }
 
         /// <summary>The client's ActorProperties.</summary>
@@ -118,7 +121,10 @@ namespace StandIn.Server
         /// <summary>Key 1 the room type: the first room of that type with a free seat, or a new one.</summary>
         void JoinRoom(Session session, Dictionary<byte, object> request)
         {
-            if (session.Account == null) return;
+            if (session.Account == null)
+            {
+                return;
+            }
             InSeat(session, Leave);
             DropGoneSeats();
             int roomType = RequestValue<int>(request, 1);
@@ -146,13 +152,19 @@ namespace StandIn.Server
             seat.Session.RoomId = 0;
             Send(seat.Session, RESPONSE_CODE.MST_SERVER_PLAYER_LEAVE_ROOM, (1, (long)seat.Session.Account.AccountId));
             SendToRoom(room.RoomId, RESPONSE_CODE.MST_SERVER_PLAYER_ANOTHER_LEAVEROOM, (1, Actor(seat)));
-            if (room.Seats.Count == 0) Rooms.Remove(room);
+            if (room.Seats.Count == 0)
+            {
+                Rooms.Remove(room);
+            }
         }
 
         /// <summary>A player whose link dropped leaves the room.</summary>
         void DropGoneSeats()
         {
-            foreach (Seat gone in Rooms.SelectMany(r => r.Seats).Where(s => !Sessions.Contains(s.Session)).ToList()) Leave(gone);
+            foreach (Seat gone in Rooms.SelectMany(r => r.Seats).Where(s => !Sessions.Contains(s.Session)).ToList())
+            {
+                Leave(gone);
+            }
         }
 
         void RoomTick()
@@ -161,20 +173,35 @@ namespace StandIn.Server
             DropGoneSeats();
             foreach (Room room in Rooms.ToList())
             {
-                foreach (Seat seat in room.Seats) TickItems(seat);
+                foreach (Seat seat in room.Seats)
+                {
+                    TickItems(seat);
+                }
                 foreach (Fish fish in room.Fish.Where(f => now > f.CreateTime + f.LiveTime).ToList())
                 {
                     room.Fish.Remove(fish);
-                    if (fish.FishType == JackpotFishType) SendToRoom(room.RoomId, RESPONSE_CODE.MST_SERVER_REMOVE_JACKPOT);
-                    else if (IsSpecial(fish)) SendToRoom(room.RoomId, RESPONSE_CODE.MST_SERVER_SEND_CLEAR_SPECIAL_FISH, (1, fish.FishId));
+                    if (fish.FishType == JackpotFishType)
+                    {
+                        SendToRoom(room.RoomId, RESPONSE_CODE.MST_SERVER_REMOVE_JACKPOT);
+                    }
+                    else if (IsSpecial(fish))
+                    {
+                        SendToRoom(room.RoomId, RESPONSE_CODE.MST_SERVER_SEND_CLEAR_SPECIAL_FISH, (1, fish.FishId));
+                    }
                 }
-                if (now >= room.NextWave) NewWave(room);
+                if (now >= room.NextWave)
+                {
+                    NewWave(room);
+                }
                 if (now >= room.NextSpawn)
                 {
                     room.NextSpawn = now + SpawnMilliseconds;
                     Fish[] made = Enumerable.Range(0, Math.Max(0, Math.Min(FishPerSpawn, MaxFish - room.Fish.Count)))
                         .Select(i => AddFish(room, NextFishType(room))).ToArray();
-                    if (made.Length > 0) SendToRoom(room.RoomId, RESPONSE_CODE.MST_SERVER_CREATE_FISH, (1, JsonList(made)));
+                    if (made.Length > 0)
+                    {
+                        SendToRoom(room.RoomId, RESPONSE_CODE.MST_SERVER_CREATE_FISH, (1, JsonList(made)));
+                    }
                 }
             }
         }
@@ -189,7 +216,10 @@ namespace StandIn.Server
         Fish AddFish(Room room, int fishType)
         {
             float x = Random.Shared.Next(2) == 0 ? -700 : 700;
-            if (nextFishId == JackpotFishId) nextFishId++;
+            if (nextFishId == JackpotFishId)
+            {
+                nextFishId++;
+            }
             Fish fish = new Fish
             {
                 FishId = fishType == JackpotFishType ? JackpotFishId : nextFishId++, FishType = fishType, CreateTime = Now, LiveTime = FishLiveTime,
@@ -218,7 +248,10 @@ namespace StandIn.Server
         void Shoot(Session session, Dictionary<byte, object> request)
         {
             Seat seat = SeatOf(session);
-            if (seat == null || session.Account.Balance < BulletPrice(seat)) return;
+            if (seat == null || session.Account.Balance < BulletPrice(seat))
+            {
+                return;
+            }
             Shot shot = JsonConvert.DeserializeObject<Shot>(RequestValue<string>(request, 1));
             shot.PlayerId = session.Account.AccountId;
             shot.GunId = seat.GunId;
@@ -236,7 +269,10 @@ namespace StandIn.Server
         {
             seat = SeatOf(session);
             price = 0;
-            if (seat == null || !seat.Bullets.Remove(RequestValue<int>(request, 2), out price)) return null;
+            if (seat == null || !seat.Bullets.Remove(RequestValue<int>(request, 2), out price))
+            {
+                return null;
+            }
             int fishId = RequestValue<int>(request, 1);
             Fish fish = seat.Room.Fish.Find(f => f.FishId == fishId);
             if (fish == null)
@@ -244,7 +280,10 @@ namespace StandIn.Server
                 Send(session, RESPONSE_CODE.MST_SERVER_NOT_FIND_FISH, (1, fishId));
                 return null;
             }
-            if (Random.Shared.NextDouble() >= CatchFactor / Multiplier(fish.FishType)) return null;
+            if (Random.Shared.NextDouble() >= CatchFactor / Multiplier(fish.FishType))
+            {
+                return null;
+            }
             Caught(seat, fish);
             return fish;
         }
@@ -255,11 +294,17 @@ namespace StandIn.Server
             Seat seat;
             long price;
             Fish fish = Hit(session, request, out seat, out price);
-            if (fish == null) return;
+            if (fish == null)
+            {
+                return;
+            }
             long reward = price * Multiplier(fish.FishType);
             long balance = AddBalance(session.Account, reward, "Fish shooting: catch");
             SendToRoom(seat.Room.RoomId, RESPONSE_CODE.MST_SERVER_FISH_DEATH, (1, fish.FishId.ToString()), (2, session.Account.AccountId), (3, Now), (4, reward), (5, balance));
-            if (Multiplier(fish.FishType) >= BigFishMultiplier) SendRoomNotice(seat.Room, session.Account.NickName, 1, reward);
+            if (Multiplier(fish.FishType) >= BigFishMultiplier)
+            {
+                SendRoomNotice(seat.Room, session.Account.NickName, 1, reward);
+            }
             Earn(seat);
         }
 
@@ -268,7 +313,10 @@ namespace StandIn.Server
         {
             seat.Room.Fish.Remove(fish);
             int accountId = seat.Session.Account.AccountId;
-            if (!FishCaught.ContainsKey(accountId)) FishCaught[accountId] = new Dictionary<int, int>();
+            if (!FishCaught.ContainsKey(accountId))
+            {
+                FishCaught[accountId] = new Dictionary<int, int>();
+            }
             FishCaught[accountId].TryGetValue(fish.FishType, out int caught);
             FishCaught[accountId][fish.FishType] = caught + 1;
         }
@@ -284,7 +332,10 @@ namespace StandIn.Server
         {
             int accountId = RequestValue<int>(request, 1);
             Seat seat = Rooms.SelectMany(r => r.Seats).FirstOrDefault(s => s.Session.Account.AccountId == accountId);
-            if (seat == null) return;
+            if (seat == null)
+            {
+                return;
+            }
             Dictionary<int, int> caught;
             FishCaught.TryGetValue(accountId, out caught);
             string fish = string.Concat((caught ?? new Dictionary<int, int>()).Select(c => c.Key + "|" + c.Value + ";"));

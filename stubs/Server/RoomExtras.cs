@@ -51,14 +51,20 @@ namespace StandIn.Server
             On(REQUEST_CODE.MST_CLIENT_PLAY_JACKPOT_FREETURN, (session, request) => InSeat(session, seat =>
             {
                 PlayerExtras extras = ExtrasOf(session.Account);
-                if (extras.FreeTurns == 0) return;
+                if (extras.FreeTurns == 0)
+                {
+                    return;
+                }
                 extras.FreeTurns--;
                 PayTurn(session, FreeTurnRewards, RESPONSE_CODE.MST_SERVER_PLAY_JACKPOT_FREETURN, "Free turn");
             }));
             On(REQUEST_CODE.MST_CLIENT_PLAY_NORMAL_FREETURN, (session, request) => InSeat(session, seat =>
             {
                 PlayerExtras extras = ExtrasOf(session.Account);
-                if (extras.Spins == 0) return;
+                if (extras.Spins == 0)
+                {
+                    return;
+                }
                 extras.Spins--;
                 PayTurn(session, SpinRewards, RESPONSE_CODE.MST_SERVER_PLAY_NORMAL_FREETURN, "Lucky spin");
             }));
@@ -90,8 +96,14 @@ namespace StandIn.Server
         int NextFishType(Room room)
         {
             double roll = Random.Shared.NextDouble();
-            if (roll < JackpotFishChance && !room.Fish.Any(f => f.FishType == JackpotFishType)) return JackpotFishType;
-            if (roll < JackpotFishChance + BombFishChance) return BombFishType;
+            if (roll < JackpotFishChance && !room.Fish.Any(f => f.FishType == JackpotFishType))
+            {
+                return JackpotFishType;
+            }
+            if (roll < JackpotFishChance + BombFishChance)
+            {
+                return BombFishType;
+            }
             return Random.Shared.Next(1, FishMultipliers.Length + 1);
         }
 
@@ -102,15 +114,24 @@ namespace StandIn.Server
 
         void AddToJackpot(Room room, long amount)
         {
-            if (room.RoomType == 2) JackpotRoom2 += amount;
-            else JackpotRoom1 += amount;
+            if (room.RoomType == 2)
+            {
+                JackpotRoom2 += amount;
+            }
+            else
+            {
+                JackpotRoom1 += amount;
+            }
         }
 
         /// <summary>A player joining a room hears of their items, free turns, and spins with their rewards.</summary>
         void SendExtras(Session session)
         {
             PlayerExtras extras = ExtrasOf(session.Account);
-            foreach (Item item in extras.Items) Send(session, RESPONSE_CODE.MST_SERVER_GET_ITEM_INFO, (1, ItemJson(item)));
+            foreach (Item item in extras.Items)
+            {
+                Send(session, RESPONSE_CODE.MST_SERVER_GET_ITEM_INFO, (1, ItemJson(item)));
+            }
             Send(session, RESPONSE_CODE.MST_SERVER_GET_CURRENT_JACKPOT_FREETURN, (1, extras.FreeTurns));
             Send(session, RESPONSE_CODE.MST_SERVER_GET_CURRENT_NORMAL_FREETURN, (1, extras.Spins), (2, SpinRewards));
         }
@@ -151,9 +172,15 @@ namespace StandIn.Server
         void UseItem(Session session, Dictionary<byte, object> request)
         {
             Seat seat = SeatOf(session);
-            if (seat == null) return;
+            if (seat == null)
+            {
+                return;
+            }
             Item item = ExtrasOf(session.Account).Items.First(i => i.ItemId == RequestValue<int>(request, 1));
-            if (item.State != 0 || item.Number == 0) return;
+            if (item.State != 0 || item.Number == 0)
+            {
+                return;
+            }
             item.Number--;
             item.State = 1;
             item.EndTime = Now + ItemUseMilliseconds;
@@ -171,12 +198,18 @@ namespace StandIn.Server
             Seat seat;
             long price;
             Fish bomb = Hit(session, request, out seat, out price);
-            if (bomb == null) return;
+            if (bomb == null)
+            {
+                return;
+            }
             List<Fish> dead = new List<Fish> { bomb };
             foreach (int fishId in RequestValue<int[]>(request, 3) ?? new int[0])
             {
                 Fish fish = seat.Room.Fish.Find(f => f.FishId == fishId);
-                if (fish == null) continue;
+                if (fish == null)
+                {
+                    continue;
+                }
                 Caught(seat, fish);
                 dead.Add(fish);
             }
@@ -199,13 +232,19 @@ namespace StandIn.Server
             Seat seat;
             long price;
             Fish fish = Hit(session, request, out seat, out price);
-            if (fish == null) return;
+            if (fish == null)
+            {
+                return;
+            }
             long pot = (long)(JackpotOf(seat.Room) * GunTakeJackpotPercent[seat.GunId - 1] / 100);
             AddToJackpot(seat.Room, -pot);
             long balance = AddBalance(session.Account, pot, "Fish shooting: jackpot");
             RecordJackpotWin(session.Account, pot, seat.Room.RoomType, seat.GunId);
             Send(session, RESPONSE_CODE.MST_SERVER_TAKE_JACKPOT, (1, fish.FishId), (2, balance), (3, RequestValue<int>(request, 2)), (4, Now), (5, pot));
-            foreach (Seat other in seat.Room.Seats.Where(s => s != seat)) Send(other.Session, RESPONSE_CODE.MST_SERVER_REMOVE_JACKPOT);
+            foreach (Seat other in seat.Room.Seats.Where(s => s != seat))
+            {
+                Send(other.Session, RESPONSE_CODE.MST_SERVER_REMOVE_JACKPOT);
+            }
             SendRoomNotice(seat.Room, session.Account.NickName, 3, pot);
             Earn(seat);
         }

@@ -86,7 +86,10 @@ namespace StandIn.Server
         /// <summary>Key 1 CARD_AMOUNT_TYPE (int), key 2 NSP_TYPE (int), key 3 serial (string), key 4 number (string).</summary>
         void TelcoCashIn(Session session, Dictionary<byte, object> request)
         {
-            if (session.Account == null) return;
+            if (session.Account == null)
+            {
+                return;
+            }
             int amountType = RequestValue<int>(request, 1);
             int nsp = RequestValue<int>(request, 2);
             string serial = RequestValue<string>(request, 3) ?? "";
@@ -109,7 +112,10 @@ namespace StandIn.Server
         /// <summary>Key 1 NSP_TYPE (int), key 2 CARD_AMOUNT_TYPE (int).</summary>
         void TelcoCashOut(Session session, Dictionary<byte, object> request)
         {
-            if (session.Account == null) return;
+            if (session.Account == null)
+            {
+                return;
+            }
             Account account = session.Account;
             int nsp = RequestValue<int>(request, 1);
             int amountType = RequestValue<int>(request, 2);
