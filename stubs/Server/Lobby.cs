@@ -51,7 +51,7 @@ namespace StandIn.Server
             "CashOutByViettelFeature", "CashOutByVinaFeature", "CashOutByMobiFeature", "CashOutByBitFeature",
         }.ToDictionary(name => name, name => 1);
         public List<ChatLine> Chat = new List<ChatLine>();
-        public int ChatKept = 20;
+        const int ChatKept = 20;
         public List<string> LobbyNotices = new List<string> { "Welcome to the fish hunting game!" };
         public string AdminLine = "Play fair and have fun.";
         public long JackpotRoom1 = 5000000;

@@ -44,11 +44,10 @@ namespace StandIn.Server
             { CARD_RESULT_TYPE.DOI, 2 },
         };
         /// <summary>A pool starts (and restarts after a win) at this multiple of its room's stake.</summary>
-        public long MiniPokerJackpotInitTimes = 2000;
+        const long MiniPokerJackpotInitTimes = 2000;
         /// <summary>Each stake adds stake / this to the room's pool.</summary>
-        public long MiniPokerJackpotShare = 50;
+        const long MiniPokerJackpotShare = 50;
         public long[] MiniPokerJackpots;
-        public int MiniPokerHistoryKept = 100;
         /// <summary>When set, the next spin deals these five cards (then it is cleared): tests make a round certain.</summary>
         public List<PokerCard> MiniPokerNextDeal;
         /// <summary>Account id to its spins, newest first.</summary>
@@ -61,16 +60,7 @@ namespace StandIn.Server
             On(REQUEST_CODE.MST_CLIENT_MINIPOKER_GETJACKPOTINFO, (session, request) =>
                 Send(session, RESPONSE_CODE.MST_SERVER_MINIPOKER_JACKPOT_INFO, (1, JsonList(MiniPokerJackpots, (pool, i) =>
                     new { RoomTypeId = i + 1, JackpotValue = pool, JackpotInitValue = MiniPokerStakes[i] * MiniPokerJackpotInitTimes }))));
-            On(REQUEST_CODE.MST_CLIENT_GET_MINIPOKER_HISTORY, (session, request) =>
-            {
-                if (session.Account == null)
-                {
-                    return;
-                }
-                List<MiniPokerHistory> history;
-                MiniPokerHistories.TryGetValue(session.Account.AccountId, out history);
-                Send(session, RESPONSE_CODE.MST_SERVER_MINIPOKER_HISTORY, (1, JsonList(history ?? new List<MiniPokerHistory>())));
-            });
+            On(REQUEST_CODE.MST_CLIENT_GET_MINIPOKER_HISTORY, HistoryRequest(MiniPokerHistories, RESPONSE_CODE.MST_SERVER_MINIPOKER_HISTORY));
         }
 
         /// <summary>Key 1 is the room (int 1..3).</summary>
@@ -123,17 +113,7 @@ namespace StandIn.Server
             }
             long balance = account.Balance + prize - stake;
 
-            List<MiniPokerHistory> history;
-            if (!MiniPokerHistories.TryGetValue(account.AccountId, out history))
-            {
-                history = new List<MiniPokerHistory>();
-                MiniPokerHistories[account.AccountId] = history;
-            }
-            history.Insert(0, new MiniPokerHistory { WriteDate = DateTime.Now, RoomTypeId = room, AfterAccountBalance = balance, Description = Json(cards), TurnPrice = stake, RewardMoney = prize });
-            if (history.Count > MiniPokerHistoryKept)
-            {
-                history.RemoveAt(history.Count - 1);
-            }
+            AddHistory(MiniPokerHistories, account, new MiniPokerHistory { WriteDate = DateTime.Now, RoomTypeId = room, AfterAccountBalance = balance, Description = Json(cards), TurnPrice = stake, RewardMoney = prize });
 
             // The view takes key 4 as the room's jackpot and key 5 as the new balance. The reply
             // goes before the balance push, so the client holds the prize back before the push comes.

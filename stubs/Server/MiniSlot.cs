@@ -65,11 +65,10 @@ namespace StandIn.Server
             new[] { 1, 1, 0 }, new[] { 1, 1, 2 }, new[] { 0, 2, 0 }, new[] { 2, 0, 2 }, new[] { 1, 0, 2 },
         };
         /// <summary>A pool starts (and restarts after a win) at this multiple of its room's line stake.</summary>
-        public long MiniSlotJackpotInitTimes = 2000;
+        const long MiniSlotJackpotInitTimes = 2000;
         /// <summary>Each spin adds its total bet / this to the room's pool.</summary>
-        public long MiniSlotJackpotShare = 50;
+        const long MiniSlotJackpotShare = 50;
         public long[] MiniSlotJackpots;
-        public int MiniSlotHistoryKept = 100;
         /// <summary>When set, the next spin shows these nine item ids, column by column (then it is cleared): tests make a round certain.</summary>
         public int[] MiniSlotNextCells;
         /// <summary>Account id to its spins, newest first.</summary>
@@ -82,16 +81,7 @@ namespace StandIn.Server
             On(REQUEST_CODE.MST_CLIENT_MINISLOT_GETJACKPOTINFO, (session, request) =>
                 Send(session, RESPONSE_CODE.MST_SERVER_MINISLOT_JACKPOT_INFO, (1, JsonList(MiniSlotJackpots, (pool, i) =>
                     new { RoomId = i + 1, JackpotValue = pool, JackpotInit = MiniSlotStakes[i] * MiniSlotJackpotInitTimes }))));
-            On(REQUEST_CODE.MST_CLIENT_GET_MINISLOT_HISTORY, (session, request) =>
-            {
-                if (session.Account == null)
-                {
-                    return;
-                }
-                List<MiniSlotHistory> history;
-                MiniSlotHistories.TryGetValue(session.Account.AccountId, out history);
-                Send(session, RESPONSE_CODE.MST_SERVER_MINISLOT_HISTORY, (1, JsonList(history ?? new List<MiniSlotHistory>())));
-            });
+            On(REQUEST_CODE.MST_CLIENT_GET_MINISLOT_HISTORY, HistoryRequest(MiniSlotHistories, RESPONSE_CODE.MST_SERVER_MINISLOT_HISTORY));
         }
 
         /// <summary>Key 1 is the room (int 1..3), key 2 the selected line ids (int[] of 1..20).</summary>
@@ -159,13 +149,7 @@ namespace StandIn.Server
             }
             long balance = account.Balance + prize - totalBet;
 
-            List<MiniSlotHistory> history;
-            if (!MiniSlotHistories.TryGetValue(account.AccountId, out history))
-            {
-                history = new List<MiniSlotHistory>();
-                MiniSlotHistories[account.AccountId] = history;
-            }
-            history.Insert(0, new MiniSlotHistory
+            AddHistory(MiniSlotHistories, account, new MiniSlotHistory
             {
                 RoomType = room,
                 LineCollection = string.Join(" - ", lines),
@@ -176,10 +160,6 @@ namespace StandIn.Server
                 AccountBalance = balance,
                 LogTime = DateTime.Now,
             });
-            if (history.Count > MiniSlotHistoryKept)
-            {
-                history.RemoveAt(history.Count - 1);
-            }
 
             // The view takes keys 4..8 as total bet, total prize, the room's jackpot, jackpot hit and the new balance;
             // the reply goes before the balance push, as in mini poker.
