@@ -34,10 +34,9 @@ namespace StandIn.Server
 
     public partial class ServerHost
     {
-        public List<Card> CashOutCards = new long[] { 10000, 20000, 30000, 50000, 100000, 200000, 500000 }
-            .Select(p => new Card { CardPrice = p, Cost = p * 12 / 10 }).ToList();
-        public List<Card> CashInCards = new long[] { 10000, 20000, 30000, 50000, 100000, 200000, 500000 }
-            .Select(p => new Card { CardPrice = p, Cost = p }).ToList();
+        /// <summary>A card of each face value of CardAmounts.</summary>
+        public List<Card> CashOutCards = CardAmounts.Skip(1).Select(p => new Card { CardPrice = p, Cost = p * 12 / 10 }).ToList();
+        public List<Card> CashInCards = CardAmounts.Skip(1).Select(p => new Card { CardPrice = p, Cost = p }).ToList();
         /// <summary>Bullet price of guns 1..8 in each room.</summary>
         public long[] BulletPricesRoom1 = { 10, 20, 50, 100, 200, 500, 1000, 2000 };
         public long[] BulletPricesRoom2 = { 100, 200, 500, 1000, 2000, 5000, 10000, 20000 };

@@ -94,7 +94,7 @@ namespace StandIn.Server
             int nsp = RequestValue<int>(request, 2);
             string serial = RequestValue<string>(request, 3) ?? "";
             string number = RequestValue<string>(request, 4) ?? "";
-            Card card = CashInCards.Find(c => c.CardPrice == CardAmounts[amountType]);
+            Card card = FindCard(CashInCards, amountType);
             if (!IsCardCode(serial) || !IsCardCode(number))
             {
                 SendConfirm(session, "CASHIN_CARD_INVALID", ConfirmDefault);
@@ -102,6 +102,12 @@ namespace StandIn.Server
             }
             AddBilling(session.Account, card.Cost, "Cash In " + CarrierNames[nsp] + " " + card.CardPrice, "Cash In", TelcoLogCashIn);
             SendConfirm(session, "CASHIN_SUCCESS", ConfirmCloseShop);
+        }
+
+        /// <summary>The card of the list with the face value of the CARD_AMOUNT_TYPE, or null.</summary>
+        static Card FindCard(List<Card> cards, int amountType)
+        {
+            return cards.Find(c => c.CardPrice == CardAmounts[amountType]);
         }
 
         static bool IsCardCode(string code)
@@ -119,7 +125,7 @@ namespace StandIn.Server
             Account account = session.Account;
             int nsp = RequestValue<int>(request, 1);
             int amountType = RequestValue<int>(request, 2);
-            Card card = CashOutCards.Find(c => c.CardPrice == CardAmounts[amountType]);
+            Card card = FindCard(CashOutCards, amountType);
             if (card == null)
             {
                 SendConfirm(session, "CAST_OUT_AMOUNT_ERROR", ConfirmDefault);
