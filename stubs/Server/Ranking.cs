@@ -11,7 +11,7 @@ namespace StandIn.Server
         void RegisterRanking()
         {
             On(REQUEST_CODE.MST_CLIENT_RANK_TAKE_JACKPOT, (session, request) =>
-                Send(session, RESPONSE_CODE.MST_SERVER_TAKE_JACKPOT_RANK, (1, JsonList(JackpotWins.OrderByDescending(w => w.CreateDate)))));
+                Send(session, RESPONSE_CODE.MST_SERVER_TAKE_JACKPOT_RANK, (1, JsonList(JackpotWins))));
             On(REQUEST_CODE.MST_CLIENT_RANK_TOP_TAKE_JACKPOT, (session, request) =>
                 Send(session, RESPONSE_CODE.MST_SERVER_TOP_TAKE_JACKPOT_RANK, (1, JsonList(JackpotWins
                     .GroupBy(w => w.NickName)
