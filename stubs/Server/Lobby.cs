@@ -99,12 +99,12 @@ namespace StandIn.Server
         /// <summary>Key 1 is the text.</summary>
         void GameChat(Session session, Dictionary<byte, object> request)
         {
-            object text;
-            if (session.Account == null || !request.TryGetValue(1, out text) || !(text is string))
+            string text = RequestValue<string>(request, 1);
+            if (session.Account == null || text == null)
             {
                 return;
             }
-            ChatLine line = new ChatLine { NickName = session.Account.NickName, Content = (string)text, ChatTime = DateTime.Now };
+            ChatLine line = new ChatLine { NickName = session.Account.NickName, Content = text, ChatTime = DateTime.Now };
             Chat.Add(line);
             if (Chat.Count > ChatKept)
             {

@@ -94,11 +94,9 @@ namespace StandIn.Server
         /// <summary>Key 1 AccountId (int), key 2 the web session token (string).</summary>
         void GameLogin(Session session, Dictionary<byte, object> request)
         {
-            object id, token;
-            request.TryGetValue(1, out id);
-            request.TryGetValue(2, out token);
+            string token = RequestValue<string>(request, 2);
             Account account;
-            if (!(token is string) || !WebSessions.TryGetValue((string)token, out account) || !(id is int) || account.AccountId != (int)id)
+            if (token == null || !WebSessions.TryGetValue(token, out account) || account.AccountId != RequestValue<int>(request, 1))
             {
                 SendConfirm(session, "SESSION_EXPIRED", ConfirmDefault);
                 return;
