@@ -1,9 +1,11 @@
 extern alias StandIn;
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using BaseConnect;
+using BaseNetWork;
+using ExitGames.Client.Photon;
 using StandIn::StandIn.Server;
 using UnityEngine;
 using Xunit;
@@ -89,6 +91,46 @@ namespace Tests
                 shown = Show(path);
             }
             return shown;
+        }
+
+        /// <summary>Runs frames until `show PATH` no longer holds the text, or fails after the time-out.</summary>
+        protected void WaitGone(string path, string text, float seconds = 5f)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (Show(path).Contains(text))
+            {
+                Assert.True(clock.Elapsed.TotalSeconds < seconds, "'" + text + "' still shown under " + path);
+                Player.Frame();
+            }
+        }
+
+        /// <summary>Runs frames until the condition holds, or fails after the time-out.</summary>
+        protected static void WaitUntil(Func<bool> done, float seconds = 5f)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!done())
+            {
+                Assert.True(clock.Elapsed.TotalSeconds < seconds, "timed out");
+                Player.Frame();
+            }
+        }
+
+        /// <summary>The server's English text of a localization key.</summary>
+        protected static string Text(string key)
+        {
+            return server.Texts[key];
+        }
+
+        /// <summary>A reply of the game server, to hand to MyNetworkManager as if it came.</summary>
+        protected static OperationResponse Reply(RESPONSE_CODE code, params (byte Key, object Value)[] values)
+        {
+            OperationResponse response = new OperationResponse { Parameters = new Dictionary<byte, object>() };
+            response[(byte)RESPONSE_CODE.CTP_TAG] = (int)code;
+            foreach ((byte key, object value) in values)
+            {
+                response[key] = value;
+            }
+            return response;
         }
 
         protected static string NewName()

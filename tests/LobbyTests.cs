@@ -1,9 +1,7 @@
 extern alias StandIn;
-using System.Collections.Generic;
 using System.Linq;
 using BaseNetWork;
 using DorreRix;
-using ExitGames.Client.Photon;
 using StandIn::StandIn.Server;
 using Xunit;
 
@@ -103,21 +101,10 @@ namespace Tests
             {
                 Server.Sessions.First(s => s.Account == account).Disconnect();
             }
-            WaitShown(Popup, Server.Texts["LOST_CONNECTION"]);
+            WaitShown(Popup, Text("LOST_CONNECTION"));
             Run("click Canvas/PopupPanel/CommandPopup/btnClose");
             WaitLoginScreen();
             Assert.DoesNotContain("LobbyPanel", Show("Canvas"));
-        }
-
-        static OperationResponse Reply(RESPONSE_CODE code, params (byte Key, object Value)[] values)
-        {
-            OperationResponse response = new OperationResponse { Parameters = new Dictionary<byte, object>() };
-            response[(byte)RESPONSE_CODE.CTP_TAG] = (int)code;
-            foreach ((byte key, object value) in values)
-            {
-                response[key] = value;
-            }
-            return response;
         }
 
         [Fact]

@@ -1,6 +1,5 @@
 extern alias StandIn;
 using System;
-using System.Linq;
 using DorreRix;
 using Firebase.Messaging;
 using StandIn::StandIn.Server;
@@ -13,11 +12,6 @@ namespace Tests
     {
         const string Login = "Canvas/LoginPanel/LoginTab/";
         const string Register = "Canvas/LoginPanel/RegisterTab/";
-
-        string Text(string key)
-        {
-            return Server.Texts[key];
-        }
 
         void TypeRegister(string name, string password, string again)
         {

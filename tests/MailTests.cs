@@ -1,5 +1,4 @@
 extern alias StandIn;
-using DorreRix;
 using StandIn::StandIn.Server;
 using UtilClipboard;
 using Xunit;

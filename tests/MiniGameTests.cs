@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using BaseNetWork;
 using DorreRix;
-using ExitGames.Client.Photon;
 using MiniGame;
 using StandIn::StandIn.Server;
 using UnityEngine;
@@ -21,11 +20,6 @@ namespace Tests
         const string Lines = Slot + "PanelSelectLine/";
 
         Account account;
-
-        string Text(string key)
-        {
-            return Server.Texts[key];
-        }
 
         void Open(string game)
         {
@@ -348,11 +342,7 @@ namespace Tests
             Assert.Contains("textBalance \"99.900\"", Show(Info));
             int slot = view.PushBalance(2000, 800, 103700);
             Assert.Contains("textBalance \"97.900\"", Show(Info));
-            OperationResponse push = new OperationResponse { Parameters = new Dictionary<byte, object>() };
-            push[(byte)RESPONSE_CODE.CTP_TAG] = (int)RESPONSE_CODE.MST_SERVER_UPDATE_PLAYER_BALANCE;
-            push[1] = account.AccountId;
-            push[2] = 113700L;
-            MyNetworkManager.Inst.OnOperationResponse(push);
+            MyNetworkManager.Inst.OnOperationResponse(Reply(RESPONSE_CODE.MST_SERVER_UPDATE_PLAYER_BALANCE, (1, account.AccountId), (2, 113700L)));
             Assert.Contains("textBalance \"107.900\"", Show(Info));
             view.TakeBalance(poker);
             view.TakeBalance(poker);

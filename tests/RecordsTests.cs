@@ -55,7 +55,7 @@ namespace Tests
             BaseNetWork.MyNetworkManager.Inst.Disconnect();
             Run("click Canvas/LobbyPanel/btnHistory");
             Assert.Contains("MiniLoadingPopup", Show("Canvas/PopupPanel"));
-            WaitShown(Popup, Server.Texts["FP_NOT_LOAD_INFO"], 17f);
+            WaitShown(Popup, Text("FP_NOT_LOAD_INFO"), 17f);
         }
 
         [Fact]

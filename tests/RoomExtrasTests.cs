@@ -131,7 +131,7 @@ namespace Tests
             Assert.Contains("Fish_" + far.FishId, Show(Area + "/Fish"));
             WaitShown(SeatPath(account), "textBalance \"" + Utils.formatMoney(start - price + pot) + "\"");
             Assert.Equal(start - price + pot, account.Balance);
-            Assert.Contains(Utils.formatMoney(pot), WaitShown(Chat, Server.Texts["FP_WIN_BIG_FISH"]));
+            Assert.Contains(Utils.formatMoney(pot), WaitShown(Chat, Text("FP_WIN_BIG_FISH")));
         }
 
         [Fact]
@@ -140,7 +140,7 @@ namespace Tests
             Account account = EnterRoom(1);
             long jackpot = Server.JackpotRoom1, price = Server.BulletPricesRoom1[0], start = account.Balance;
             long pot = (long)(jackpot * Server.GunTakeJackpotPercent[0] / 100);
-            Assert.Contains(string.Format(Server.Texts["JACKPOT_RATE"], Server.GunTakeJackpotPercent[0]), Show("Canvas/InGamePanel/Jackpot"));
+            Assert.Contains(string.Format(Text("JACKPOT_RATE"), Server.GunTakeJackpotPercent[0]), Show("Canvas/InGamePanel/Jackpot"));
             try
             {
                 Fish fish = Place(account, ServerHost.JackpotFishType, 0, 200, ServerHost.JackpotFishId);
@@ -158,7 +158,7 @@ namespace Tests
                 Assert.Equal(jackpot - pot, Server.JackpotRoom1);
                 Assert.Equal(account.NickName, Server.JackpotWins[0].NickName);
                 Assert.Equal(pot, Server.JackpotWins[0].RewardMoney);
-                WaitShown(Chat, Server.Texts["FP_TAKE_JACKPOT"]);
+                WaitShown(Chat, Text("FP_TAKE_JACKPOT"));
             }
             finally
             {

@@ -1,10 +1,7 @@
 extern alias StandIn;
-using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using BaseNetWork;
 using DorreRix;
-using ExitGames.Client.Photon;
 using StandIn::StandIn.Server;
 using UnityEngine;
 using Xunit;
@@ -75,27 +72,6 @@ namespace Tests
             }
             WaitShown(Area + "/Fish", "Fish_" + fish.FishId);
             return fish;
-        }
-
-        protected void WaitGone(string path, string text, float seconds = 5f)
-        {
-            Stopwatch clock = Stopwatch.StartNew();
-            while (Show(path).Contains(text))
-            {
-                Assert.True(clock.Elapsed.TotalSeconds < seconds, "'" + text + "' still shown under " + path);
-                Player.Frame();
-            }
-        }
-
-        protected static OperationResponse Reply(RESPONSE_CODE code, params (byte Key, object Value)[] values)
-        {
-            OperationResponse response = new OperationResponse { Parameters = new Dictionary<byte, object>() };
-            response[(byte)RESPONSE_CODE.CTP_TAG] = (int)code;
-            foreach ((byte key, object value) in values)
-            {
-                response[key] = value;
-            }
-            return response;
         }
 
     }
@@ -203,7 +179,7 @@ namespace Tests
                 WaitShown(SeatPath(mine), "textBalance \"" + balance + "\"");
                 Assert.DoesNotContain("Fish_" + fish.FishId, Show(Area + "/Fish"));
                 Assert.Equal(start - Server.BulletPricesRoom1[0] + reward, mine.Balance);
-                WaitShown(Chat, Server.Texts["FP_WIN_BIG_FISH"]);
+                WaitShown(Chat, Text("FP_WIN_BIG_FISH"));
                 other.WaitShown(SeatPath(mine), "textBalance \"" + balance + "\"");
                 // A change of balance outside a shot (a jackpot, a free turn, a lucky spin) reaches the room too.
                 lock (Server.Lock)
@@ -283,7 +259,7 @@ namespace Tests
                 Server.SendToAll(StandIn::BaseNetWork.RESPONSE_CODE.MST_SERVER_CASHOUT_NOTIFICATION, (1, "Ncash"), (2, 50000L), (3, (int)NSP_TYPE.VIETTEL));
             }
             WaitShown(Chat, "Admin</color>: <color=#ff0000ff>Play fair</color>");
-            WaitShown("Canvas/InGamePanel/NotifyCash", string.Format(Server.Texts["NOTIFY_CASH_OUT"], "Ncash", "50.000", "VIETTEL"));
+            WaitShown("Canvas/InGamePanel/NotifyCash", string.Format(Text("NOTIFY_CASH_OUT"), "Ncash", "50.000", "VIETTEL"));
         }
 
         [Fact]
@@ -296,7 +272,7 @@ namespace Tests
                 account.Balance = 0;
             }
             Run("click " + Area + "/Bullets");
-            WaitShown(Popup, Server.Texts["LOST_CONNECTION"], 12f);
+            WaitShown(Popup, Text("LOST_CONNECTION"), 12f);
             Run("wait 0.1", "click Canvas/PopupPanel/CommandPopup/btnClose");
             WaitLoginScreen();
         }
@@ -306,7 +282,7 @@ namespace Tests
         {
             LoginToLobby(NewAccount());
             MyNetworkManager.Inst.OnOperationResponse(Reply(RESPONSE_CODE.MST_SERVER_PLAYER_JOIN_ROOM, (1, "broken")));
-            WaitShown(Popup, Server.Texts["CREATE_ROOM_ERROR"]);
+            WaitShown(Popup, Text("CREATE_ROOM_ERROR"));
             Run("click Canvas/PopupPanel/CommandPopup/btnClose");
             Assert.Contains("LobbyPanel", Show("Canvas"));
             Assert.DoesNotContain("InGamePanel", Show("Canvas"));
@@ -322,7 +298,7 @@ namespace Tests
             Run("click " + Help + "ContentHelp/Gun/ButtonRoom2");
             Assert.Contains("Text \"" + Server.BulletPricesRoom2[7] + "\"", Show(Help + "ContentHelp/Gun/ContentGun8"));
             Run("click " + Help + "ContentHelp/Gun/ButtonRoom3");
-            Assert.Contains(Server.Texts["COMMING_SOON"], Show(Popup));
+            Assert.Contains(Text("COMMING_SOON"), Show(Popup));
             Run("click Canvas/PopupPanel/CommandPopup/btnClose", "click " + Help + "ContentHelp/ButtonBack", "click " + Help + "ListHelp/Fish/Button");
             Assert.Contains("textMoneyFish20 \"X" + Server.FishMultipliers[19] + "\"", Show(Help + "ContentHelp/Fish"));
         }
@@ -334,9 +310,9 @@ namespace Tests
             account.Balance = Server.BulletPricesRoom2[0] - 1;
             LoginToLobby(account);
             Run("click Canvas/LobbyPanel/Rooms/btnRoom2");
-            WaitShown(Popup, string.Format(Server.Texts["NOT_ENOUGH_MONEY_ROOM"], Utils.formatMoney(Server.BulletPricesRoom2[0])));
+            WaitShown(Popup, string.Format(Text("NOT_ENOUGH_MONEY_ROOM"), Utils.formatMoney(Server.BulletPricesRoom2[0])));
             Run("click Canvas/PopupPanel/CommandPopup/btnClose", "click Canvas/LobbyPanel/Rooms/btnRoom3");
-            WaitShown(Popup, Server.Texts["COMMING_SOON"]);
+            WaitShown(Popup, Text("COMMING_SOON"));
             Assert.DoesNotContain("InGamePanel", Show("Canvas"));
         }
 
@@ -356,7 +332,7 @@ namespace Tests
             }
             WaitShown(SeatPath(account), "textBalance \"" + (price - 1) + "\"");
             Run("click " + Area + "/Bullets");
-            WaitShown(Popup, Server.Texts["NOT_ENOUGH_MONEY_SHOOT"]);
+            WaitShown(Popup, Text("NOT_ENOUGH_MONEY_SHOOT"));
             Run("wait 0.3");
             Assert.Equal(price - 1, account.Balance);
         }

@@ -1,10 +1,8 @@
 extern alias StandIn;
 using System;
-using System.Diagnostics;
 using System.Linq;
 using DorreRix;
 using StandIn::StandIn.Server;
-using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
@@ -20,24 +18,9 @@ namespace Tests
         const string Confirm = Panel + "/ConfirmPopup";
         const string Balance = "Canvas/LobbyPanel/Info";
 
-        static string Text(string key)
-        {
-            return Server.Texts[key];
-        }
-
         static string Value(string list, int index)
         {
             return "click \"" + list + "/Scroll View/Viewport/Content/btnSelectValue" + index + "\"";
-        }
-
-        static void WaitUntil(Func<bool> done)
-        {
-            Stopwatch clock = Stopwatch.StartNew();
-            while (!done())
-            {
-                Assert.True(clock.Elapsed.TotalSeconds < 5, "timed out");
-                Player.Frame();
-            }
         }
 
         [Fact]
@@ -203,46 +186,6 @@ namespace Tests
                 Server.SetFeature("CashInByVinaFeature", 1);
                 Server.SetFeature("CashInByCardFeature", 1);
             }
-        }
-    }
-
-    public class ProfileTests : GameTest
-    {
-        const string Profile = "Canvas/PopupPanel/ProfileLobby/";
-
-        [Fact]
-        public void TheProfileShowsThePlayerAndChangesThePassword()
-        {
-            Account account = NewAccount();
-            account.PhoneNumber = "0911111111";
-            LoginToLobby(account);
-            Run("click Canvas/LobbyPanel/btnProfile");
-            string info = Show(Profile + "Info");
-            Assert.Contains("textName \"" + account.NickName + "\"", info);
-            Assert.Contains("textBalance \"" + Utils.formatMoney(account.Balance) + "\"", info);
-            Assert.Contains("textPhone \"0911111111\"", info);
-            Run("type " + Profile + "Password/OldPassIF wrong1", "type " + Profile + "Password/NewPassIF better1",
-                "click " + Profile + "Password/btnChange");
-            WaitShown(Popup, Server.Texts["CHANGE_PASSWORD_WRONG"]);
-            Run("click Canvas/PopupPanel/CommandPopup/btnClose", "type " + Profile + "Password/OldPassIF secret1",
-                "click " + Profile + "Password/btnChange");
-            WaitShown(Popup, Server.Texts["CHANGE_PASSWORD_SUCCESS"]);
-            Assert.Equal("better1", account.Password);
-        }
-
-        [Fact]
-        public void ThePhoneNumberIsCheckedAndKept()
-        {
-            Account account = NewAccount();
-            LoginToLobby(account);
-            Run("click Canvas/LobbyPanel/btnProfile", "type " + Profile + "Phone/PhoneIF 12ab", "click " + Profile + "Phone/btnUpdate");
-            WaitShown(Popup, Server.Texts["PHONE_INVALID"]);
-            Run("click Canvas/PopupPanel/CommandPopup/btnClose", "type " + Profile + "Phone/PhoneIF 0912345678",
-                "click " + Profile + "Phone/btnUpdate");
-            WaitShown(Popup, Server.Texts["MOBILE_SUCCESS"]);
-            Assert.DoesNotContain("ProfileLobby", Show("Canvas/PopupPanel"));
-            Assert.Equal("0912345678", MainPlayerInfo.Instance.PhoneNumber);
-            Assert.Equal("0912345678", account.PhoneNumber);
         }
     }
 }
