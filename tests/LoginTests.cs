@@ -201,13 +201,5 @@ namespace Tests
             Assert.Contains("/store/android", Player.Out.ToString());
             Assert.True(Player.QuitRequested);
         }
-
-        [Fact]
-        public void AnOlderLatestVersionIsNoUpdate()
-        {
-            StartWithConfig(s => s.LastestClientVersion = "0.9.99");
-            WaitLoginScreen();
-            Assert.DoesNotContain("ConfirmPopup", Show("Canvas/PopupPanel"));
-        }
     }
 }

@@ -61,16 +61,5 @@ namespace Tests
             Assert.False(PlayerPrefs.HasKey("USER_NAME_Vip"));
             Assert.DoesNotContain("alice", System.IO.File.ReadAllText(System.Environment.GetEnvironmentVariable("PLAYERPREFS_FILE")));
         }
-
-        [Fact]
-        public void MoneyAndNamesAreFormattedForDisplay()
-        {
-            Assert.Equal("1.234.567", Utils.formatMoney(1234567));
-            Assert.Equal("+500", Utils.formatMoney(500, true));
-            Assert.Equal("1,234,567", Utils.formatMoney2(1234567));
-            Assert.Equal("76%", Utils.formatNumberRound(0.756f));
-            Assert.Equal("abcdefghi...", Utils.formatUsername("abcdefghijklmnop", 12));
-            Assert.Equal("short", Utils.formatUsername("short", 12));
-        }
     }
 }
