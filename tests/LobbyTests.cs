@@ -50,12 +50,15 @@ namespace Tests
         [Fact]
         public void ChatNeedsTextAndASecondBetweenLines()
         {
-            LoginToLobby(NewAccount());
-            int lines = Server.Chat.Count;
+            Account account = NewAccount();
+            LoginToLobby(account);
             Run("click " + Chat + "btnEnter", "wait 1", "type " + Chat + "InputField first", "click " + Chat + "btnEnter",
                 "type " + Chat + "InputField second", "click " + Chat + "btnEnter");
             WaitShown(Chat + "boxChat", ": first");
-            Assert.Equal(lines + 1, Server.Chat.Count);
+            lock (Server.Lock)
+            {
+                Assert.Equal(new[] { "first" }, Server.Chat.Where(line => line.NickName == account.NickName).Select(line => line.Content));
+            }
             Assert.Contains("InputField [input \"second\"]", Show("Canvas/LobbyPanel/ChatLobby"));
         }
 

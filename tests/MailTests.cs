@@ -52,8 +52,11 @@ namespace Tests
             Account account = NewAccount();
             Server.AddMail(account, "Admin", "Old news", "Nothing new.");
             LoginToLobby(account);
-            Run("click " + Badge, "click " + Rows + "HistoryMailRow(Clone)/btnRemoveMail", "click Canvas/PopupPanel/ConfirmPopup/btnCancel");
-            Assert.Equal(2, account.Mails.Count);
+            Run("click " + Badge, "click " + Rows + "HistoryMailRow(Clone)/btnRemoveMail", "click Canvas/PopupPanel/ConfirmPopup/btnCancel", "wait 0.5");
+            lock (Server.Lock)
+            {
+                Assert.Equal(2, account.Mails.Count);
+            }
             Run("click " + Rows + "HistoryMailRow(Clone)/btnRemoveMail", "click Canvas/PopupPanel/ConfirmPopup/btnAccept");
             WaitShown(Badge, "textNumber \"1\"");
             string box = Show(Mail + "Box");

@@ -23,8 +23,6 @@ namespace Tests
             {
                 Server.ItemUseMilliseconds = 30000;
                 Server.ItemCoolDownMilliseconds = 30000;
-                Server.FreeTurnChance = 0.02;
-                Server.SpinChance = 0.02;
             }
             base.Dispose();
         }
@@ -138,8 +136,15 @@ namespace Tests
         public void AJackpotFishPaysTheGunsShareOfTheJackpot()
         {
             Account account = EnterRoom(1);
-            long jackpot = Server.JackpotRoom1, price = Server.BulletPricesRoom1[0], start = account.Balance;
-            long pot = (long)(jackpot * Server.GunTakeJackpotPercent[0] / 100);
+            long jackpot, start, price = Server.BulletPricesRoom1[0];
+            lock (Server.Lock)
+            {
+                jackpot = Server.JackpotRoom1;
+                start = account.Balance;
+            }
+            // The shot adds its share to the jackpot, then the catch takes the gun's share of that.
+            long atCatch = jackpot + price * Server.JackpotPercent / 100;
+            long pot = (long)(atCatch * Server.GunTakeJackpotPercent[0] / 100);
             Assert.Contains(string.Format(Text("JACKPOT_RATE"), Server.GunTakeJackpotPercent[0]), Show("Canvas/InGamePanel/Jackpot"));
             try
             {
@@ -155,14 +160,20 @@ namespace Tests
                 Run("click " + Area + "/Fish/Fish_" + fish.FishId);
                 Assert.Contains("textValue \"" + Utils.formatMoney(pot) + "\"", WaitShown(Area, "EffectKillJackpot"));
                 WaitShown(SeatPath(account), "textBalance \"" + Utils.formatMoney(start - price + pot) + "\"");
-                Assert.Equal(jackpot - pot, Server.JackpotRoom1);
-                Assert.Equal(account.NickName, Server.JackpotWins[0].NickName);
-                Assert.Equal(pot, Server.JackpotWins[0].RewardMoney);
+                lock (Server.Lock)
+                {
+                    Assert.Equal(atCatch - pot, Server.JackpotRoom1);
+                    Assert.Equal(account.NickName, Server.JackpotWins[0].NickName);
+                    Assert.Equal(pot, Server.JackpotWins[0].RewardMoney);
+                }
                 WaitShown(Chat, Text("FP_TAKE_JACKPOT"));
             }
             finally
             {
-                Server.JackpotRoom1 = jackpot;
+                lock (Server.Lock)
+                {
+                    Server.JackpotRoom1 = jackpot;
+                }
             }
         }
 
@@ -211,7 +222,7 @@ namespace Tests
             Run("send " + wheel + " LuckySpin.PlayEffect", "send " + wheel + " LuckySpin.EndEffect");
             Assert.Contains("Text \"" + Utils.formatMoney2(win) + "\"", Show(wheel + "/Effect"));
             Assert.Contains("textBalance \"" + Utils.formatMoney(account.Balance) + "\"", Show(SeatPath(account)));
-            Assert.Contains("0", Show("Canvas/InGamePanel/btnLuckySpin"));
+            Assert.Contains("textNumber \"0\"", Show("Canvas/InGamePanel/btnLuckySpin"));
             Run("click " + wheel + "/btnClose");
             Assert.DoesNotContain("LuckySpin", Show("Canvas/PopupPanel"));
         }

@@ -9,8 +9,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Tests in a room. Fish come only when a test puts them in, and stay nearly still, unless a
-    /// test says otherwise.
+    /// Tests in a room. Fish come only when a test puts them in, and stay nearly still, and a catch
+    /// wins no item, free turn or lucky spin, unless a test says otherwise.
     /// </summary>
     public abstract class RoomTest : GameTest
     {
@@ -23,6 +23,7 @@ namespace Tests
             {
                 Server.MaxFish = 0;
                 Server.FishLiveTime = 600000;
+                Server.ItemChance = Server.FreeTurnChance = Server.SpinChance = 0;
             }
         }
 
@@ -33,6 +34,8 @@ namespace Tests
                 Server.MaxFish = 12;
                 Server.FishLiveTime = 20000;
                 Server.CatchFactor = 1;
+                Server.ItemChance = 0.05;
+                Server.FreeTurnChance = Server.SpinChance = 0.02;
             }
             base.Dispose();
         }
