@@ -115,6 +115,15 @@ namespace Tests
             }
         }
 
+        /// <summary>Reads server state under the server's lock.</summary>
+        protected static T Read<T>(Func<T> read)
+        {
+            lock (server.Lock)
+            {
+                return read();
+            }
+        }
+
         /// <summary>The server's English text of a localization key.</summary>
         protected static string Text(string key)
         {
@@ -143,7 +152,10 @@ namespace Tests
         {
             string name = NewName();
             Account account = server.CreateAccount(name, password);
-            account.NickName = "N" + name;
+            lock (server.Lock)
+            {
+                account.NickName = "N" + name;
+            }
             return account;
         }
 

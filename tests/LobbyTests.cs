@@ -18,9 +18,9 @@ namespace Tests
             LoginToLobby(account);
             string lobby = Show("Canvas/LobbyPanel");
             Assert.Contains("textName \"" + account.NickName + "\"", lobby);
-            Assert.Contains("textBalance \"" + Utils.formatMoney(account.Balance) + "\"", lobby);
-            Assert.Contains("textJackpot \"" + Utils.formatMoney(Server.JackpotRoom1) + "\"", lobby);
-            Assert.Contains("textJackpot \"" + Utils.formatMoney(Server.JackpotRoom2) + "\"", lobby);
+            Assert.Contains("textBalance \"" + Utils.formatMoney(Read(() => account.Balance)) + "\"", lobby);
+            Assert.Contains("textJackpot \"" + Utils.formatMoney(Read(() => Server.JackpotRoom1)) + "\"", lobby);
+            Assert.Contains("textJackpot \"" + Utils.formatMoney(Read(() => Server.JackpotRoom2)) + "\"", lobby);
             Assert.Contains("textNumber \"1\"", lobby);
             Assert.Contains(Server.AdminLine, lobby);
             Assert.Contains(Server.LobbyNotices[0], lobby);
@@ -79,7 +79,7 @@ namespace Tests
         public void JackpotValuesAreReadAgainFromTheWebApi()
         {
             LoginToLobby(NewAccount());
-            long before = Server.JackpotRoom1;
+            long before = Read(() => Server.JackpotRoom1);
             lock (Server.Lock)
             {
                 Server.JackpotRoom1 = before + 777;
@@ -91,7 +91,10 @@ namespace Tests
             }
             finally
             {
-                Server.JackpotRoom1 = before;
+                lock (Server.Lock)
+                {
+                    Server.JackpotRoom1 = before;
+                }
             }
         }
 

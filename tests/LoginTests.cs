@@ -38,7 +38,7 @@ namespace Tests
             Assert.Contains("[input \"Player" + account.AccountId + "\"]", Show("Canvas/PopupPanel/SetNamePopup"));
             Run("click Canvas/PopupPanel/SetNamePopup/btnBack");
             WaitShown("Canvas", "LobbyPanel");
-            Assert.Equal("Player" + account.AccountId, account.NickName);
+            Assert.Equal("Player" + account.AccountId, Read(() => account.NickName));
             Assert.Equal("Player" + account.AccountId, MainPlayerInfo.Instance.NickName);
             Assert.Equal(account.AccountId, MainPlayerInfo.Instance.PlayerID);
         }
@@ -107,11 +107,11 @@ namespace Tests
             WaitShown("Canvas/PopupPanel", "SetNamePopup");
             Run("type Canvas/PopupPanel/SetNamePopup/InputField x", "click Canvas/PopupPanel/SetNamePopup/btnBack");
             Assert.Contains(Text("NAME_DO_DAI"), Show(Popup));
-            Assert.Null(account.NickName);
+            Assert.Null(Read(() => account.NickName));
             CloseCommandPopup();
             Run("type Canvas/PopupPanel/SetNamePopup/InputField Captain" + account.AccountId, "click Canvas/PopupPanel/SetNamePopup/btnBack");
             WaitShown("Canvas", "LobbyPanel");
-            Assert.Equal("Captain" + account.AccountId, account.NickName);
+            Assert.Equal("Captain" + account.AccountId, Read(() => account.NickName));
         }
 
         [Fact]
@@ -125,7 +125,7 @@ namespace Tests
                 WaitShown("Canvas/PopupPanel", "SetNamePopup");
                 Run("click Canvas/PopupPanel/SetNamePopup/btnBack");
                 WaitShown("Canvas", "LobbyPanel");
-                Assert.StartsWith("fb", Server.FindAccount((int)MainPlayerInfo.Instance.PlayerID).UserName);
+                Assert.StartsWith("fb", Read(() => Server.FindAccount((int)MainPlayerInfo.Instance.PlayerID).UserName));
             }
             finally
             {

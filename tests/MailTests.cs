@@ -42,8 +42,7 @@ namespace Tests
             Assert.Contains("textNumber \"6\"", Show(Badge));
             Run("click " + Mail + "ContentMail/btnBack", "click " + Rows + "HistoryMailRow(Clone)/btnShow");
             Assert.Contains("textNumber \"6\"", Show(Badge));
-            Run("wait 0.5");
-            Assert.Equal(1, account.Mails.Find(m => m.MailHeader == "Note 6").IsReaded);
+            WaitUntil(() => Read(() => account.Mails.Find(m => m.MailHeader == "Note 6").IsReaded) == 1);
         }
 
         [Fact]
@@ -62,7 +61,7 @@ namespace Tests
             string box = Show(Mail + "Box");
             Assert.DoesNotContain("Old news", box);
             Assert.Contains("Welcome", box);
-            Assert.Single(account.Mails);
+            Assert.Single(Read(() => account.Mails.ToArray()));
         }
 
         [Fact]

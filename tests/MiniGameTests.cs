@@ -40,7 +40,7 @@ namespace Tests
         /// <summary>A spin; its result is in once the stake is off the shown balance.</summary>
         void SpinPoker(long stake = 100)
         {
-            long before = account.Balance;
+            long before = Read(() => account.Balance);
             Run("click " + Poker + "MainGame/SpinButton/Button");
             WaitShown(Info, "textBalance \"" + Utils.formatMoney(before - stake) + "\"");
         }
@@ -80,9 +80,9 @@ namespace Tests
         public void TheMiniGameButtonOpensAndClosesEachGame()
         {
             Open("BtnMiniPoker");
-            Assert.Contains("Balance \"" + Utils.formatMoney(Server.MiniPokerJackpots[0]) + "\"", Show(Poker + "MainGame/Jackpot"));
+            Assert.Contains("Balance \"" + Utils.formatMoney(Read(() => Server.MiniPokerJackpots[0])) + "\"", Show(Poker + "MainGame/Jackpot"));
             Run("click " + Button + "BtnMiniSlot", "wait 1.1");
-            Assert.Contains("TextJackpot \"" + Utils.formatMoney(Server.MiniSlotJackpots[0]) + "\"", Show(Slot + "PanelJackpot"));
+            Assert.Contains("TextJackpot \"" + Utils.formatMoney(Read(() => Server.MiniSlotJackpots[0])) + "\"", Show(Slot + "PanelJackpot"));
             Assert.Contains("TextLineNumber \"20\"", Show(Slot + "PanelButtonSpin"));
             Run("click " + Button + "BtnMiniPoker", "click " + Slot + "ButtonClose");
             Assert.DoesNotContain("  MiniPoker\n", Show("Canvas/LobbyPanel"));
@@ -94,8 +94,8 @@ namespace Tests
         {
             Open("BtnMiniPoker");
             Run("toggle " + Poker + "MainGame/RoomType/BtnType2", "wait 1.1");
-            Assert.Contains("Balance \"" + Utils.formatMoney(Server.MiniPokerJackpots[1]) + "\"", Show(Poker + "MainGame/Jackpot"));
-            long before = account.Balance;
+            Assert.Contains("Balance \"" + Utils.formatMoney(Read(() => Server.MiniPokerJackpots[1])) + "\"", Show(Poker + "MainGame/Jackpot"));
+            long before = Read(() => account.Balance);
             Deal(13, 1, 13, 2, 13, 3, 5, 1, 5, 4);
             SpinPoker(1000);
             Assert.Contains("BtnType1 [toggle off disabled]", Show(Poker + "MainGame/RoomType"));
@@ -128,7 +128,7 @@ namespace Tests
         public void PokerAutoSpinGoesOnUntilStoppedOrOutOfCoins()
         {
             Open("BtnMiniPoker");
-            long before = account.Balance;
+            long before = Read(() => account.Balance);
             Deal(3, 1, 5, 2, 13, 3, 9, 1, 2, 4);
             Run("toggle " + Poker + "BtnAutoSpin");
             WaitShown(Info, "textBalance \"" + Utils.formatMoney(before - 100) + "\"");
@@ -156,15 +156,15 @@ namespace Tests
             Assert.Contains("  MiniPoker\n", Show("Canvas/LobbyPanel"));
             Run("wait 1.1");
             Assert.DoesNotContain("  MiniPoker\n", Show("Canvas/LobbyPanel"));
-            Assert.Contains("textBalance \"" + Utils.formatMoney(account.Balance) + "\"", Show(Info));
+            Assert.Contains("textBalance \"" + Utils.formatMoney(Read(() => account.Balance)) + "\"", Show(Info));
         }
 
         [Fact]
         public void ARoyalFlushTakesThePokerJackpot()
         {
             Open("BtnMiniPoker");
-            long prize = Server.MiniPokerJackpots[0] + 2;
-            long before = account.Balance;
+            long prize = Read(() => Server.MiniPokerJackpots[0]) + 2;
+            long before = Read(() => account.Balance);
             Deal(10, 4, 11, 4, 12, 4, 13, 4, 14, 4);
             Run("toggle " + Poker + "BtnAutoSpin");
             WaitShown(Info, "textBalance \"" + Utils.formatMoney(before - 100) + "\"");
@@ -185,7 +185,7 @@ namespace Tests
             EndPokerRound();
             Run("click " + Poker + "MainGame/BtnHistory");
             string history = WaitShown("Canvas/LobbyPanel/HistoryMinipokerPopup", "TxtWin \"500\"");
-            Assert.Contains("TxtAcc \"" + Utils.formatMoney(account.Balance) + "\"\n        TxtBet \"100\"", history);
+            Assert.Contains("TxtAcc \"" + Utils.formatMoney(Read(() => account.Balance)) + "\"\n        TxtBet \"100\"", history);
             Run("click Canvas/LobbyPanel/HistoryMinipokerPopup/PanelMask/Table/Row/TxtCard");
             string detail = Show("Canvas/LobbyPanel/HistoryMinipokerPopup/MarkDetail");
             Assert.Contains("Card1 [image A_BICH]", detail);
@@ -240,7 +240,7 @@ namespace Tests
         public void ASlotSpinShowsTheCellsTheWinningLinesAndThePrize()
         {
             Open("BtnMiniSlot");
-            long before = account.Balance;
+            long before = Read(() => account.Balance);
             ChooseLines(1, 2, 4);
             Run("enter " + Slot + "PanelSlotLines/Point4");
             Assert.Contains("Line4", Show(Slot + "PanelSlotLines"));
@@ -250,7 +250,7 @@ namespace Tests
             Run("click " + Slot + "PanelButtonSpin/ButtonSpin");
             WaitShown(Info, "textBalance \"" + Utils.formatMoney(before - 300) + "\"");
             Assert.Contains("TextBet \"-300\"", Show(Slot + "PanelEffect"));
-            Assert.Equal("1 - 2 - 4", Server.MiniSlotHistories[account.AccountId][0].LineCollection);
+            Assert.Equal("1 - 2 - 4", Read(() => Server.MiniSlotHistories[account.AccountId][0].LineCollection));
             WaitShown(Slot + "PanelEffect", "TextPrizeValue \"2.400\"", 8f);
             string slot = Show(Slot.TrimEnd('/'));
             Assert.Contains("Column1\n      PrimaryObjects\n        1 [image 4]\n        2 [image 6]\n        3 [image 5]", slot);
@@ -271,7 +271,7 @@ namespace Tests
             Assert.DoesNotContain("PanelEffectJackpot", Show(Slot + "PanelEffect"));
             Run("wait 2.5");
             Assert.DoesNotContain("PanelEffectBigWin", Show(Slot + "PanelEffect"));
-            long prize = Server.MiniSlotJackpots[0] + 2;
+            long prize = Read(() => Server.MiniSlotJackpots[0]) + 2;
             Cells(13, 2, 7, 13, 2, 7, 11, 2, 5);
             Run("click " + Slot + "PanelButtonSpin/ButtonSpin");
             string effect = WaitShown(Slot + "PanelEffect", "TextJackpotValue \"" + Utils.formatMoney(prize) + "\"", 8f);
@@ -285,14 +285,14 @@ namespace Tests
         {
             Open("BtnMiniSlot");
             Run("toggle " + Slot + "PanelSelectRoom/ButtonRoom2", "wait 1.1");
-            Assert.Contains("TextJackpot \"" + Utils.formatMoney(Server.MiniSlotJackpots[1]) + "\"", Show(Slot + "PanelJackpot"));
+            Assert.Contains("TextJackpot \"" + Utils.formatMoney(Read(() => Server.MiniSlotJackpots[1])) + "\"", Show(Slot + "PanelJackpot"));
             ChooseLines(1);
             SetBalance(1500);
             Cells(13, 7, 13, 13, 11, 13, 13, 3, 13);
             Run("toggle " + Slot + "PanelButtonSpin/ButtonAutoSpin");
             WaitShown(Slot + "PanelPopup", Text("MINI_SLOT_NOT_ENOUGH_MONEY"), 8f);
             Assert.Equal(1, SlotRounds());
-            Assert.Equal(2, Server.MiniSlotHistories[account.AccountId][0].RoomType);
+            Assert.Equal(2, Read(() => Server.MiniSlotHistories[account.AccountId][0].RoomType));
             Assert.Contains("ButtonAutoSpin [toggle off]", Show(Slot + "PanelButtonSpin"));
             Assert.Contains("textBalance \"500\"", Show(Info));
         }
@@ -306,7 +306,9 @@ namespace Tests
             Cells(7, 13, 11, 7, 13, 3, 7, 13, 5);
             Run("toggle " + Slot + "PanelButtonSpin/ButtonAutoSpin", "wait 4", "toggle " + Slot + "PanelButtonSpin/ButtonAutoSpin", "wait 3");
             Assert.Equal(1, SlotRounds());
-            Run("toggle " + Slot + "PanelButtonSpin/ButtonAutoSpin", "click " + Slot + "ButtonClose", "wait 0.5");
+            Run("toggle " + Slot + "PanelButtonSpin/ButtonAutoSpin", "click " + Slot + "ButtonClose");
+            WaitUntil(() => SlotRounds() == 2);
+            Run("wait 0.5");
             Assert.Equal(2, SlotRounds());
         }
 

@@ -13,12 +13,15 @@ namespace Tests
         public void TheProfileShowsThePlayerAndChangesThePassword()
         {
             Account account = NewAccount();
-            account.PhoneNumber = "0911111111";
+            lock (Server.Lock)
+            {
+                account.PhoneNumber = "0911111111";
+            }
             LoginToLobby(account);
             Run("click Canvas/LobbyPanel/btnProfile");
             string info = Show(Profile + "Info");
             Assert.Contains("textName \"" + account.NickName + "\"", info);
-            Assert.Contains("textBalance \"" + Utils.formatMoney(account.Balance) + "\"", info);
+            Assert.Contains("textBalance \"" + Utils.formatMoney(Read(() => account.Balance)) + "\"", info);
             Assert.Contains("textPhone \"0911111111\"", info);
             Run("type " + Profile + "Password/OldPassIF wrong1", "type " + Profile + "Password/NewPassIF better1",
                 "click " + Profile + "Password/btnChange");
@@ -26,7 +29,7 @@ namespace Tests
             Run("click Canvas/PopupPanel/CommandPopup/btnClose", "type " + Profile + "Password/OldPassIF secret1",
                 "click " + Profile + "Password/btnChange");
             WaitShown(Popup, Text("CHANGE_PASSWORD_SUCCESS"));
-            Assert.Equal("better1", account.Password);
+            Assert.Equal("better1", Read(() => account.Password));
         }
 
         [Fact]
@@ -41,7 +44,7 @@ namespace Tests
             WaitShown(Popup, Text("MOBILE_SUCCESS"));
             Assert.DoesNotContain("ProfileLobby", Show("Canvas/PopupPanel"));
             Assert.Equal("0912345678", MainPlayerInfo.Instance.PhoneNumber);
-            Assert.Equal("0912345678", account.PhoneNumber);
+            Assert.Equal("0912345678", Read(() => account.PhoneNumber));
         }
     }
 }

@@ -69,18 +69,18 @@ namespace Tests
                 Server.ItemUseMilliseconds = 1000;
                 Server.ItemCoolDownMilliseconds = 1000;
             }
-            long start = account.Balance;
+            long start = Read(() => account.Balance);
             Run("click " + Items + "/Item1");
             WaitShown(Items + "/Item1", "On");
-            Run("wait 0.6");
-            Assert.True(account.Balance <= start - 2 * Server.BulletPricesRoom1[0], "auto fire shot " + (start - account.Balance));
+            // Shots go only while the item lasts (1 s).
+            WaitUntil(() => Read(() => account.Balance) <= start - 2 * Server.BulletPricesRoom1[0]);
 
             WaitGone(Items + "/Item1", "On");
             Assert.Contains("Item1 [button disabled]", Show(Items));
             Run("wait 0.2");
-            long stopped = account.Balance;
+            long stopped = Read(() => account.Balance);
             Run("wait 0.5");
-            Assert.Equal(stopped, account.Balance);
+            Assert.Equal(stopped, Read(() => account.Balance));
             WaitShown(Items, "Item1 [button]", 3f);
             Assert.Contains("textNumber \"" + (Server.StartItems - 1) + "\"", Show(Items + "/Item1"));
         }
@@ -89,7 +89,7 @@ namespace Tests
         public void SpeedShootsTwiceAsOftenAndTargetLocksAFish()
         {
             Account account = EnterRoom(1);
-            long price = Server.BulletPricesRoom1[0], start = account.Balance;
+            long price = Server.BulletPricesRoom1[0], start = Read(() => account.Balance);
             Run("click " + Items + "/Item2");
             WaitShown(Items + "/Item2", "textNumber \"" + (Server.StartItems - 1) + "\"");
             Run("click " + Area + "/Bullets", "wait 0.2", "click " + Area + "/Bullets");
@@ -120,7 +120,7 @@ namespace Tests
             }
             Fish bomb = Place(account, ServerHost.BombFishType, 0, 200), near = Place(account, 5, 150, 350), far = Place(account, 6, 600, 0);
             ShowPlaced(far);
-            long price = Server.BulletPricesRoom1[0], start = account.Balance;
+            long price = Server.BulletPricesRoom1[0], start = Read(() => account.Balance);
             long pot = price * (Server.BombMultiplier + Server.FishMultipliers[4]);
             Run("click " + Area + "/Fish/Fish_" + bomb.FishId);
             WaitShown(Area, "BoomEffect");
@@ -128,7 +128,7 @@ namespace Tests
             Assert.DoesNotContain("Fish_" + bomb.FishId, Show(Area + "/Fish"));
             Assert.Contains("Fish_" + far.FishId, Show(Area + "/Fish"));
             WaitShown(SeatPath(account), "textBalance \"" + Utils.formatMoney(start - price + pot) + "\"");
-            Assert.Equal(start - price + pot, account.Balance);
+            Assert.Equal(start - price + pot, Read(() => account.Balance));
             Assert.Contains(Utils.formatMoney(pot), WaitShown(Chat, Text("FP_WIN_BIG_FISH")));
         }
 
@@ -188,15 +188,15 @@ namespace Tests
             }
             Catch(account);
             WaitShown(free + "/ButtonFree/bobNumber", "Text \"1\"");
-            long before = account.Balance;
+            long before = Read(() => account.Balance);
             Run("click " + free + "/ButtonFree");
             WaitGone("Canvas/PopupPanel", "MiniLoadingPopup");
-            long gold = account.Balance - before;
+            long gold = Read(() => account.Balance) - before;
             Run("send " + free + " FreeTurnController.ShowComplete", "click " + free + "/GroupEnvelope/Envelope3/Envelope");
             Assert.Equal(Utils.formatMoney(gold), Player.FindPath(free + "/GroupEnvelope/Envelope3/Text").GetComponent<Text>().text);
             WaitShown(free + "/GroupEnvelope/Envelope3", "Light", 3f);
             WaitShown(free + "/ButtonFree/bobNumber", "Text \"0\"", 3f);
-            Assert.Contains("textBalance \"" + Utils.formatMoney(account.Balance) + "\"", WaitShown(SeatPath(account), "textBalance", 3f));
+            Assert.Contains("textBalance \"" + Utils.formatMoney(Read(() => account.Balance)) + "\"", WaitShown(SeatPath(account), "textBalance", 3f));
         }
 
         [Fact]
@@ -213,15 +213,15 @@ namespace Tests
             Run("click Canvas/InGamePanel/btnLuckySpin");
             string shown = WaitShown(wheel, "value24");
             Assert.Contains("value24 \"" + Utils.formatMoney2(Server.SpinRewards[23 % Server.SpinRewards.Length]) + "\"", shown);
-            long before = account.Balance;
+            long before = Read(() => account.Balance);
             Run("click " + wheel + "/btnSpin");
             WaitShown(wheel + "/boxNumber", "number \"0\"");
-            long win = account.Balance - before;
+            long win = Read(() => account.Balance) - before;
             Run("send " + wheel + " LuckySpin.ChangeRotation");
             Run(Enumerable.Repeat("send " + wheel + " LuckySpin.CheckRotation", 5).ToArray());
             Run("send " + wheel + " LuckySpin.PlayEffect", "send " + wheel + " LuckySpin.EndEffect");
             Assert.Contains("Text \"" + Utils.formatMoney2(win) + "\"", Show(wheel + "/Effect"));
-            Assert.Contains("textBalance \"" + Utils.formatMoney(account.Balance) + "\"", Show(SeatPath(account)));
+            Assert.Contains("textBalance \"" + Utils.formatMoney(Read(() => account.Balance)) + "\"", Show(SeatPath(account)));
             Assert.Contains("textNumber \"0\"", Show("Canvas/InGamePanel/btnLuckySpin"));
             Run("click " + wheel + "/btnClose");
             Assert.DoesNotContain("LuckySpin", Show("Canvas/PopupPanel"));

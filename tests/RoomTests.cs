@@ -103,9 +103,9 @@ namespace Tests
                 WaitGone(Area + "/Seats", theirs.NickName, 15f);
                 other.WaitShown("Canvas/LobbyPanel/Info", theirs.NickName);
                 Run("click Canvas/InGamePanel/btnLeave");
-                WaitShown("Canvas/LobbyPanel/Info", Utils.formatMoney(mine.Balance));
+                WaitShown("Canvas/LobbyPanel/Info", Utils.formatMoney(Read(() => mine.Balance)));
                 Assert.DoesNotContain("InGamePanel", Show("Canvas"));
-                Assert.Equal(0, Server.Sessions.First(s => s.Account == mine).RoomId);
+                Assert.Equal(0, Read(() => Server.Sessions.First(s => s.Account == mine).RoomId));
             }
         }
 
@@ -114,9 +114,11 @@ namespace Tests
         {
             Account account = EnterRoom(1);
             Room room = RoomOf(account);
-            double bombChance = Server.BombFishChance, jackpotChance = Server.JackpotFishChance;
+            double bombChance, jackpotChance;
             lock (Server.Lock)
             {
+                bombChance = Server.BombFishChance;
+                jackpotChance = Server.JackpotFishChance;
                 Server.MaxFish = 2;
                 Server.FishLiveTime = 20000;
                 Server.BombFishChance = Server.JackpotFishChance = 0;
@@ -170,7 +172,7 @@ namespace Tests
                 WaitShown(Area + "/Seats", theirs.NickName);
 
                 // Fish 15 pays 20 times the bullet: a big catch, told to the room.
-                long start = mine.Balance, reward = Server.BulletPricesRoom1[0] * Server.FishMultipliers[14];
+                long start = Read(() => mine.Balance), reward = Server.BulletPricesRoom1[0] * Server.FishMultipliers[14];
                 lock (Server.Lock)
                 {
                     Server.CatchFactor = 1000;
@@ -181,7 +183,7 @@ namespace Tests
                 string balance = Utils.formatMoney(start - Server.BulletPricesRoom1[0] + reward);
                 WaitShown(SeatPath(mine), "textBalance \"" + balance + "\"");
                 Assert.DoesNotContain("Fish_" + fish.FishId, Show(Area + "/Fish"));
-                Assert.Equal(start - Server.BulletPricesRoom1[0] + reward, mine.Balance);
+                Assert.Equal(start - Server.BulletPricesRoom1[0] + reward, Read(() => mine.Balance));
                 WaitShown(Chat, Text("FP_WIN_BIG_FISH"));
                 other.WaitShown(SeatPath(mine), "textBalance \"" + balance + "\"");
                 // A change of balance outside a shot (a jackpot, a free turn, a lucky spin) reaches the room too.
@@ -194,7 +196,7 @@ namespace Tests
                 other.Run("click Canvas/InGamePanel/btnGunUp", "wait 0.5", "click " + Area + "/Bullets");
                 string seat = WaitShown(SeatPath(theirs), "textBalance \"" + Utils.formatMoney(Server.StartBalance - Server.BulletPricesRoom1[1]) + "\"", 15f);
                 Assert.Contains("Gun [image b2]", seat);
-                Assert.Equal(Server.StartBalance - Server.BulletPricesRoom1[1], theirs.Balance);
+                Assert.Equal(Server.StartBalance - Server.BulletPricesRoom1[1], Read(() => theirs.Balance));
             }
         }
 
@@ -246,7 +248,7 @@ namespace Tests
             Run("click " + SeatPath(account) + "/btnInfo");
             string profile = WaitShown("Canvas/PopupPanel/ProfilePopup", "textNumber");
             Assert.Contains("textName \"" + account.NickName + "\"", profile);
-            Assert.Contains("textBalance \"" + Utils.formatMoney(account.Balance) + "\"", profile);
+            Assert.Contains("textBalance \"" + Utils.formatMoney(Read(() => account.Balance)) + "\"", profile);
             Assert.Contains("Fish3\n      textNumber \"1\"", profile);
             Run("click Canvas/PopupPanel/ProfilePopup/btnClose");
             Assert.DoesNotContain("ProfilePopup", Show("Canvas/PopupPanel"));
@@ -310,7 +312,10 @@ namespace Tests
         public void RoomsWantTheirCheapestBulletAndRoom3IsToCome()
         {
             Account account = NewAccount();
-            account.Balance = Server.BulletPricesRoom2[0] - 1;
+            lock (Server.Lock)
+            {
+                account.Balance = Server.BulletPricesRoom2[0] - 1;
+            }
             LoginToLobby(account);
             Run("click Canvas/LobbyPanel/Rooms/btnRoom2");
             WaitShown(Popup, string.Format(Text("NOT_ENOUGH_MONEY_ROOM"), Utils.formatMoney(Server.BulletPricesRoom2[0])));
@@ -323,11 +328,11 @@ namespace Tests
         public void ShotsWaitTheirIntervalAndNeedTheGunsPrice()
         {
             Account account = EnterRoom(1);
-            long price = Server.BulletPricesRoom1[0], start = account.Balance;
+            long price = Server.BulletPricesRoom1[0], start = Read(() => account.Balance);
             Run("click " + Area + "/Bullets", "click " + Area + "/Bullets");
             WaitShown(SeatPath(account), Utils.formatMoney(start - price));
             Run("wait 0.5");
-            Assert.Equal(start - price, account.Balance);
+            Assert.Equal(start - price, Read(() => account.Balance));
 
             lock (Server.Lock)
             {
@@ -337,7 +342,7 @@ namespace Tests
             Run("click " + Area + "/Bullets");
             WaitShown(Popup, Text("NOT_ENOUGH_MONEY_SHOOT"));
             Run("wait 0.3");
-            Assert.Equal(price - 1, account.Balance);
+            Assert.Equal(price - 1, Read(() => account.Balance));
         }
 
         [Fact]
@@ -354,7 +359,7 @@ namespace Tests
             WaitGone(Area + "/Bullets", "Bullet_");
             Run("wait 0.3");
             Assert.Contains("Fish_" + fish.FishId, Show(Area + "/Fish"));
-            Assert.Equal(Server.StartBalance - Server.BulletPricesRoom1[0], account.Balance);
+            Assert.Equal(Server.StartBalance - Server.BulletPricesRoom1[0], Read(() => account.Balance));
 
             lock (Server.Lock)
             {

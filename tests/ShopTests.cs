@@ -28,7 +28,7 @@ namespace Tests
         {
             Account account = NewAccount();
             LoginToLobby(account);
-            long balance = account.Balance;
+            long balance = Read(() => account.Balance);
             Run("click Canvas/LobbyPanel/btnCashIn", "click " + Shop + "btnTabCard");
             Assert.Contains("textTelco \"50.000đ   -   50.000\\n\"", Show(Card + "Scroll View"));
             Run("click " + Card + "NSP/btnTabVina", "click " + Card + "btnSelectValue", Value(Card + "listBtnSelectValue", 4),
@@ -59,17 +59,20 @@ namespace Tests
         {
             Account account = NewAccount();
             LoginToLobby(account);
-            long balance = account.Balance;
+            long balance = Read(() => account.Balance);
             Run("click Canvas/LobbyPanel/btnCashIn");
             ProductIap product = Server.IapProducts[1];
             WaitShown(Iap + "Item2", "TextCoin \"" + Utils.formatMoney2(product.GoldReward) + " coins\"");
             Assert.Contains("TextBuy \"" + Utils.formatMoney2(product.VndCost) + "VND\"", Show(Iap + "Item2"));
             Run("click " + Iap + "Item2/Button");
             WaitShown(Popup, Text("IAP_PURCHASE_FAILED"));
-            IapOrder order = Server.IapOrders.Values.Single(o => o.AccountId == account.AccountId);
-            Assert.Equal(product.ProductId, order.ProductId);
-            Assert.False(order.Paid);
-            Assert.Equal(balance, account.Balance);
+            lock (Server.Lock)
+            {
+                IapOrder order = Server.IapOrders.Values.Single(o => o.AccountId == account.AccountId);
+                Assert.Equal(product.ProductId, order.ProductId);
+                Assert.False(order.Paid);
+                Assert.Equal(balance, account.Balance);
+            }
         }
 
         [Fact]
@@ -77,7 +80,7 @@ namespace Tests
         {
             Account account = NewAccount();
             LoginToLobby(account);
-            long balance = account.Balance;
+            long balance = Read(() => account.Balance);
             Run("click Canvas/LobbyPanel/btnCashIn");
             long gold = Server.IapProducts[2].GoldReward;
             WaitShown(Iap + "Item3", "TextCoin \"" + Utils.formatMoney2(gold));
@@ -85,7 +88,7 @@ namespace Tests
             Run("click " + Iap + "Item3/Button");
             WaitShown(Popup, string.Format(Text("IAP_PURCHASE_SUCCESS"), Utils.formatMoney(gold)));
             WaitShown(Balance, "textBalance \"" + Utils.formatMoney(balance + gold) + "\"");
-            Assert.True(Server.IapOrders.Values.Single(o => o.AccountId == account.AccountId).Paid);
+            Assert.True(Read(() => Server.IapOrders.Values.Single(o => o.AccountId == account.AccountId).Paid));
         }
 
         [Fact]
@@ -93,7 +96,7 @@ namespace Tests
         {
             Account account = NewAccount();
             LoginToLobby(account);
-            long balance = account.Balance;
+            long balance = Read(() => account.Balance);
             Run("click Canvas/LobbyPanel/btnCashOut", "click " + Out + "NSP/btnCastMobifone", "click " + Out + "btnSelectValueOut",
                 Value(Out + "listBtnSelectValueOut", 2), "click " + Out + "btnComfirm");
             Assert.Contains(string.Format(Text("CAST_OUT_NOTIFY"), "24.000"), Show(Confirm));
@@ -102,7 +105,7 @@ namespace Tests
             WaitShown(Balance, "textBalance \"" + Utils.formatMoney(balance - 24000) + "\"");
             Run("click " + Panel + "/CommandPopup/btnClose");
             Assert.Contains(ServerHost.CashOutMailHeader, Show(Panel + "/MailPopup/Box/MailGame/ContentRow/HistoryMailRow"));
-            Assert.Contains(" Mobifone ", account.Mails.Last().MailContent);
+            Assert.Contains(" Mobifone ", Read(() => account.Mails.Last().MailContent));
         }
 
         [Fact]
@@ -136,7 +139,7 @@ namespace Tests
         {
             Account account = NewAccount();
             LoginToLobby(account);
-            Session session = Server.Sessions.First(s => s.Account == account);
+            Session session = Read(() => Server.Sessions.First(s => s.Account == account));
             Action<int> message = code =>
             {
                 lock (Server.Lock)
