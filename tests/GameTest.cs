@@ -1,9 +1,11 @@
 extern alias StandIn;
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using BaseConnect;
+using BaseNetWork;
+using ExitGames.Client.Photon;
 using StandIn::StandIn.Server;
 using UnityEngine;
 using Xunit;
@@ -51,11 +53,19 @@ namespace Tests
             global::Start.Scene.Build();
         }
 
+        /// <summary>Fails the test on an error the game logged or an exception a server handler threw.</summary>
         public virtual void Dispose()
         {
             string[] errors = Player.Errors.ToArray();
             Player.Reset();
+            Exception[] serverErrors;
+            lock (server.Lock)
+            {
+                serverErrors = server.Errors.ToArray();
+                server.Errors.Clear();
+            }
             Assert.Empty(errors);
+            Assert.Empty(serverErrors);
         }
 
         /// <summary>Runs player commands and returns what they print.</summary>
@@ -83,6 +93,55 @@ namespace Tests
             return shown;
         }
 
+        /// <summary>Runs frames until `show PATH` no longer holds the text, or fails after the time-out.</summary>
+        protected void WaitGone(string path, string text, float seconds = 5f)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (Show(path).Contains(text))
+            {
+                Assert.True(clock.Elapsed.TotalSeconds < seconds, "'" + text + "' still shown under " + path);
+                Player.Frame();
+            }
+        }
+
+        /// <summary>Runs frames until the condition holds, or fails after the time-out.</summary>
+        protected static void WaitUntil(Func<bool> done, float seconds = 5f)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!done())
+            {
+                Assert.True(clock.Elapsed.TotalSeconds < seconds, "timed out");
+                Player.Frame();
+            }
+        }
+
+        /// <summary>Reads server state under the server's lock.</summary>
+        protected static T Read<T>(Func<T> read)
+        {
+            lock (server.Lock)
+            {
+                return read();
+            }
+        }
+
+        /// <summary>The server's English text of a localization key.</summary>
+        protected static string Text(string key)
+        {
+            return server.Texts[key];
+        }
+
+        /// <summary>A reply of the game server, to hand to MyNetworkManager as if it came.</summary>
+        protected static OperationResponse Reply(RESPONSE_CODE code, params (byte Key, object Value)[] values)
+        {
+            OperationResponse response = new OperationResponse { Parameters = new Dictionary<byte, object>() };
+            response[(byte)RESPONSE_CODE.CTP_TAG] = (int)code;
+            foreach ((byte key, object value) in values)
+            {
+                response[key] = value;
+            }
+            return response;
+        }
+
         protected static string NewName()
         {
             return "p" + Environment.ProcessId % 10000 + "x" + ++accounts;
@@ -93,7 +152,10 @@ namespace Tests
         {
             string name = NewName();
             Account account = server.CreateAccount(name, password);
-            account.NickName = "N" + name;
+            lock (server.Lock)
+            {
+                account.NickName = "N" + name;
+            }
             return account;
         }
 

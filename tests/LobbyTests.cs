@@ -1,9 +1,7 @@
 extern alias StandIn;
-using System.Collections.Generic;
 using System.Linq;
 using BaseNetWork;
 using DorreRix;
-using ExitGames.Client.Photon;
 using StandIn::StandIn.Server;
 using Xunit;
 
@@ -20,9 +18,9 @@ namespace Tests
             LoginToLobby(account);
             string lobby = Show("Canvas/LobbyPanel");
             Assert.Contains("textName \"" + account.NickName + "\"", lobby);
-            Assert.Contains("textBalance \"" + Utils.formatMoney(account.Balance) + "\"", lobby);
-            Assert.Contains("textJackpot \"" + Utils.formatMoney(Server.JackpotRoom1) + "\"", lobby);
-            Assert.Contains("textJackpot \"" + Utils.formatMoney(Server.JackpotRoom2) + "\"", lobby);
+            Assert.Contains("textBalance \"" + Utils.formatMoney(Read(() => account.Balance)) + "\"", lobby);
+            Assert.Contains("textJackpot \"" + Utils.formatMoney(Read(() => Server.JackpotRoom1)) + "\"", lobby);
+            Assert.Contains("textJackpot \"" + Utils.formatMoney(Read(() => Server.JackpotRoom2)) + "\"", lobby);
             Assert.Contains("textNumber \"1\"", lobby);
             Assert.Contains(Server.AdminLine, lobby);
             Assert.Contains(Server.LobbyNotices[0], lobby);
@@ -52,12 +50,15 @@ namespace Tests
         [Fact]
         public void ChatNeedsTextAndASecondBetweenLines()
         {
-            LoginToLobby(NewAccount());
-            int lines = Server.Chat.Count;
+            Account account = NewAccount();
+            LoginToLobby(account);
             Run("click " + Chat + "btnEnter", "wait 1", "type " + Chat + "InputField first", "click " + Chat + "btnEnter",
                 "type " + Chat + "InputField second", "click " + Chat + "btnEnter");
             WaitShown(Chat + "boxChat", ": first");
-            Assert.Equal(lines + 1, Server.Chat.Count);
+            lock (Server.Lock)
+            {
+                Assert.Equal(new[] { "first" }, Server.Chat.Where(line => line.NickName == account.NickName).Select(line => line.Content));
+            }
             Assert.Contains("InputField [input \"second\"]", Show("Canvas/LobbyPanel/ChatLobby"));
         }
 
@@ -83,7 +84,7 @@ namespace Tests
             WaitShown("Canvas/InGamePanel/PlayArea/Seats", account.NickName);
             Run("click Canvas/InGamePanel/btnLeave");
             WaitShown("Canvas", "LobbyPanel");
-            long before = Server.JackpotRoom1;
+            long before = Read(() => Server.JackpotRoom1);
             lock (Server.Lock)
             {
                 Server.JackpotRoom1 = before + 777;
@@ -95,7 +96,10 @@ namespace Tests
             }
             finally
             {
-                Server.JackpotRoom1 = before;
+                lock (Server.Lock)
+                {
+                    Server.JackpotRoom1 = before;
+                }
             }
         }
 
@@ -108,21 +112,10 @@ namespace Tests
             {
                 Server.Sessions.First(s => s.Account == account).Disconnect();
             }
-            WaitShown(Popup, Server.Texts["LOST_CONNECTION"]);
+            WaitShown(Popup, Text("LOST_CONNECTION"));
             Run("click Canvas/PopupPanel/CommandPopup/btnClose");
             WaitLoginScreen();
             Assert.DoesNotContain("LobbyPanel", Show("Canvas"));
-        }
-
-        static OperationResponse Reply(RESPONSE_CODE code, params (byte Key, object Value)[] values)
-        {
-            OperationResponse response = new OperationResponse { Parameters = new Dictionary<byte, object>() };
-            response[(byte)RESPONSE_CODE.CTP_TAG] = (int)code;
-            foreach ((byte key, object value) in values)
-            {
-                response[key] = value;
-            }
-            return response;
         }
 
         [Fact]

@@ -1,5 +1,4 @@
 extern alias StandIn;
-using DorreRix;
 using StandIn::StandIn.Server;
 using UtilClipboard;
 using Xunit;
@@ -43,8 +42,7 @@ namespace Tests
             Assert.Contains("textNumber \"6\"", Show(Badge));
             Run("click " + Mail + "ContentMail/btnBack", "click " + Rows + "HistoryMailRow(Clone)/btnShow");
             Assert.Contains("textNumber \"6\"", Show(Badge));
-            Run("wait 0.5");
-            Assert.Equal(1, account.Mails.Find(m => m.MailHeader == "Note 6").IsReaded);
+            WaitUntil(() => Read(() => account.Mails.Find(m => m.MailHeader == "Note 6").IsReaded) == 1);
         }
 
         [Fact]
@@ -53,14 +51,17 @@ namespace Tests
             Account account = NewAccount();
             Server.AddMail(account, "Admin", "Old news", "Nothing new.");
             LoginToLobby(account);
-            Run("click " + Badge, "click " + Rows + "HistoryMailRow(Clone)/btnRemoveMail", "click Canvas/PopupPanel/ConfirmPopup/btnCancel");
-            Assert.Equal(2, account.Mails.Count);
+            Run("click " + Badge, "click " + Rows + "HistoryMailRow(Clone)/btnRemoveMail", "click Canvas/PopupPanel/ConfirmPopup/btnCancel", "wait 0.5");
+            lock (Server.Lock)
+            {
+                Assert.Equal(2, account.Mails.Count);
+            }
             Run("click " + Rows + "HistoryMailRow(Clone)/btnRemoveMail", "click Canvas/PopupPanel/ConfirmPopup/btnAccept");
             WaitShown(Badge, "textNumber \"1\"");
             string box = Show(Mail + "Box");
             Assert.DoesNotContain("Old news", box);
             Assert.Contains("Welcome", box);
-            Assert.Single(account.Mails);
+            Assert.Single(Read(() => account.Mails.ToArray()));
         }
 
         [Fact]

@@ -1,10 +1,7 @@
 extern alias StandIn;
-using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using BaseNetWork;
 using DorreRix;
-using ExitGames.Client.Photon;
 using StandIn::StandIn.Server;
 using UnityEngine;
 using Xunit;
@@ -12,8 +9,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Tests in a room. Fish come only when a test puts them in, and stay nearly still, unless a
-    /// test says otherwise.
+    /// Tests in a room. Fish come only when a test puts them in, and stay nearly still, and a catch
+    /// wins no item, free turn or lucky spin, unless a test says otherwise.
     /// </summary>
     public abstract class RoomTest : GameTest
     {
@@ -26,6 +23,7 @@ namespace Tests
             {
                 Server.MaxFish = 0;
                 Server.FishLiveTime = 600000;
+                Server.ItemChance = Server.FreeTurnChance = Server.SpinChance = 0;
             }
         }
 
@@ -36,6 +34,8 @@ namespace Tests
                 Server.MaxFish = 12;
                 Server.FishLiveTime = 20000;
                 Server.CatchFactor = 1;
+                Server.ItemChance = 0.05;
+                Server.FreeTurnChance = Server.SpinChance = 0.02;
             }
             base.Dispose();
         }
@@ -77,27 +77,6 @@ namespace Tests
             return fish;
         }
 
-        protected void WaitGone(string path, string text, float seconds = 5f)
-        {
-            Stopwatch clock = Stopwatch.StartNew();
-            while (Show(path).Contains(text))
-            {
-                Assert.True(clock.Elapsed.TotalSeconds < seconds, "'" + text + "' still shown under " + path);
-                Player.Frame();
-            }
-        }
-
-        protected static OperationResponse Reply(RESPONSE_CODE code, params (byte Key, object Value)[] values)
-        {
-            OperationResponse response = new OperationResponse { Parameters = new Dictionary<byte, object>() };
-            response[(byte)RESPONSE_CODE.CTP_TAG] = (int)code;
-            foreach ((byte key, object value) in values)
-            {
-                response[key] = value;
-            }
-            return response;
-        }
-
     }
 
     public class RoomTests : RoomTest
@@ -124,9 +103,9 @@ namespace Tests
                 WaitGone(Area + "/Seats", theirs.NickName, 15f);
                 other.WaitShown("Canvas/LobbyPanel/Info", theirs.NickName);
                 Run("click Canvas/InGamePanel/btnLeave");
-                WaitShown("Canvas/LobbyPanel/Info", Utils.formatMoney(mine.Balance));
+                WaitShown("Canvas/LobbyPanel/Info", Utils.formatMoney(Read(() => mine.Balance)));
                 Assert.DoesNotContain("InGamePanel", Show("Canvas"));
-                Assert.Equal(0, Server.Sessions.First(s => s.Account == mine).RoomId);
+                Assert.Equal(0, Read(() => Server.Sessions.First(s => s.Account == mine).RoomId));
             }
         }
 
@@ -135,9 +114,11 @@ namespace Tests
         {
             Account account = EnterRoom(1);
             Room room = RoomOf(account);
-            double bombChance = Server.BombFishChance, jackpotChance = Server.JackpotFishChance;
+            double bombChance, jackpotChance;
             lock (Server.Lock)
             {
+                bombChance = Server.BombFishChance;
+                jackpotChance = Server.JackpotFishChance;
                 Server.MaxFish = 2;
                 Server.FishLiveTime = 20000;
                 Server.BombFishChance = Server.JackpotFishChance = 0;
@@ -191,7 +172,7 @@ namespace Tests
                 WaitShown(Area + "/Seats", theirs.NickName);
 
                 // Fish 15 pays 20 times the bullet: a big catch, told to the room.
-                long start = mine.Balance, reward = Server.BulletPricesRoom1[0] * Server.FishMultipliers[14];
+                long start = Read(() => mine.Balance), reward = Server.BulletPricesRoom1[0] * Server.FishMultipliers[14];
                 lock (Server.Lock)
                 {
                     Server.CatchFactor = 1000;
@@ -202,14 +183,20 @@ namespace Tests
                 string balance = Utils.formatMoney(start - Server.BulletPricesRoom1[0] + reward);
                 WaitShown(SeatPath(mine), "textBalance \"" + balance + "\"");
                 Assert.DoesNotContain("Fish_" + fish.FishId, Show(Area + "/Fish"));
-                Assert.Equal(start - Server.BulletPricesRoom1[0] + reward, mine.Balance);
-                Assert.Contains(Server.Texts["FP_WIN_BIG_FISH"], Show(Chat));
+                Assert.Equal(start - Server.BulletPricesRoom1[0] + reward, Read(() => mine.Balance));
+                WaitShown(Chat, Text("FP_WIN_BIG_FISH"));
                 other.WaitShown(SeatPath(mine), "textBalance \"" + balance + "\"");
+                // A change of balance outside a shot (a jackpot, a free turn, a lucky spin) reaches the room too.
+                lock (Server.Lock)
+                {
+                    Server.AddBalance(mine, 1000, "test");
+                }
+                other.WaitShown(SeatPath(mine), "textBalance \"" + Utils.formatMoney(start - Server.BulletPricesRoom1[0] + reward + 1000) + "\"");
 
                 other.Run("click Canvas/InGamePanel/btnGunUp", "wait 0.5", "click " + Area + "/Bullets");
                 string seat = WaitShown(SeatPath(theirs), "textBalance \"" + Utils.formatMoney(Server.StartBalance - Server.BulletPricesRoom1[1]) + "\"", 15f);
                 Assert.Contains("Gun [image b2]", seat);
-                Assert.Equal(Server.StartBalance - Server.BulletPricesRoom1[1], theirs.Balance);
+                Assert.Equal(Server.StartBalance - Server.BulletPricesRoom1[1], Read(() => theirs.Balance));
             }
         }
 
@@ -261,7 +248,7 @@ namespace Tests
             Run("click " + SeatPath(account) + "/btnInfo");
             string profile = WaitShown("Canvas/PopupPanel/ProfilePopup", "textNumber");
             Assert.Contains("textName \"" + account.NickName + "\"", profile);
-            Assert.Contains("textBalance \"" + Utils.formatMoney(account.Balance) + "\"", profile);
+            Assert.Contains("textBalance \"" + Utils.formatMoney(Read(() => account.Balance)) + "\"", profile);
             Assert.Contains("Fish3\n      textNumber \"1\"", profile);
             Run("click Canvas/PopupPanel/ProfilePopup/btnClose");
             Assert.DoesNotContain("ProfilePopup", Show("Canvas/PopupPanel"));
@@ -277,7 +264,7 @@ namespace Tests
                 Server.SendToAll(StandIn::BaseNetWork.RESPONSE_CODE.MST_SERVER_CASHOUT_NOTIFICATION, (1, "Ncash"), (2, 50000L), (3, (int)NSP_TYPE.VIETTEL));
             }
             WaitShown(Chat, "Admin</color>: <color=#ff0000ff>Play fair</color>");
-            WaitShown("Canvas/InGamePanel/NotifyCash", string.Format(Server.Texts["NOTIFY_CASH_OUT"], "Ncash", "50.000", "VIETTEL"));
+            WaitShown("Canvas/InGamePanel/NotifyCash", string.Format(Text("NOTIFY_CASH_OUT"), "Ncash", "50.000", "VIETTEL"));
         }
 
         [Fact]
@@ -290,7 +277,7 @@ namespace Tests
                 account.Balance = 0;
             }
             Run("click " + Area + "/Bullets");
-            WaitShown(Popup, Server.Texts["LOST_CONNECTION"], 12f);
+            WaitShown(Popup, Text("LOST_CONNECTION"), 12f);
             Run("wait 0.1", "click Canvas/PopupPanel/CommandPopup/btnClose");
             WaitLoginScreen();
         }
@@ -300,7 +287,7 @@ namespace Tests
         {
             LoginToLobby(NewAccount());
             MyNetworkManager.Inst.OnOperationResponse(Reply(RESPONSE_CODE.MST_SERVER_PLAYER_JOIN_ROOM, (1, "broken")));
-            WaitShown(Popup, Server.Texts["CREATE_ROOM_ERROR"]);
+            WaitShown(Popup, Text("CREATE_ROOM_ERROR"));
             Run("click Canvas/PopupPanel/CommandPopup/btnClose");
             Assert.Contains("LobbyPanel", Show("Canvas"));
             Assert.DoesNotContain("InGamePanel", Show("Canvas"));
@@ -316,7 +303,7 @@ namespace Tests
             Run("click " + Help + "ContentHelp/Gun/ButtonRoom2");
             Assert.Contains("Text \"" + Server.BulletPricesRoom2[7] + "\"", Show(Help + "ContentHelp/Gun/ContentGun8"));
             Run("click " + Help + "ContentHelp/Gun/ButtonRoom3");
-            Assert.Contains(Server.Texts["COMMING_SOON"], Show(Popup));
+            Assert.Contains(Text("COMMING_SOON"), Show(Popup));
             Run("click Canvas/PopupPanel/CommandPopup/btnClose", "click " + Help + "ContentHelp/ButtonBack", "click " + Help + "ListHelp/Fish/Button");
             Assert.Contains("textMoneyFish20 \"X" + Server.FishMultipliers[19] + "\"", Show(Help + "ContentHelp/Fish"));
         }
@@ -325,12 +312,15 @@ namespace Tests
         public void RoomsWantTheirCheapestBulletAndRoom3IsToCome()
         {
             Account account = NewAccount();
-            account.Balance = Server.BulletPricesRoom2[0] - 1;
+            lock (Server.Lock)
+            {
+                account.Balance = Server.BulletPricesRoom2[0] - 1;
+            }
             LoginToLobby(account);
             Run("click Canvas/LobbyPanel/Rooms/btnRoom2");
-            WaitShown(Popup, string.Format(Server.Texts["NOT_ENOUGH_MONEY_ROOM"], Utils.formatMoney(Server.BulletPricesRoom2[0])));
+            WaitShown(Popup, string.Format(Text("NOT_ENOUGH_MONEY_ROOM"), Utils.formatMoney(Server.BulletPricesRoom2[0])));
             Run("click Canvas/PopupPanel/CommandPopup/btnClose", "click Canvas/LobbyPanel/Rooms/btnRoom3");
-            WaitShown(Popup, Server.Texts["COMMING_SOON"]);
+            WaitShown(Popup, Text("COMMING_SOON"));
             Assert.DoesNotContain("InGamePanel", Show("Canvas"));
         }
 
@@ -338,11 +328,11 @@ namespace Tests
         public void ShotsWaitTheirIntervalAndNeedTheGunsPrice()
         {
             Account account = EnterRoom(1);
-            long price = Server.BulletPricesRoom1[0], start = account.Balance;
+            long price = Server.BulletPricesRoom1[0], start = Read(() => account.Balance);
             Run("click " + Area + "/Bullets", "click " + Area + "/Bullets");
             WaitShown(SeatPath(account), Utils.formatMoney(start - price));
             Run("wait 0.5");
-            Assert.Equal(start - price, account.Balance);
+            Assert.Equal(start - price, Read(() => account.Balance));
 
             lock (Server.Lock)
             {
@@ -350,9 +340,9 @@ namespace Tests
             }
             WaitShown(SeatPath(account), "textBalance \"" + (price - 1) + "\"");
             Run("click " + Area + "/Bullets");
-            WaitShown(Popup, Server.Texts["NOT_ENOUGH_MONEY_SHOOT"]);
+            WaitShown(Popup, Text("NOT_ENOUGH_MONEY_SHOOT"));
             Run("wait 0.3");
-            Assert.Equal(price - 1, account.Balance);
+            Assert.Equal(price - 1, Read(() => account.Balance));
         }
 
         [Fact]
@@ -369,7 +359,7 @@ namespace Tests
             WaitGone(Area + "/Bullets", "Bullet_");
             Run("wait 0.3");
             Assert.Contains("Fish_" + fish.FishId, Show(Area + "/Fish"));
-            Assert.Equal(Server.StartBalance - Server.BulletPricesRoom1[0], account.Balance);
+            Assert.Equal(Server.StartBalance - Server.BulletPricesRoom1[0], Read(() => account.Balance));
 
             lock (Server.Lock)
             {

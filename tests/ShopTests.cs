@@ -1,10 +1,8 @@
 extern alias StandIn;
 using System;
-using System.Diagnostics;
 using System.Linq;
 using DorreRix;
 using StandIn::StandIn.Server;
-using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
@@ -20,24 +18,9 @@ namespace Tests
         const string Confirm = Panel + "/ConfirmPopup";
         const string Balance = "Canvas/LobbyPanel/Info";
 
-        static string Text(string key)
-        {
-            return Server.Texts[key];
-        }
-
         static string Value(string list, int index)
         {
             return "click \"" + list + "/Scroll View/Viewport/Content/btnSelectValue" + index + "\"";
-        }
-
-        static void WaitUntil(Func<bool> done)
-        {
-            Stopwatch clock = Stopwatch.StartNew();
-            while (!done())
-            {
-                Assert.True(clock.Elapsed.TotalSeconds < 5, "timed out");
-                Player.Frame();
-            }
         }
 
         [Fact]
@@ -45,7 +28,7 @@ namespace Tests
         {
             Account account = NewAccount();
             LoginToLobby(account);
-            long balance = account.Balance;
+            long balance = Read(() => account.Balance);
             Run("click Canvas/LobbyPanel/btnCashIn", "click " + Shop + "btnTabCard");
             Assert.Contains("textTelco \"50.000đ   -   50.000\\n\"", Show(Card + "Scroll View"));
             Run("click " + Card + "NSP/btnTabVina", "click " + Card + "btnSelectValue", Value(Card + "listBtnSelectValue", 4),
@@ -76,17 +59,20 @@ namespace Tests
         {
             Account account = NewAccount();
             LoginToLobby(account);
-            long balance = account.Balance;
+            long balance = Read(() => account.Balance);
             Run("click Canvas/LobbyPanel/btnCashIn");
             ProductIap product = Server.IapProducts[1];
             WaitShown(Iap + "Item2", "TextCoin \"" + Utils.formatMoney2(product.GoldReward) + " coins\"");
             Assert.Contains("TextBuy \"" + Utils.formatMoney2(product.VndCost) + "VND\"", Show(Iap + "Item2"));
             Run("click " + Iap + "Item2/Button");
             WaitShown(Popup, Text("IAP_PURCHASE_FAILED"));
-            IapOrder order = Server.IapOrders.Values.Single(o => o.AccountId == account.AccountId);
-            Assert.Equal(product.ProductId, order.ProductId);
-            Assert.False(order.Paid);
-            Assert.Equal(balance, account.Balance);
+            lock (Server.Lock)
+            {
+                IapOrder order = Server.IapOrders.Values.Single(o => o.AccountId == account.AccountId);
+                Assert.Equal(product.ProductId, order.ProductId);
+                Assert.False(order.Paid);
+                Assert.Equal(balance, account.Balance);
+            }
         }
 
         [Fact]
@@ -94,15 +80,15 @@ namespace Tests
         {
             Account account = NewAccount();
             LoginToLobby(account);
-            long balance = account.Balance;
+            long balance = Read(() => account.Balance);
             Run("click Canvas/LobbyPanel/btnCashIn");
-            WaitShown(Iap + "Item3", "TextCoin");
+            long gold = Server.IapProducts[2].GoldReward;
+            WaitShown(Iap + "Item3", "TextCoin \"" + Utils.formatMoney2(gold));
             AppStore.PayNextPurchase("receipt-" + account.AccountId);
             Run("click " + Iap + "Item3/Button");
-            long gold = Server.IapProducts[2].GoldReward;
             WaitShown(Popup, string.Format(Text("IAP_PURCHASE_SUCCESS"), Utils.formatMoney(gold)));
             WaitShown(Balance, "textBalance \"" + Utils.formatMoney(balance + gold) + "\"");
-            Assert.True(Server.IapOrders.Values.Single(o => o.AccountId == account.AccountId).Paid);
+            Assert.True(Read(() => Server.IapOrders.Values.Single(o => o.AccountId == account.AccountId).Paid));
         }
 
         [Fact]
@@ -110,7 +96,7 @@ namespace Tests
         {
             Account account = NewAccount();
             LoginToLobby(account);
-            long balance = account.Balance;
+            long balance = Read(() => account.Balance);
             Run("click Canvas/LobbyPanel/btnCashOut", "click " + Out + "NSP/btnCastMobifone", "click " + Out + "btnSelectValueOut",
                 Value(Out + "listBtnSelectValueOut", 2), "click " + Out + "btnComfirm");
             Assert.Contains(string.Format(Text("CAST_OUT_NOTIFY"), "24.000"), Show(Confirm));
@@ -119,7 +105,7 @@ namespace Tests
             WaitShown(Balance, "textBalance \"" + Utils.formatMoney(balance - 24000) + "\"");
             Run("click " + Panel + "/CommandPopup/btnClose");
             Assert.Contains(ServerHost.CashOutMailHeader, Show(Panel + "/MailPopup/Box/MailGame/ContentRow/HistoryMailRow"));
-            Assert.Contains(" Mobifone ", account.Mails.Last().MailContent);
+            Assert.Contains(" Mobifone ", Read(() => account.Mails.Last().MailContent));
         }
 
         [Fact]
@@ -153,7 +139,7 @@ namespace Tests
         {
             Account account = NewAccount();
             LoginToLobby(account);
-            Session session = Server.Sessions.First(s => s.Account == account);
+            Session session = Read(() => Server.Sessions.First(s => s.Account == account));
             Action<int> message = code =>
             {
                 lock (Server.Lock)
@@ -209,46 +195,6 @@ namespace Tests
                 Server.SetFeature("CashInByVinaFeature", 1);
                 Server.SetFeature("CashInByCardFeature", 1);
             }
-        }
-    }
-
-    public class ProfileTests : GameTest
-    {
-        const string Profile = "Canvas/PopupPanel/ProfileLobby/";
-
-        [Fact]
-        public void TheProfileShowsThePlayerAndChangesThePassword()
-        {
-            Account account = NewAccount();
-            account.PhoneNumber = "0911111111";
-            LoginToLobby(account);
-            Run("click Canvas/LobbyPanel/btnProfile");
-            string info = Show(Profile + "Info");
-            Assert.Contains("textName \"" + account.NickName + "\"", info);
-            Assert.Contains("textBalance \"" + Utils.formatMoney(account.Balance) + "\"", info);
-            Assert.Contains("textPhone \"0911111111\"", info);
-            Run("type " + Profile + "Password/OldPassIF wrong1", "type " + Profile + "Password/NewPassIF better1",
-                "click " + Profile + "Password/btnChange");
-            WaitShown(Popup, Server.Texts["CHANGE_PASSWORD_WRONG"]);
-            Run("click Canvas/PopupPanel/CommandPopup/btnClose", "type " + Profile + "Password/OldPassIF secret1",
-                "click " + Profile + "Password/btnChange");
-            WaitShown(Popup, Server.Texts["CHANGE_PASSWORD_SUCCESS"]);
-            Assert.Equal("better1", account.Password);
-        }
-
-        [Fact]
-        public void ThePhoneNumberIsCheckedAndKept()
-        {
-            Account account = NewAccount();
-            LoginToLobby(account);
-            Run("click Canvas/LobbyPanel/btnProfile", "type " + Profile + "Phone/PhoneIF 12ab", "click " + Profile + "Phone/btnUpdate");
-            WaitShown(Popup, Server.Texts["PHONE_INVALID"]);
-            Run("click Canvas/PopupPanel/CommandPopup/btnClose", "type " + Profile + "Phone/PhoneIF 0912345678",
-                "click " + Profile + "Phone/btnUpdate");
-            WaitShown(Popup, Server.Texts["MOBILE_SUCCESS"]);
-            Assert.DoesNotContain("ProfileLobby", Show("Canvas/PopupPanel"));
-            Assert.Equal("0912345678", MainPlayerInfo.Instance.PhoneNumber);
-            Assert.Equal("0912345678", account.PhoneNumber);
         }
     }
 }

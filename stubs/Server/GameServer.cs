@@ -13,7 +13,6 @@ namespace StandIn.Server
     /// <summary>One client connection.</summary>
     public class Session
     {
-        public int Id;
         /// <summary>Set by a successful MST_CLIENT_LOGIN.</summary>
         public Account Account;
         /// <summary>0 while in the lobby.</summary>
@@ -49,7 +48,8 @@ namespace StandIn.Server
         readonly Dictionary<REQUEST_CODE, Action<Session, Dictionary<byte, object>>> gameHandlers = new Dictionary<REQUEST_CODE, Action<Session, Dictionary<byte, object>>>();
         public readonly List<Session> Sessions = new List<Session>();
         TcpListener tcp;
-        int nextSessionId = 1;
+        /// <summary>Exceptions thrown by handlers and the room timer, kept (under Lock) for the tests to see.</summary>
+        public readonly List<Exception> Errors = new List<Exception>();
 
         /// <summary>Registers the handler of a request code; it gets the request's parameters.</summary>
         public void On(REQUEST_CODE code, Action<Session, Dictionary<byte, object>> handler)
@@ -78,26 +78,34 @@ namespace StandIn.Server
             SendWhere(s => s.Account != null && s.Account.AccountId == accountId, code, values);
         }
 
-        void SendWhere(Predicate<Session> match, RESPONSE_CODE code, (byte Key, object Value)[] values)
+        void SendWhere(Predicate<Session> match, RESPONSE_CODE code, params (byte Key, object Value)[] values)
         {
             byte[] message = Message(code, values);
             lock (Lock)
             {
                 foreach (Session session in Sessions)
                 {
-                    if (match(session)) session.Write(message);
+                    if (match(session))
+                    {
+                        session.Write(message);
+                    }
                 }
             }
         }
 
-        /// <summary>Every balance change goes through here: it is logged for the play history and pushed.</summary>
+        /// <summary>
+        /// Every balance change goes through here: it is logged for the play history and pushed to
+        /// the account's sessions and to the players seated in its room.
+        /// </summary>
         public long AddBalance(Account account, long amount, string description)
         {
             lock (Lock)
             {
                 account.Balance += amount;
                 account.PlayLog.Add(new AccountLog { Nickname = account.NickName, NewAccountBalance = account.Balance, ActionDescription = description, DateTime = DateTime.Now });
-                SendToAccount(account.AccountId, RESPONSE_CODE.MST_SERVER_UPDATE_PLAYER_BALANCE, (1, account.AccountId), (2, account.Balance));
+                Room room = Rooms.Find(r => r.Seats.Exists(s => s.Session.Account == account));
+                SendWhere(s => s.Account != null && (s.Account.AccountId == account.AccountId || room != null && s.RoomId == room.RoomId),
+                    RESPONSE_CODE.MST_SERVER_UPDATE_PLAYER_BALANCE, (1, account.AccountId), (2, account.Balance));
                 return account.Balance;
             }
         }
@@ -123,10 +131,16 @@ namespace StandIn.Server
             Thread thread = new Thread(() => AcceptLoop(current));
             thread.IsBackground = true;
             thread.Start();
+            roomTimer = new Timer(state => Guarded(RoomTick), null, 250, 250);
         }
 
         void StopGame()
         {
+            if (roomTimer != null)
+            {
+                roomTimer.Dispose();
+                roomTimer = null;
+            }
             if (tcp != null)
             {
                 tcp.Stop();
@@ -160,12 +174,30 @@ namespace StandIn.Server
                 session.Stream = client.GetStream();
                 lock (Lock)
                 {
-                    session.Id = nextSessionId++;
                     Sessions.Add(session);
                 }
                 Thread thread = new Thread(() => ReadLoop(session));
                 thread.IsBackground = true;
                 thread.Start();
+            }
+        }
+
+        /// <summary>Runs a handler or a timer tick under Lock; an exception it throws is logged and kept in Errors.</summary>
+        bool Guarded(Action handler)
+        {
+            lock (Lock)
+            {
+                try
+                {
+                    handler();
+                    return true;
+                }
+                catch (Exception e)
+                {
+                    Console.Error.WriteLine(e);
+                    Errors.Add(e);
+                    return false;
+                }
             }
         }
 
@@ -185,17 +217,7 @@ namespace StandIn.Server
                     {
                         continue;
                     }
-                    lock (Lock)
-                    {
-                        try
-                        {
-                            handler(session, request.Parameters);
-                        }
-                        catch (Exception e)
-                        {
-                            Console.Error.WriteLine(e);
-                        }
-                    }
+                    Guarded(() => handler(session, request.Parameters));
                 }
             }
             catch (Exception)

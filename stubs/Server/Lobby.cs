@@ -34,10 +34,9 @@ namespace StandIn.Server
 
     public partial class ServerHost
     {
-        public List<Card> CashOutCards = new long[] { 10000, 20000, 30000, 50000, 100000, 200000, 500000 }
-            .Select(p => new Card { CardPrice = p, Cost = p * 12 / 10 }).ToList();
-        public List<Card> CashInCards = new long[] { 10000, 20000, 30000, 50000, 100000, 200000, 500000 }
-            .Select(p => new Card { CardPrice = p, Cost = p }).ToList();
+        /// <summary>A card of each face value of CardAmounts.</summary>
+        public List<Card> CashOutCards = CardAmounts.Skip(1).Select(p => new Card { CardPrice = p, Cost = p * 12 / 10 }).ToList();
+        public List<Card> CashInCards = CardAmounts.Skip(1).Select(p => new Card { CardPrice = p, Cost = p }).ToList();
         /// <summary>Bullet price of guns 1..8 in each room.</summary>
         public long[] BulletPricesRoom1 = { 10, 20, 50, 100, 200, 500, 1000, 2000 };
         public long[] BulletPricesRoom2 = { 100, 200, 500, 1000, 2000, 5000, 10000, 20000 };
@@ -51,7 +50,7 @@ namespace StandIn.Server
             "CashOutByViettelFeature", "CashOutByVinaFeature", "CashOutByMobiFeature", "CashOutByBitFeature",
         }.ToDictionary(name => name, name => 1);
         public List<ChatLine> Chat = new List<ChatLine>();
-        public int ChatKept = 20;
+        const int ChatKept = 20;
         public List<string> LobbyNotices = new List<string> { "Welcome to the fish hunting game!" };
         public string AdminLine = "Play fair and have fun.";
         public long JackpotRoom1 = 5000000;
@@ -100,12 +99,12 @@ namespace StandIn.Server
         /// <summary>Key 1 is the text.</summary>
         void GameChat(Session session, Dictionary<byte, object> request)
         {
-            object text;
-            if (session.Account == null || !request.TryGetValue(1, out text) || !(text is string))
+            string text = RequestValue<string>(request, 1);
+            if (session.Account == null || text == null)
             {
                 return;
             }
-            ChatLine line = new ChatLine { NickName = session.Account.NickName, Content = (string)text, ChatTime = DateTime.Now };
+            ChatLine line = new ChatLine { NickName = session.Account.NickName, Content = text, ChatTime = DateTime.Now };
             Chat.Add(line);
             if (Chat.Count > ChatKept)
             {

@@ -71,7 +71,6 @@ namespace StandIn.Server
                 return Fail(-6, "NICKNAME_EXISTS");
             }
             web.Account.NickName = nickName;
-            web.NewSession = web.SessionToken;
             return Ok(web.Account.ToAccountModel());
         }
 
@@ -95,14 +94,11 @@ namespace StandIn.Server
         /// <summary>Key 1 AccountId (int), key 2 the web session token (string).</summary>
         void GameLogin(Session session, Dictionary<byte, object> request)
         {
-            object id, token;
-            request.TryGetValue(1, out id);
-            request.TryGetValue(2, out token);
+            string token = RequestValue<string>(request, 2);
             Account account;
-            if (!(token is string) || !WebSessions.TryGetValue((string)token, out account) || !(id is int) || account.AccountId != (int)id)
+            if (token == null || !WebSessions.TryGetValue(token, out account) || account.AccountId != RequestValue<int>(request, 1))
             {
-                // Key 2 is CONFIRM_CODE.DEFAULT.
-                Send(session, RESPONSE_CODE.MST_SERVER_CONFIRM_MESSAGE, (1, "Login failed. Please log in again."), (2, 2));
+                SendConfirm(session, "SESSION_EXPIRED", ConfirmDefault);
                 return;
             }
             session.Account = account;

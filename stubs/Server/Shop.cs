@@ -41,7 +41,7 @@ namespace StandIn.Server
 
     public partial class ServerHost
     {
-        public const int TelcoLogCashIn = 1, TelcoLogCashOut = 2, TelcoLogAll = 3;
+        public const int TelcoLogCashIn = 1, TelcoLogCashOut = 2;
         /// <summary>Face value of CARD_AMOUNT_TYPE 1..7 (0 is NONE).</summary>
         public static readonly long[] CardAmounts = { 0, 10000, 20000, 30000, 50000, 100000, 200000, 500000 };
         /// <summary>Carrier name of NSP_TYPE 1..4, as the cash-out mail spells it.</summary>
@@ -86,17 +86,15 @@ namespace StandIn.Server
         /// <summary>Key 1 CARD_AMOUNT_TYPE (int), key 2 NSP_TYPE (int), key 3 serial (string), key 4 number (string).</summary>
         void TelcoCashIn(Session session, Dictionary<byte, object> request)
         {
-            if (session.Account == null) return;
+            if (session.Account == null)
+            {
+                return;
+            }
             int amountType = RequestValue<int>(request, 1);
             int nsp = RequestValue<int>(request, 2);
             string serial = RequestValue<string>(request, 3) ?? "";
             string number = RequestValue<string>(request, 4) ?? "";
-            Card card = amountType > 0 && amountType < CardAmounts.Length ? CashInCards.Find(c => c.CardPrice == CardAmounts[amountType]) : null;
-            if (card == null || nsp < 1 || nsp >= CarrierNames.Length)
-            {
-                SendConfirm(session, "CARD_TYPE_INVALID", ConfirmDefault);
-                return;
-            }
+            Card card = FindCard(CashInCards, amountType);
             if (!IsCardCode(serial) || !IsCardCode(number))
             {
                 SendConfirm(session, "CASHIN_CARD_INVALID", ConfirmDefault);
@@ -104,6 +102,12 @@ namespace StandIn.Server
             }
             AddBilling(session.Account, card.Cost, "Cash In " + CarrierNames[nsp] + " " + card.CardPrice, "Cash In", TelcoLogCashIn);
             SendConfirm(session, "CASHIN_SUCCESS", ConfirmCloseShop);
+        }
+
+        /// <summary>The card of the list with the face value of the CARD_AMOUNT_TYPE, or null.</summary>
+        static Card FindCard(List<Card> cards, int amountType)
+        {
+            return cards.Find(c => c.CardPrice == CardAmounts[amountType]);
         }
 
         static bool IsCardCode(string code)
@@ -114,16 +118,14 @@ namespace StandIn.Server
         /// <summary>Key 1 NSP_TYPE (int), key 2 CARD_AMOUNT_TYPE (int).</summary>
         void TelcoCashOut(Session session, Dictionary<byte, object> request)
         {
-            if (session.Account == null) return;
+            if (session.Account == null)
+            {
+                return;
+            }
             Account account = session.Account;
             int nsp = RequestValue<int>(request, 1);
             int amountType = RequestValue<int>(request, 2);
-            if (nsp < 1 || nsp >= CarrierNames.Length)
-            {
-                SendConfirm(session, "CARD_TYPE_INVALID", ConfirmDefault);
-                return;
-            }
-            Card card = amountType > 0 && amountType < CardAmounts.Length ? CashOutCards.Find(c => c.CardPrice == CardAmounts[amountType]) : null;
+            Card card = FindCard(CashOutCards, amountType);
             if (card == null)
             {
                 SendConfirm(session, "CAST_OUT_AMOUNT_ERROR", ConfirmDefault);
@@ -194,12 +196,12 @@ namespace StandIn.Server
         {
             if (web.Account == null)
             {
-                return Fail(-4, "SESSION_EXPIRED", new { ResponseCode = 0, GoldAdd = 0L, ItemName = "", NewBalance = 0L });
+                return Fail(-4, "SESSION_EXPIRED");
             }
             IapOrder order;
             if (!IapOrders.TryGetValue(web.Field("TransId"), out order) || order.AccountId != web.Account.AccountId || order.Paid || web.Field("Receipt") == "")
             {
-                return Fail(-21, "IAP_ORDER_INVALID", new { ResponseCode = 0, GoldAdd = 0L, ItemName = "", NewBalance = web.Account.Balance });
+                return Fail(-21, "IAP_ORDER_INVALID");
             }
             order.Paid = true;
             ProductIap product = IapProducts.Find(p => p.ProductId == order.ProductId);
