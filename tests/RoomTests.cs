@@ -50,6 +50,19 @@ namespace Tests
             return account;
         }
 
+        /// <summary>This game and another client, each logged in as its player, in one room of the type.</summary>
+        protected OtherClient TwoInRoom(Account mine, Account theirs, int roomType)
+        {
+            LoginToLobby(mine);
+            OtherClient other = new OtherClient();
+            other.Login(theirs.UserName, "secret1");
+            other.Run("click Canvas/LobbyPanel/Rooms/btnRoom" + roomType);
+            other.WaitShown(Area + "/Seats", theirs.NickName);
+            Run("click Canvas/LobbyPanel/Rooms/btnRoom" + roomType);
+            WaitShown(Area + "/Seats", theirs.NickName);
+            return other;
+        }
+
         protected static Room RoomOf(Account account)
         {
             lock (Server.Lock)
@@ -85,13 +98,8 @@ namespace Tests
         public void TwoClientsJoinOneRoomSeeEachOtherAndLeave()
         {
             Account mine = NewAccount(), theirs = NewAccount();
-            LoginToLobby(mine);
-            using (OtherClient other = new OtherClient())
+            using (OtherClient other = TwoInRoom(mine, theirs, 2))
             {
-                other.Login(theirs.UserName, "secret1");
-                other.Run("click Canvas/LobbyPanel/Rooms/btnRoom2");
-                other.WaitShown(Area + "/Seats", theirs.NickName);
-                Run("click Canvas/LobbyPanel/Rooms/btnRoom2");
                 string seats = WaitShown(Area + "/Seats", mine.NickName);
                 Assert.Contains("textName \"" + theirs.NickName + "\"", seats);
                 Assert.Contains("textPrice \"" + Utils.formatMoney(Server.BulletPricesRoom2[0]) + "\"", seats);
@@ -162,14 +170,8 @@ namespace Tests
         public void ShotsAndCatchesReachTheWholeRoom()
         {
             Account mine = NewAccount(), theirs = NewAccount();
-            LoginToLobby(mine);
-            using (OtherClient other = new OtherClient())
+            using (OtherClient other = TwoInRoom(mine, theirs, 1))
             {
-                other.Login(theirs.UserName, "secret1");
-                other.Run("click Canvas/LobbyPanel/Rooms/btnRoom1");
-                other.WaitShown(Area + "/Seats", theirs.NickName);
-                Run("click Canvas/LobbyPanel/Rooms/btnRoom1");
-                WaitShown(Area + "/Seats", theirs.NickName);
 
                 // Fish 15 pays 20 times the bullet: a big catch, told to the room.
                 long start = Read(() => mine.Balance), reward = Server.BulletPricesRoom1[0] * Server.FishMultipliers[14];
@@ -215,14 +217,8 @@ namespace Tests
         public void RoomChatCarriesTextAndEmoticons()
         {
             Account mine = NewAccount(), theirs = NewAccount();
-            LoginToLobby(mine);
-            using (OtherClient other = new OtherClient())
+            using (OtherClient other = TwoInRoom(mine, theirs, 1))
             {
-                other.Login(theirs.UserName, "secret1");
-                other.Run("click Canvas/LobbyPanel/Rooms/btnRoom1");
-                other.WaitShown(Area + "/Seats", theirs.NickName);
-                Run("click Canvas/LobbyPanel/Rooms/btnRoom1");
-                WaitShown(Area + "/Seats", theirs.NickName);
 
                 other.Run("toggle " + Chat + "/ToggleChat", "wait 1", "type " + Chat + "/BoxChat/ImgBackgroundShow/IFChat hi room", "click " + Chat + "/BoxChat/ImgBackgroundShow/BtnEnterChat");
                 WaitShown(Chat, "<color=#ffff00ff>" + theirs.NickName + "</color>: hi room", 15f);
