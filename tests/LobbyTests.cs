@@ -76,7 +76,7 @@ namespace Tests
         }
 
         [Fact]
-        public void JackpotValuesAreReadAgainFromTheWebApi()
+        public void JackpotValuesAndWinnersAreReadAgainBackInTheLobby()
         {
             Account account = NewAccount();
             LoginToLobby(account);
@@ -88,10 +88,12 @@ namespace Tests
             lock (Server.Lock)
             {
                 Server.JackpotRoom1 = before + 777;
+                Server.RecordJackpotWin(account, 4321, 1, 8);
             }
             try
             {
                 WaitShown("Canvas/LobbyPanel/Rooms/btnRoom1", Utils.formatMoney(before + 777), 12f);
+                WaitShown(Chat + "boxRank", account.NickName + "</color> " + Text("FP_TAKE_JACKPOT") + " <color=#ffff1a>4.321", 12f);
                 Assert.Equal(before + 777, JackpotManager.Instance.GetValueJackpotRoom1());
             }
             finally

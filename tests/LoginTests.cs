@@ -99,6 +99,22 @@ namespace Tests
         }
 
         [Fact]
+        public void ALoginTheWebApiRefusesShowsTheReason()
+        {
+            WaitLoginScreen();
+            Server.Stop();
+            try
+            {
+                Run("type " + Login + "NickNameInputField player1", "type " + Login + "PassInputField secret1", "click " + Login + "btnLogin");
+                WaitShown(Popup, "Connection refused");
+            }
+            finally
+            {
+                Server.Start();
+            }
+        }
+
+        [Fact]
         public void AnAccountWithoutNicknameMustPickAValidOne()
         {
             WaitLoginScreen();

@@ -23,26 +23,27 @@ namespace Tests
             Assert.Contains("textNumber \"7\"", Show(Badge));
             Run("click " + Badge);
             string box = Show(Mail + "Box");
-            Assert.Contains("Note 4", box);
-            Assert.DoesNotContain("Note 5", box);
+            Assert.Contains("Note 6", box);
+            Assert.Contains("Note 2", box);
+            Assert.DoesNotContain("Note 1", box);
             Assert.Contains("ButtonPage(Clone) [button]", box);
             Assert.DoesNotContain("BtnPreviousPage", box);
 
             Run("click " + Mail + "Box/MailGame/BtnNextPage");
             box = Show(Mail + "Box");
-            Assert.Contains("Note 6", box);
-            Assert.DoesNotContain("Note 4", box);
+            Assert.Contains("Note 1", box);
+            Assert.DoesNotContain("Note 2", box);
             Assert.DoesNotContain("BtnNextPage", box);
 
-            Run("click " + Rows + "HistoryMailRow(Clone)/btnShow");
+            Run("click " + Rows + "HistoryMailRow/btnShow");
             string mail = Show(Mail + "ContentMail");
-            Assert.Contains("Header \"Note 6\"", mail);
-            Assert.Contains("Content \"Text of note 6\"", mail);
+            Assert.Contains("Header \"Note 1\"", mail);
+            Assert.Contains("Content \"Text of note 1\"", mail);
             Assert.Contains("username \"Admin\"", mail);
             Assert.Contains("textNumber \"6\"", Show(Badge));
-            Run("click " + Mail + "ContentMail/btnBack", "click " + Rows + "HistoryMailRow(Clone)/btnShow");
+            Run("click " + Mail + "ContentMail/btnBack", "click " + Rows + "HistoryMailRow/btnShow");
             Assert.Contains("textNumber \"6\"", Show(Badge));
-            WaitUntil(() => Read(() => account.Mails.Find(m => m.MailHeader == "Note 6").IsReaded) == 1);
+            WaitUntil(() => Read(() => account.Mails.Find(m => m.MailHeader == "Note 1").IsReaded) == 1);
         }
 
         [Fact]
@@ -51,12 +52,12 @@ namespace Tests
             Account account = NewAccount();
             Server.AddMail(account, "Admin", "Old news", "Nothing new.");
             LoginToLobby(account);
-            Run("click " + Badge, "click " + Rows + "HistoryMailRow(Clone)/btnRemoveMail", "click Canvas/PopupPanel/ConfirmPopup/btnCancel", "wait 0.5");
+            Run("click " + Badge, "click " + Rows + "HistoryMailRow/btnRemoveMail", "click Canvas/PopupPanel/ConfirmPopup/btnCancel", "wait 0.5");
             lock (Server.Lock)
             {
                 Assert.Equal(2, account.Mails.Count);
             }
-            Run("click " + Rows + "HistoryMailRow(Clone)/btnRemoveMail", "click Canvas/PopupPanel/ConfirmPopup/btnAccept");
+            Run("click " + Rows + "HistoryMailRow/btnRemoveMail", "click Canvas/PopupPanel/ConfirmPopup/btnAccept");
             WaitShown(Badge, "textNumber \"1\"");
             string box = Show(Mail + "Box");
             Assert.DoesNotContain("Old news", box);
@@ -70,7 +71,7 @@ namespace Tests
             Account account = NewAccount();
             Server.AddMail(account, "System", ServerHost.CashOutMailHeader, ServerHost.CashOutMailContent("Mobifone", 20000, "1234567890123", "98765432101"));
             LoginToLobby(account);
-            Run("click " + Badge, "click " + Rows + "HistoryMailRow(Clone)/btnShow", "click " + Mail + "ContentMail/btnCopySerial");
+            Run("click " + Badge, "click " + Rows + "HistoryMailRow/btnShow", "click " + Mail + "ContentMail/btnCopySerial");
             Assert.Equal("98765432101", UniClipboard.GetText());
             Run("click " + Mail + "ContentMail/btnCopyNumber");
             Assert.Equal("1234567890123", UniClipboard.GetText());

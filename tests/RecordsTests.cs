@@ -63,11 +63,17 @@ namespace Tests
         {
             LoginWith(account =>
             {
+                for (int i = 0; i < 10; i++)
+                {
+                    Server.RecordJackpotWin(NewAccount(), 1000, 1, 8);
+                }
                 Server.RecordJackpotWin(account, 5000000, 1, 8);
                 Server.RecordJackpotWin(account, 7000000, 1, 8);
             });
             Run("click Canvas/LobbyPanel/btnRank");
             WaitShown(Rank + "Box/ContentRow", "12.000.000");
+            Run("click " + Rank + "Box/BtnNextPage");
+            Assert.Contains("Element1 \"11\"", Show(Rank + "Box/ContentRow"));
             Run("click " + Rank + "ButtonTabLeft");
             string take = WaitShown(Rank + "Box/ContentRow", "7.000.000");
             Assert.Contains("5.000.000", take);
@@ -102,6 +108,7 @@ namespace Tests
                 "set Canvas/PopupPanel/SettingPopup/Sound/Scrollbar 0",
                 "mouseup");
             Assert.Equal(0.3f, GameObject.Find("BackgroundSource").GetComponent<AudioSource>().volume, 3);
+            Assert.Contains("value \"30%\"", Show("Canvas/PopupPanel/SettingPopup/Music"));
             Start();
             WaitLoginScreen();
             Assert.Equal(0.3f, GameObject.Find("BackgroundSource").GetComponent<AudioSource>().volume, 3);

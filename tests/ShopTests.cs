@@ -105,7 +105,7 @@ namespace Tests
             WaitShown(Balance, "textBalance \"" + Utils.formatMoney(balance - 24000) + "\"");
             Run("click " + Panel + "/CommandPopup/btnClose");
             Assert.Contains(ServerHost.CashOutMailHeader, Show(Panel + "/MailPopup/Box/MailGame/ContentRow/HistoryMailRow"));
-            Assert.Contains(" Mobifone ", Read(() => account.Mails.Last().MailContent));
+            Assert.Contains(" Mobifone ", Read(() => account.Mails.First().MailContent));
         }
 
         [Fact]

@@ -190,6 +190,11 @@ namespace DorreRix
             while (true)
             {
                 controller.GetJackpotValue(GameConfig.Instance.gameData.UrlGameLogic.JackpotUrl);
+                // The winners' reply ends any loading and fills an open ranking, so it waits for both to close.
+                if (!ScreenManager.Instance.isLoading && !Singleton<UIManager>.Instance.PopupView.CheckRankShow())
+                {
+                    chatLobby.SendRequestTakeJackpot();
+                }
                 yield return new WaitForSeconds(JACKPOT_REFRESH);
             }
         }

@@ -304,8 +304,7 @@ namespace DorreRix
 				{
 					this.listRow[i].gameObject.SetActive(true);
 					var data = listDataTopWinJackpot[this.currentPage * 10 + i];
-					// The rank shown is i + 1, counting within the page and not across pages.
-					this.listRow[i].SetInfo(i, (i + 1).ToString(), data.NickName, Utils.formatMoney(data.TotalMoney, false));
+					this.listRow[i].SetInfo(i, (this.currentPage * 10 + i + 1).ToString(), data.NickName, Utils.formatMoney(data.TotalMoney, false));
 				}
 				else
 				{

@@ -70,13 +70,12 @@ namespace DorreRix
 			barSound.fillAmount = this.scrollSound.value;
 		}
 
-		/// <summary>
-		/// The percentage labels are set only in Setup and are not refreshed here.
-		/// </summary>
 		private void ChangeValue(float valueMusic, float valueSound)
 		{
             AudioManager.Instance.ChangeValueMusic(valueMusic);
 			AudioManager.Instance.ChangeValueSound(valueSound);
+			this.valueMusicText.text = Utils.formatNumberRound(valueMusic);
+			this.valueSoundText.text = Utils.formatNumberRound(valueSound);
 		}
 
 		public void Show()

@@ -102,7 +102,7 @@ namespace StandIn.Server
                 mail.MailHeader = header;
                 mail.MailContent = content;
                 mail.SendTime = DateTime.Now;
-                account.Mails.Add(mail);
+                account.Mails.Insert(0, mail);
                 return mail;
             }
         }

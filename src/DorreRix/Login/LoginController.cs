@@ -44,7 +44,7 @@ namespace DorreRix.Login
         {
             if (response.errorCode != 0)
             {
-                loginFail(response.data);
+                loginFail(response.errorMessage);
             }
             else
             {
