@@ -17,6 +17,14 @@ namespace DorreRix
         {
         }
 
+        /// <summary>
+        /// The guns of a room of that ROOM_TYPE.
+        /// </summary>
+        public GunConfigModel[] GunsOfRoom(int roomType)
+        {
+            return roomType == (int)ROOM_TYPE.ROOM_TYPE_2 ? gunConfigModelRoom2 : gunConfigModelRoom1;
+        }
+
         public static GameConfigServer Instance
         {
             get

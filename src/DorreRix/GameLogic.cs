@@ -366,12 +366,7 @@ namespace DorreRix
         /// </summary>
         public long GunPrice(int gunId)
         {
-            return Guns()[gunId - 1].BulletPrice;
-        }
-
-        private GunConfigModel[] Guns()
-        {
-            return room.RoomType == (int)ROOM_TYPE.ROOM_TYPE_2 ? GameConfigServer.Instance.gunConfigModelRoom2 : GameConfigServer.Instance.gunConfigModelRoom1;
+            return GameConfigServer.Instance.GunsOfRoom(room.RoomType)[gunId - 1].BulletPrice;
         }
 
         /// <summary>
@@ -379,7 +374,7 @@ namespace DorreRix
         /// </summary>
         public void SendChangeGun(int step)
         {
-            int count = Guns().Length;
+            int count = GameConfigServer.Instance.GunsOfRoom(room.RoomType).Length;
             int gunId = (mainPlayer.GunId - 1 + step + count) % count + 1;
             SendRequest.MST_Client_Change_Gun(new Dictionary<byte, object> { { 1, gunId } });
         }

@@ -204,7 +204,7 @@ namespace DorreRix
         /// </summary>
         private void JoinRoom(ROOM_TYPE roomType)
         {
-            GunConfigModel[] guns = roomType == ROOM_TYPE.ROOM_TYPE_2 ? GameConfigServer.Instance.gunConfigModelRoom2 : GameConfigServer.Instance.gunConfigModelRoom1;
+            GunConfigModel[] guns = GameConfigServer.Instance.GunsOfRoom((int)roomType);
             RoomConfig room = new RoomConfig { RoomId = (int)roomType, MinMoney = guns[0].BulletPrice };
             if (MainPlayerInfo.Instance.InGameBalance < room.MinMoney)
             {
