@@ -47,6 +47,23 @@ namespace Tests
         }
 
         [Fact]
+        public void MailsPastTheTenthPageAreReached()
+        {
+            Account account = NewAccount();
+            for (int i = 1; i <= 50; i++)
+            {
+                Server.AddMail(account, "Admin", "Note " + i, "Text of note " + i);
+            }
+            LoginToLobby(account);
+            Run("click " + Badge);
+            for (int i = 0; i < 10; i++)
+            {
+                Run("click " + Mail + "Box/MailGame/BtnNextPage");
+            }
+            Assert.Contains("Welcome", Show(Mail + "Box"));
+        }
+
+        [Fact]
         public void AMailIsDeletedOnlyAfterTheConfirm()
         {
             Account account = NewAccount();

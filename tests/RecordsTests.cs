@@ -1,4 +1,6 @@
 extern alias StandIn;
+using System;
+using System.Linq;
 using DorreRix;
 using StandIn::StandIn.Server;
 using UnityEngine;
@@ -63,7 +65,7 @@ namespace Tests
         {
             LoginWith(account =>
             {
-                for (int i = 0; i < 10; i++)
+                for (int i = 0; i < 100; i++)
                 {
                     Server.RecordJackpotWin(NewAccount(), 1000, 1, 8);
                 }
@@ -74,29 +76,80 @@ namespace Tests
             WaitShown(Rank + "Box/ContentRow", "12.000.000");
             Run("click " + Rank + "Box/BtnNextPage");
             Assert.Contains("Element1 \"11\"", Show(Rank + "Box/ContentRow"));
+            NextPage(Rank + "Box/BtnNextPage", 9);
+            Assert.Contains("Element1 \"101\"", Show(Rank + "Box/ContentRow"));
             Run("click " + Rank + "ButtonTabLeft");
             string take = WaitShown(Rank + "Box/ContentRow", "7.000.000");
             Assert.Contains("5.000.000", take);
         }
 
+        void NextPage(string button, int times)
+        {
+            for (int i = 0; i < times; i++)
+            {
+                Run("click " + button);
+            }
+        }
+
         [Fact]
         public void EventsShowHelpEventsAndRankings()
         {
-            LoginWith(account => { });
+            Account account = LoginWith(a => { });
             Run("click Canvas/LobbyPanel/btnEvent", "click " + Event + "BoxHelp/ListHelp/Fish/Button");
             Assert.Contains("X" + Server.FishMultipliers[19], Show(Event + "BoxHelp"));
             Run("click " + Event + "ButtonTabInfoEvent");
             Assert.Contains("tieu de so 1", Show(Event + "BoxEvent/EventGame"));
             Run("click " + Event + "BoxEvent/EventGame/ContentRow/EventRow/Button");
             Assert.Contains("tieu de so 1", Show(Event + "BoxEvent/DetailEvent/Title"));
+
+            string[] sessions = Read(() => Server.WebSessions.Where(s => s.Value == account).Select(s => s.Key).ToArray());
+            lock (Server.Lock)
+            {
+                Array.ForEach(sessions, s => Server.WebSessions.Remove(s));
+            }
             Run("click " + Event + "ButtonTabRankEvent");
-            WaitShown(Event + "BoxEvent/EventGame", "Fishing contest");
-            Run("click " + Event + "BoxEvent/EventGame/ContentRow/EventRow/Button");
-            string table = WaitShown(Event + "BoxEvent/RankingEvent", "Fisher01");
-            Assert.Contains("Fishing contest", table);
-            Assert.DoesNotContain("Fisher11", table);
-            Run("click " + Event + "BoxEvent/RankingEvent/TopRanking/BtnNextPage");
-            Assert.Contains("Fisher11", Show(Event + "BoxEvent/RankingEvent"));
+            WaitShown(Popup, Text("SESSION_EXPIRED"));
+            Run("click Canvas/PopupPanel/CommandPopup/btnClose", "click " + Event + "BoxEvent/EventGame/BtnNextPage");
+            Assert.DoesNotContain("tieu de so", Show(Event + "BoxEvent/EventGame"));
+            lock (Server.Lock)
+            {
+                Array.ForEach(sessions, s => Server.WebSessions[s] = account);
+                for (int index = 3; index <= 72; index++)
+                {
+                    RankingEvent extra = new RankingEvent { Index = index, Title = "Extra event " + index };
+                    for (int i = 1; index == 72 && i <= 101; i++)
+                    {
+                        extra.Points["Extra" + i] = 1000 - i;
+                    }
+                    Server.Events.Add(extra);
+                }
+            }
+            try
+            {
+                Run("click " + Event + "ButtonTabInfoEvent", "click " + Event + "ButtonTabRankEvent");
+                WaitShown(Event + "BoxEvent/EventGame", "Fishing contest");
+                Run("click " + Event + "BoxEvent/EventGame/ContentRow/EventRow/Button");
+                string table = WaitShown(Event + "BoxEvent/RankingEvent", "Fisher01");
+                Assert.Contains("Fishing contest", table);
+                Assert.DoesNotContain("Fisher11", table);
+                Run("click " + Event + "BoxEvent/RankingEvent/TopRanking/BtnNextPage");
+                Assert.Contains("Fisher11", Show(Event + "BoxEvent/RankingEvent"));
+
+                Run("click " + Event + "BoxEvent/RankingEvent/btnBack");
+                NextPage(Event + "BoxEvent/EventGame/BtnNextPage", 10);
+                Assert.Contains("Extra event 72", Show(Event + "BoxEvent/EventGame"));
+                Run("click " + Event + "BoxEvent/EventGame/ContentRow/EventRow(Clone)/Button");
+                WaitShown(Event + "BoxEvent/RankingEvent", "Extra1\"");
+                NextPage(Event + "BoxEvent/RankingEvent/TopRanking/BtnNextPage", 10);
+                Assert.Contains("Rank \"101\"", Show(Event + "BoxEvent/RankingEvent"));
+            }
+            finally
+            {
+                lock (Server.Lock)
+                {
+                    Server.Events.RemoveAll(e => e.Index > 2);
+                }
+            }
         }
 
         [Fact]

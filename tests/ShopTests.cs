@@ -1,5 +1,6 @@
 extern alias StandIn;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using DorreRix;
 using StandIn::StandIn.Server;
@@ -72,6 +73,31 @@ namespace Tests
                 Assert.Equal(product.ProductId, order.ProductId);
                 Assert.False(order.Paid);
                 Assert.Equal(balance, account.Balance);
+            }
+        }
+
+        [Fact]
+        public void AShortProductListFillsOnlyItsSlots()
+        {
+            LoginToLobby(NewAccount());
+            List<ProductIap> products = Read(() => Server.IapProducts.ToList());
+            lock (Server.Lock)
+            {
+                Server.IapProducts.RemoveRange(3, products.Count - 3);
+            }
+            try
+            {
+                Run("click Canvas/LobbyPanel/btnCashIn");
+                WaitShown(Iap + "Item3", "TextBuy \"" + Utils.formatMoney2(products[2].VndCost) + "VND\"");
+                Assert.DoesNotContain("Item4", Show(Iap));
+            }
+            finally
+            {
+                lock (Server.Lock)
+                {
+                    Server.IapProducts.Clear();
+                    Server.IapProducts.AddRange(products);
+                }
             }
         }
 

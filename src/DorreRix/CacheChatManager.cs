@@ -5,7 +5,7 @@ namespace DorreRix
 	public class CacheChatManager
 	{
 		private static CacheChatManager _instance;
-		public List<ChatObject> listNotify;
+		public List<ChatObject> listNotify = new List<ChatObject>();
 		private CacheChatManager()
 		{
 		}

@@ -28,7 +28,7 @@ namespace DorreRix
             this.chatType = chatType;
         }
 
-        public ChatData(string name, int rewardMoney, NOTIFICATION_TYPE serverType, CHAT_TYPE chatType)
+        public ChatData(string name, long rewardMoney, NOTIFICATION_TYPE serverType, CHAT_TYPE chatType)
         {
             this.name = name;
             this.rewardMoney = rewardMoney;

@@ -356,7 +356,7 @@ namespace DorreRix
             {
                 content_add_lines = GetMessageNotify(listContentNotify.Count);
                 content_add_lines += GetMessageAdmin(listContentAdmin.Count);
-                content_add_lines += GetMessageChat(maxLengthChat - listContentNotify.Count);
+                content_add_lines += GetMessageChat(maxLengthChat - listContentNotify.Count - listContentAdmin.Count);
             }
             else if (listContentNotify.Count > maxLengthNotify && listContentChat.Count >= maxLengthChat - maxLengthNotify)
             {
@@ -621,9 +621,7 @@ namespace DorreRix
 
         public void ShowMessengerNotify(string userName, long reward, NOTIFICATION_TYPE notifyType)
         {
-            // The reward is cast to int, so a long amount beyond int range wraps before it is
-            // stored.
-            ChatData chatData = new ChatData(userName, (int)reward, notifyType, CHAT_TYPE.NOTIFY);
+            ChatData chatData = new ChatData(userName, reward, notifyType, CHAT_TYPE.NOTIFY);
             // hien thị lên
             if (listContentNotify.Count < maxLengthNotify)
             {

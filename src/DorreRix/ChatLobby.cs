@@ -467,10 +467,10 @@ namespace DorreRix
         {
             textAdmin.text = string.Empty;
             int count = 0;
-            // Walks newest to oldest and caps the shown rows with NUMBER_ROW_JACKPOT.
+            // Walks newest to oldest and caps the shown rows with NUMBER_ROW_ADMIN.
             for (int i = CacheChatManager.Instance.listNotify.Count - 1; i >= 0; i--)
             {
-                if (count < NUMBER_ROW_JACKPOT && textAdmin != null)
+                if (count < NUMBER_ROW_ADMIN && textAdmin != null)
                 {
                     textAdmin.text += SetColorText(Utils.formatUsername(CacheChatManager.Instance.listNotify[i].NickName, 12), COLOR_CHAT.YELLOW) + ": "
                         + SetColorText(CacheChatManager.Instance.listNotify[i].Content, COLOR_CHAT.RED) + "\n";

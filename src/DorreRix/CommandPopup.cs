@@ -36,15 +36,16 @@ namespace DorreRix{
 		}
 
 		/// <summary>
-		/// The callback runs after the popup is hidden and is then cleared, so it fires at most
-		/// once per show.
+		/// The callback is cleared and then run after the popup is hidden, so it fires at most once
+		/// per show and may show the popup again with a callback of its own.
 		/// </summary>
 		public void Hide() {
 			base.BaseHide ();
-			if(null != callBack) {
-				callBack ();
-			}
+			UnityAction callBackHide = callBack;
 			callBack = null;
+			if(null != callBackHide) {
+				callBackHide ();
+			}
 		}
 	}
 }

@@ -42,6 +42,7 @@ namespace DorreRix{
 			callBackCancel = cancelDelegate;
 			// The countdown starts only when the text equals the localized online-confirm message;
 			// other texts never time out.
+			isCheckCountDown = false;
 			if(textContent == MyLocalization.GetText("ONLINE_CONFIRM")) {
 				isCheckCountDown = true;
 				// Milliseconds, from DateTime ticks divided by TicksPerMillisecond.

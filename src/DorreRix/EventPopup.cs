@@ -44,7 +44,7 @@ namespace DorreRix
         List<EventView> listRowEvent;
         List<Button> listButtonPageEvent;
         List<EventGameData> listDataEvent;
-        List<EventRankingData> listDataRanking;
+        List<EventRankingData> listDataRanking = new List<EventRankingData>();
         GameObject eventContent;
         GameObject eventDetail;
         GameObject eventRanking;
@@ -286,6 +286,9 @@ namespace DorreRix
             if(reponse.Code != 0)
             { 
                 Singleton<MiniGameManager>.Instance.ShowCommandPopup(MyLocalization.GetText(reponse.Messenger), null);
+                // The rows may still hold the event list; they are redrawn from the rankings last
+                // loaded, if any.
+                SetCurrentPageEvent(0);
             }
             else
             {
@@ -385,14 +388,14 @@ namespace DorreRix
         }
 
         /// <summary>
-        /// currentPage must be below the button count, numberPage by default, or the indexer
-        /// throws.
+        /// A page past the button count, numberPage by default, has no button to disable.
         /// </summary>
         protected virtual void SetStateButtonPage(List<Button> listButtonPage)
         {
             for (int i = 0; i < listButtonPage.Count; i++)
                 listButtonPage[i].interactable = true;
-            listButtonPage[currentPage].interactable = false;
+            if (currentPage < listButtonPage.Count)
+                listButtonPage[currentPage].interactable = false;
         }
 
         void ClickEvent(int index)
@@ -481,7 +484,7 @@ namespace DorreRix
 
         /// <summary>
         /// Fills the texture after the download finishes. Two requests for the same uncached link
-        /// at once both download, and the second Add throws on the duplicate key.
+        /// at once both download, and the later one is kept in the cache.
         /// </summary>
         IEnumerator LoadImage(string link, RawImage image)
         {
@@ -498,7 +501,7 @@ namespace DorreRix
                 WWW www = new WWW(link);
                 yield return www;
                 www.LoadImageIntoTexture(tex);
-                cacheImage.Add(link, tex);
+                cacheImage[link] = tex;
                 image.texture = tex;
             }
         }

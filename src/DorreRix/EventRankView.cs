@@ -117,6 +117,8 @@ namespace DorreRix {
             for (int i = 0; i < listElementRanking.Count; i++) {
                 ObjectPool.Recycle(listElementRanking[i]);
             }
+            listHeaderRanking.Clear();
+            listElementRanking.Clear();
             for (int i = 0; i < listDataRanking[indexRanking].listContent.Count; i++) {
                 EventRankDetailData tableRankDetailData = listDataRanking[indexRanking].listContent[i];
                 // Each header and cell takes its size and position from the data entry, so layout
@@ -243,8 +245,10 @@ namespace DorreRix {
             for (int i = 0; i < listButtonPage.Count; i++) {
                 listButtonPage[i].interactable = true;
             }
-            // currentPage must be under listButtonPage.Count or this indexing throws.
-            listButtonPage[currentPage].interactable = false;
+            // A page past the page buttons has no button to disable.
+            if (currentPage < listButtonPage.Count) {
+                listButtonPage[currentPage].interactable = false;
+            }
         }
     }
 

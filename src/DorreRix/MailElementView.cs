@@ -85,9 +85,7 @@ namespace DorreRix {
                 // Marked read here so opening the mail again sends no second read request.
                 mailObject.IsReaded = 1;
                 headerText.text = Utils.formatMail(mailObject.MailHeader, 60);
-                // This time label differs from the one SetInfo sets, which adds a prefix and no
-                // colon.
-                timeText.text = mailObject.SendTime + ": ";
+                timeText.text = "Thời gian: " + mailObject.SendTime;
                 headerText.text = "<color=#A5A5A5FF>" + headerText.text + "</color>";
                 timeText.text = "<color=#A5A5A5FF>" + timeText.text + "</color>";
             }

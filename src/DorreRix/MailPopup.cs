@@ -197,7 +197,8 @@ namespace DorreRix
             SetCurrentPageMail(0);
         }
         /// <summary>
-        /// Same as SetInfoMail but keeps the current page instead of returning to the first one.
+        /// Same as SetInfoMail but keeps the current page instead of returning to the first one, or
+        /// the last page when the list has shrunk below it.
         /// </summary>
         public void SetInfoMailUpdate()
         {
@@ -225,7 +226,7 @@ namespace DorreRix
                     listButtonPageMail[i].gameObject.SetActive(false);
                 }
             }
-            SetCurrentPageMail(currentPage);
+            SetCurrentPageMail(Math.Min(currentPage, Math.Max(totalPage - 1, 0)));
         }
 
         protected virtual int GetStartPage()
@@ -293,7 +294,8 @@ namespace DorreRix
         }
 
         /// <summary>
-        /// Only the button of the current page is disabled, to mark it as selected.
+        /// Only the button of the current page is disabled, to mark it as selected; a page past the
+        /// page buttons has none.
         /// </summary>
         protected virtual void SetStateButtonPage(List<Button> listButtonPage)
         {
@@ -301,7 +303,10 @@ namespace DorreRix
             {
                 listButtonPage[i].interactable = true;
             }
-            listButtonPage[currentPage].interactable = false;
+            if (currentPage < listButtonPage.Count)
+            {
+                listButtonPage[currentPage].interactable = false;
+            }
         }
 
         public void Hide()

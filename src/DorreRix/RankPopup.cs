@@ -345,9 +345,12 @@ namespace DorreRix
 			{
 				listButtonPage[i].interactable = true;
 			}
-			// Disables the current page's button as the selection mark; the index must be below
-			// listButtonPage.Count.
-			listButtonPage[this.currentPage].interactable = false;
+			// Disables the current page's button as the selection mark; a page past the page
+			// buttons has none.
+			if (this.currentPage < listButtonPage.Count)
+			{
+				listButtonPage[this.currentPage].interactable = false;
+			}
 		}
 
 		public void Hide()

@@ -603,7 +603,7 @@ namespace DorreRix
 
         /// <summary>
         /// A null or empty product list closes the shop. Otherwise the first five products fill the
-        /// five fixed IAP slots, which requires at least five entries.
+        /// five fixed IAP slots, and a slot without a product is hidden.
         /// </summary>
         private void ShowItemIAP(ResponseData response)
         {
@@ -626,6 +626,9 @@ namespace DorreRix
                 InAppPurchaseStoreControler.Instance.InitIAP(listproduct);
                 for (int i = 0; i < 5; i++)
                 {
+                    btnBuyIAP[i].transform.parent.gameObject.SetActive(i < listProduct.Length);
+                    if (i >= listProduct.Length)
+                        continue;
                     textPriceIAP[i].text = Utils.formatMoney2(listProduct[i].VndCost)+"VND";
                     textValueIAP[i].text = Utils.formatMoney2(listProduct[i].GoldReward) + " " + MyLocalization.GetText("FP_BALANCE_NAME");
                     // The bonus badge shows only for a positive percentage.

@@ -42,9 +42,13 @@ namespace StandIn.Server
             Web("/api/events/ranking-detail", WebEventRankingDetail);
         }
 
-        /// <summary>DataResponse is a JSON string of the client's List&lt;EventRankingData&gt;.</summary>
+        /// <summary>With the session cookie; DataResponse is a JSON string of the client's List&lt;EventRankingData&gt;.</summary>
         WebReply WebEventRanking(WebContext web)
         {
+            if (web.Account == null)
+            {
+                return Fail(-4, "SESSION_EXPIRED");
+            }
             return Ok(Json(Events.Select(ev => new
             {
                 index = ev.Index,
