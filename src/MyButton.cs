@@ -11,6 +11,7 @@ using LitJson;
 public class MyButton : UnityEngine.UI.Button, IPointerDownHandler, IPointerUpHandler {
     Texture2D cursorTexture;
     protected override void Awake() {
+        base.Awake();
         cursorTexture = LoadResource.Instance.Load<Texture2D>("Assets/CaPro/FishResources/Common/Sprites/IconMouse.png");
 
     }

@@ -318,13 +318,21 @@ namespace Tests
             Open("BtnMiniSlot");
             ChooseLines(1, 2);
             Cells(7, 13, 11, 7, 13, 3, 7, 13, 5);
-            Run("click " + Slot + "PanelButtonSpin/ButtonSpin", "wait 3.5", "click " + Slot + "PanelMenu/btnHistory");
+            Run("click " + Slot + "PanelButtonSpin/ButtonSpin", "wait 3.5");
+            lock (Server.Lock)
+            {
+                Server.MiniSlotHistories[account.AccountId].Add(new MiniSlotHistory { RoomType = 1, LineCollection = "1", WinLineCollection = "",
+                    TotalLineCollection = "RUA, NGOC, XE, KEO, BANH_MI, WILD, RUA, NGOC, XE", TotalBet = 100, LogTime = System.DateTime.Now });
+            }
+            Run("click " + Slot + "PanelMenu/btnHistory");
             string history = WaitShown("Canvas/LobbyPanel/HistoryMiniSlotPopup", "TxtTotalWin \"2.400\"");
             Assert.Contains("TxtLineSelect \"1,2\"\n        TxtBet \"200\"", history);
             Run("click Canvas/LobbyPanel/HistoryMiniSlotPopup/PanelMask/Table/Row/TxtLineWin");
             string detail = Show("Canvas/LobbyPanel/HistoryMiniSlotPopup/MarkDetail");
             Assert.Contains("1 [image 4]\n  2 [image 6]\n  3 [image 5]\n  4 [image 4]", detail);
             Assert.Contains("TextLineWin \"1,2\"", detail);
+            Run("click Canvas/LobbyPanel/HistoryMiniSlotPopup/PanelMask/Table/Row(Clone)/TxtLineWin");
+            Assert.Contains("1 [image 2]\n  2 [image 3]\n  3 [image 4]\n  4 [image 5]", Show("Canvas/LobbyPanel/HistoryMiniSlotPopup/MarkDetail"));
             Run("click Canvas/LobbyPanel/HistoryMiniSlotPopup/ButtonClose", "click " + Slot + "PanelMenu/ButtonHelp");
             Assert.Contains(Text("MINI_SLOT_HELP"), Show("Canvas/LobbyPanel/HelpMiniSlotPopup"));
         }

@@ -236,7 +236,7 @@ namespace MiniGame
             detail.SetActive(true);
             for(int i = 0;i < item.Length; i ++)
             {
-                item[i].sprite = PrefabControl.MiniSlotSprite(MapId(dataArr[i]));
+                item[i].sprite = PrefabControl.MiniSlotSprite(MapId(dataArr[i].Trim()));
                 item[i].SetNativeSize();
             }
         }

@@ -285,6 +285,9 @@ namespace MiniSlot
             if (totalPrize > 0)
             {
                 yield return new WaitForSeconds(2.2f);
+                // A spin started meanwhile owns the effects, the room toggles and auto spin.
+                if (!isEndTurn)
+                    yield break;
             }            
             HideEffect();            
             ActiveButton(true);
