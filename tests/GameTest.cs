@@ -74,6 +74,15 @@ namespace Tests
             return string.Concat(commands.Select(Player.Execute));
         }
 
+        /// <summary>Clicks a pager's next button the given number of times.</summary>
+        protected void NextPage(string button, int times)
+        {
+            for (int i = 0; i < times; i++)
+            {
+                Run("click " + button);
+            }
+        }
+
         protected string Show(string path)
         {
             return Player.Show(path);

@@ -11,15 +11,22 @@ namespace Tests
         const string Rows = Mail + "Box/MailGame/ContentRow/";
         const string Badge = "Canvas/LobbyPanel/btnMail";
 
-        [Fact]
-        public void TheMailBoxPagesAndOpensAMailOnce()
+        /// <summary>An account with notes 1..count mailed after its welcome mail, logged in.</summary>
+        Account LoginWithNotes(int count)
         {
             Account account = NewAccount();
-            for (int i = 1; i <= 6; i++)
+            for (int i = 1; i <= count; i++)
             {
                 Server.AddMail(account, "Admin", "Note " + i, "Text of note " + i);
             }
             LoginToLobby(account);
+            return account;
+        }
+
+        [Fact]
+        public void TheMailBoxPagesAndOpensAMailOnce()
+        {
+            Account account = LoginWithNotes(6);
             Assert.Contains("textNumber \"7\"", Show(Badge));
             Run("click " + Badge);
             string box = Show(Mail + "Box");
@@ -49,17 +56,9 @@ namespace Tests
         [Fact]
         public void MailsPastTheTenthPageAreReached()
         {
-            Account account = NewAccount();
-            for (int i = 1; i <= 50; i++)
-            {
-                Server.AddMail(account, "Admin", "Note " + i, "Text of note " + i);
-            }
-            LoginToLobby(account);
+            LoginWithNotes(50);
             Run("click " + Badge);
-            for (int i = 0; i < 10; i++)
-            {
-                Run("click " + Mail + "Box/MailGame/BtnNextPage");
-            }
+            NextPage(Mail + "Box/MailGame/BtnNextPage", 10);
             Assert.Contains("Welcome", Show(Mail + "Box"));
         }
 

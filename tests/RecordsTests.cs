@@ -83,14 +83,6 @@ namespace Tests
             Assert.Contains("5.000.000", take);
         }
 
-        void NextPage(string button, int times)
-        {
-            for (int i = 0; i < times; i++)
-            {
-                Run("click " + button);
-            }
-        }
-
         [Fact]
         public void EventsShowHelpEventsAndRankings()
         {
