@@ -1,9 +1,6 @@
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using LitJson;
 
 /// <summary>
 /// Button that shows a custom cursor while hovered and puts back the system cursor otherwise.

@@ -1,9 +1,6 @@
-using System;
-using System.Security.Cryptography;
 using DorreRix;
 using UnityEngine;
 using UnityEngine.UI;
-using String = System.String;
 
 public class SpinCardRunning : MonoBehaviour {
     private Transform imgSpin;

@@ -1,5 +1,3 @@
-using UnityEngine;
-using BaseInterface;
 
 namespace BaseNetWork
 {

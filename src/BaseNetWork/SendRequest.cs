@@ -1,10 +1,6 @@
 namespace BaseNetWork {
-	using ExitGames.Client.Photon;
 	using System.Collections.Generic;
-	using BaseCallBack;
-	using OtherNetwork;
 	using DorreRix;
-	using GamePacket;
 
     /// <summary>
     /// Static wrappers that each send one player request to the game server, pairing the caller's

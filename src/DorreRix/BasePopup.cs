@@ -1,7 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
-using UnityEngine.UI;
-using DorreRix;
 
 namespace DorreRix{
     /// <summary>

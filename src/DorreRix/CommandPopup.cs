@@ -1,5 +1,3 @@
-using UnityEngine;
-using DG.Tweening;
 using UnityEngine.UI;
 using UnityEngine.Events;
 namespace DorreRix{

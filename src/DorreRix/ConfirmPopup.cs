@@ -1,6 +1,4 @@
 using System;
-using UnityEngine;
-using DG.Tweening;
 using UnityEngine.UI;
 using UnityEngine.Events;
 namespace DorreRix{

@@ -1,5 +1,3 @@
-using DG.Tweening;
-using DorreRix;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,8 +1,6 @@
 using BaseNetWork;
 using MiniGame;
-using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using UnityEngine;
 using ExitGames.Client.Photon;
 
 namespace DorreRix

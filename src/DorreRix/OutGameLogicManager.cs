@@ -1,6 +1,4 @@
-using UnityEngine;
 using System.Collections.Generic;
-using DG.Tweening;
 namespace DorreRix
 {
     /// <summary>

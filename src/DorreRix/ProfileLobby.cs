@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using BaseNetWork;
-using UnityEngine;
 using UnityEngine.UI;
 
 namespace DorreRix

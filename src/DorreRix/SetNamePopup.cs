@@ -1,6 +1,5 @@
 namespace DorreRix
 {
-	using UnityEngine;
 	using UnityEngine.Events;
 	using UnityEngine.UI;
 

@@ -1,13 +1,10 @@
-using System;
 using Assets.CaPro.Scripts.Manager;
 using Assets.CaPro.Scripts.Popup.Model;
 using BaseConnect;
 using BaseNetWork;
-using Com.TorvaRia;
 using MiniGame;
 using Newtonsoft.Json;
 using System.Collections.Generic;
-using Database;
 using Hotfix.Popup.Shop;
 using UnityEngine;
 using UnityEngine.UI;

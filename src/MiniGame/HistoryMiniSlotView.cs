@@ -1,10 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Newtonsoft.Json;
 using DorreRix;
-using MiniGame;
-using BaseNetWork;
 using System;
 
 namespace MiniGame

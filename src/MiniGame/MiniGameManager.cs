@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using BaseNetWork;
 using DorreRix;
-using UnityEngine;
 using UnityEngine.Events;
 
 namespace MiniGame

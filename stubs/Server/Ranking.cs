@@ -1,6 +1,5 @@
 // Stand-in for the game server's jackpot rankings: the latest jackpot wins and the players with the biggest jackpot totals.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using BaseNetWork;
 

@@ -1,7 +1,6 @@
 // Stand-in for the game server's telco card shop (card in, card out) and the web API's in-app purchase endpoints.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text.RegularExpressions;
 using BaseNetWork;
 using Newtonsoft.Json;

@@ -1,7 +1,4 @@
-using UnityEngine;
 using Newtonsoft.Json;
-using BaseCallBack;
-using BaseNetWork;
 using BaseConnect;
 
 namespace DorreRix.Lobby

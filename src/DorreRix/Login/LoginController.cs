@@ -1,11 +1,6 @@
 using BaseConnect;
-using BaseNetWork;
-using Firebase.Messaging;
-using DorreRix;
-using DorreRix.Login;
 using Newtonsoft.Json;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace DorreRix.Login
 {

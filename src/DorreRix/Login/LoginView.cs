@@ -1,12 +1,9 @@
 using BaseConnect;
 using BaseNetWork;
 using Facebook.Unity;
-using DorreRix.Login;
-using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace DorreRix.Login
