@@ -119,9 +119,9 @@ namespace DorreRix
             }
         }
 
-        public void CreateFish(DorreRixperties[] fishes)
+        public void CreateFish(FishProperties[] fishes)
         {
-            foreach (DorreRixperties data in fishes)
+            foreach (FishProperties data in fishes)
             {
                 if (!this.fishes.ContainsKey(data.FishId))
                 {
@@ -239,7 +239,7 @@ namespace DorreRix
         /// The whole room as the server has it: players and fish it lacks go, those missing here
         /// come.
         /// </summary>
-        public void UpdateRoomInfo(ActorProperties[] actors, DorreRixperties[] fishes)
+        public void UpdateRoomInfo(ActorProperties[] actors, FishProperties[] fishes)
         {
             foreach (int playerId in players.Keys.ToList())
             {

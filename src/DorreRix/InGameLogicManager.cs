@@ -208,12 +208,12 @@ namespace DorreRix
 		{
 			string[] fishDataJson = (string[])operationResponse [1];
 
-			DorreRixperties[] dorreRixperties = new DorreRixperties[fishDataJson.Length];
+			FishProperties[] fishProperties = new FishProperties[fishDataJson.Length];
 
-			for (int i = 0; i < dorreRixperties.Length; i++) {
-				dorreRixperties [i] = Newtonsoft.Json.JsonConvert.DeserializeObject<DorreRixperties> (fishDataJson [i]);
+			for (int i = 0; i < fishProperties.Length; i++) {
+				fishProperties [i] = Newtonsoft.Json.JsonConvert.DeserializeObject<FishProperties> (fishDataJson [i]);
 			}
-			gameLogic.CreateFish (dorreRixperties);
+			gameLogic.CreateFish (fishProperties);
 		}
 
 		void HandleFishDeath (OperationResponse operationResponse)
@@ -349,15 +349,15 @@ namespace DorreRix
 			string[] fishData = (string[])operationResponse [2];
 
 			ActorProperties[] actorProperties = new ActorProperties[playerData.Length];
-			DorreRixperties[] dorreRixperties = new DorreRixperties[fishData.Length];
+			FishProperties[] fishProperties = new FishProperties[fishData.Length];
 
 			for (int i=0; i<actorProperties.Length; i++) {
 				actorProperties [i] = Newtonsoft.Json.JsonConvert.DeserializeObject<ActorProperties> (playerData [i]);
 			}
-			for (int i=0; i<dorreRixperties.Length; i++) {
-				dorreRixperties[i] = Newtonsoft.Json.JsonConvert.DeserializeObject<DorreRixperties> (fishData[i]);
+			for (int i=0; i<fishProperties.Length; i++) {
+				fishProperties[i] = Newtonsoft.Json.JsonConvert.DeserializeObject<FishProperties> (fishData[i]);
 			}
-			gameLogic.UpdateRoomInfo(actorProperties,dorreRixperties);
+			gameLogic.UpdateRoomInfo(actorProperties,fishProperties);
 		}
 
 		void HandleClearAllNormalFish(OperationResponse operationResponse){

@@ -37,7 +37,7 @@ namespace DorreRix
     /// points x0, y0, x1, y1... of the play area, in LiveTime ms.
     /// </summary>
     [Obfuscation(Feature = "renaming", Exclude = true)]
-    public class DorreRixperties
+    public class FishProperties
     {
         public int FishId { get; set; }
         public int FishType { get; set; }

@@ -7,10 +7,10 @@ namespace DorreRix
     /// </summary>
     public class FishView : MonoBehaviour
     {
-        public DorreRixperties data;
+        public FishProperties data;
         private GameLogic gameLogic;
 
-        public void Init(GameLogic gameLogic, DorreRixperties data)
+        public void Init(GameLogic gameLogic, FishProperties data)
         {
             this.gameLogic = gameLogic;
             this.data = data;

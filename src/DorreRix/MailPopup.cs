@@ -14,7 +14,7 @@ namespace DorreRix
         private Button closeBtn;
 
         private Button pageMailBtn;
-        private MailElementView historyGameView;
+        private MailElementView mailRowTemplate;
 
         private Button nextPageMailBtn;
         private Button previousPageMailBtn;
@@ -73,7 +73,7 @@ namespace DorreRix
             previousPageMailBtn = Utils.FindChildByName<Button>(this.gameObject, "Box/MailGame/BtnPreviousPage");
             previousPageMailBtn.onClick.AddListener(this.ClickPreviousePage);
 
-            historyGameView = this.transform.Find("Box/MailGame/ContentRow/HistoryMailRow").gameObject.AddComponent<MailElementView>();
+            mailRowTemplate = this.transform.Find("Box/MailGame/ContentRow/HistoryMailRow").gameObject.AddComponent<MailElementView>();
 
             tabSelect = this.transform.Find("Box").gameObject;
             tabContentMail = this.transform.Find("ContentMail").gameObject;
@@ -110,15 +110,15 @@ namespace DorreRix
         /// </summary>
         protected virtual void CreateTable()
         {
-            this.historyGameView.CreateUI();
-            this.historyGameView.gameObject.SetActive(false);
+            this.mailRowTemplate.CreateUI();
+            this.mailRowTemplate.gameObject.SetActive(false);
             listRowMail = new List<MailElementView>();
-            listRowMail.Add(this.historyGameView);
+            listRowMail.Add(this.mailRowTemplate);
             // Starts at 1 because the template row is already in the list.
             for (int i = 0; i < numberRow - 1; i++)
             {
-                Transform createObj = GameObject.Instantiate(this.historyGameView.gameObject).transform;
-                createObj.SetParent(this.historyGameView.transform.parent);
+                Transform createObj = GameObject.Instantiate(this.mailRowTemplate.gameObject).transform;
+                createObj.SetParent(this.mailRowTemplate.transform.parent);
                 createObj.transform.localScale = Vector3.one;
                 createObj.localPosition = Vector3.zero;
                 createObj.localPosition = new Vector3(createObj.localPosition.x, createObj.localPosition.y, 0);

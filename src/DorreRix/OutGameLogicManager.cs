@@ -155,8 +155,8 @@ namespace DorreRix
         private void HandleConfirmResponce(ExitGames.Client.Photon.OperationResponse operationResponse)
         {
             string r_message = (string)operationResponse[(byte)1];
-            CONFIRM_CODE cONFIRM_CODE = (CONFIRM_CODE)operationResponse[(byte)2];
-            Singleton<MiniGame.MiniGameManager>.Instance.ShowTogetherConfirmMessenge(r_message, cONFIRM_CODE);
+            CONFIRM_CODE confirmCode = (CONFIRM_CODE)operationResponse[(byte)2];
+            Singleton<MiniGame.MiniGameManager>.Instance.ShowTogetherConfirmMessenge(r_message, confirmCode);
         }
         private void HandleUpdateBalanceResponce(ExitGames.Client.Photon.OperationResponse operationResponse)
         {
@@ -234,9 +234,9 @@ namespace DorreRix
                 // The chat cache is cleared before the admin message is posted, so the admin line
                 // is not mixed with earlier cached chat.
                 CacheChatManager.Instance.Clear();
-                string k = (string)operationResponse[(byte)2];
+                string adminMessage = (string)operationResponse[(byte)2];
                 // The admin line is stamped with local device time, not a time sent by the server.
-                Singleton<UIManager>.Instance.LobbyView.HandleNotifyLobby(new ChatObject("Admin", k, System.DateTime.Now));
+                Singleton<UIManager>.Instance.LobbyView.HandleNotifyLobby(new ChatObject("Admin", adminMessage, System.DateTime.Now));
             }
         }
         private void HandleJackpotInfo(ExitGames.Client.Photon.OperationResponse operationResponse)

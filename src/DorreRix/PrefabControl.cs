@@ -287,7 +287,7 @@ namespace DorreRix
                     // LoadAll on a sliced sheet can also return non-Sprite objects, and those fail
                     // the cast. Two slices with the same name make Add throw. Both cases are
                     // silently skipped, so the first slice with a given name wins.
-                    for (int i = 0; i < objs.Length; i++) { try { Sprite imageClone = (Sprite)objs[i]; imageIngame.Add(imageClone.name, imageClone); } catch { } }
+                    for (int i = 0; i < objs.Length; i++) { try { Sprite sprite = (Sprite)objs[i]; imageIngame.Add(sprite.name, sprite); } catch { } }
                 }
                 return imageIngame;
             }
@@ -308,7 +308,7 @@ namespace DorreRix
                 {
                     imageOutgame = new Dictionary<string, Sprite>();
                     Object[] objs = LoadResource.Instance.LoadAll("Assets/CaPro/FishResources/Lobby/Sprites/OutGame.png");
-                    for (int i = 0; i < objs.Length; i++) { try { Sprite imageClone = (Sprite)objs[i]; imageOutgame.Add(imageClone.name, imageClone); } catch { } }
+                    for (int i = 0; i < objs.Length; i++) { try { Sprite sprite = (Sprite)objs[i]; imageOutgame.Add(sprite.name, sprite); } catch { } }
                 }
                 return imageOutgame;
             }
@@ -328,7 +328,7 @@ namespace DorreRix
                 {
                     imageCommon = new Dictionary<string, Sprite>();
                     Object[] objs = LoadResource.Instance.LoadAll("Assets/CaPro/FishResources/Common/Sprites/common.png");
-                    for (int i = 0; i < objs.Length; i++) { try { Sprite imageClone = (Sprite)objs[i]; imageCommon.Add(imageClone.name, imageClone); } catch { } }
+                    for (int i = 0; i < objs.Length; i++) { try { Sprite sprite = (Sprite)objs[i]; imageCommon.Add(sprite.name, sprite); } catch { } }
                 }
                 return imageCommon;
             }
@@ -348,7 +348,7 @@ namespace DorreRix
                 {
                     imageAvatar = new Dictionary<string, Sprite>();
                     Object[] objs = LoadResource.Instance.LoadAll("Assets/CaPro/FishResources/Common/Sprites/Avatar.png");
-                    for (int i = 0; i < objs.Length; i++) { try { Sprite imageClone = (Sprite)objs[i]; imageAvatar.Add(imageClone.name, imageClone); } catch { } }
+                    for (int i = 0; i < objs.Length; i++) { try { Sprite sprite = (Sprite)objs[i]; imageAvatar.Add(sprite.name, sprite); } catch { } }
                 }
                 return imageAvatar;
             }
@@ -368,7 +368,7 @@ namespace DorreRix
                 {
                     imageShop = new Dictionary<string, Sprite>();
                     Object[] objs = LoadResource.Instance.LoadAll("Assets/CaPro/FishResources/Shop/shop.png");
-                    for (int i = 0; i < objs.Length; i++) { try { Sprite imageClone = (Sprite)objs[i]; imageShop.Add(imageClone.name, imageClone); } catch { } }
+                    for (int i = 0; i < objs.Length; i++) { try { Sprite sprite = (Sprite)objs[i]; imageShop.Add(sprite.name, sprite); } catch { } }
                 }
                 return imageShop;
             }
@@ -387,7 +387,7 @@ namespace DorreRix
                 {
                     chatInGameSprites = new Dictionary<string, Sprite>();
                     Object[] objs = LoadResource.Instance.LoadAll("Assets/CaPro/FishResources/InGame/Sprite/flat-smiley.png");
-                    for (int i = 0; i < objs.Length; i++) { try { Sprite imageClone = (Sprite)objs[i]; chatInGameSprites.Add(imageClone.name, imageClone); } catch { } }
+                    for (int i = 0; i < objs.Length; i++) { try { Sprite sprite = (Sprite)objs[i]; chatInGameSprites.Add(sprite.name, sprite); } catch { } }
                 }
                 return chatInGameSprites;
             }
@@ -479,7 +479,7 @@ namespace DorreRix
                 {
                     imageCard = new Dictionary<string, Sprite>();
                     Object[] objs = LoadResource.Instance.LoadAll("Assets/CaPro/FishResources/MiniGame/Sprites/bai.png");
-                    for (int i = 0; i < objs.Length; i++) { try { Sprite imageClone = (Sprite)objs[i]; imageCard.Add(imageClone.name, imageClone); } catch { } }
+                    for (int i = 0; i < objs.Length; i++) { try { Sprite sprite = (Sprite)objs[i]; imageCard.Add(sprite.name, sprite); } catch { } }
                 }
                 return imageCard;
             }
@@ -499,7 +499,7 @@ namespace DorreRix
                 {
                     miniSlotSprite = new Dictionary<string, Sprite>();
                     Object[] objs = LoadResource.Instance.LoadAll("Assets/CaPro/FishResources/MiniSlot/Sprite/MiniSlot.png");
-                    for (int i = 0; i < objs.Length; i++) { try { Sprite imageClone = (Sprite)objs[i]; miniSlotSprite.Add(imageClone.name, imageClone); } catch { } }
+                    for (int i = 0; i < objs.Length; i++) { try { Sprite sprite = (Sprite)objs[i]; miniSlotSprite.Add(sprite.name, sprite); } catch { } }
                 }
                 return miniSlotSprite;
             }

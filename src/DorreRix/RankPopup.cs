@@ -18,7 +18,7 @@ namespace DorreRix
 		private const float TIME_CACHE_RANK = 30;
 
 		private Button closeBtn;
-		private Button tabakeJackpotBtn;
+		private Button tabTakeJackpotBtn;
 		private Button tabTopWinJackpotBtn;
 		private Button pageBtn;
 		private RankGameView rowView;
@@ -46,8 +46,8 @@ namespace DorreRix
 		{
 			this.closeBtn = Utils.FindChildByName<Button>(this.gameObject, ("btnClose"));
 			this.closeBtn.onClick.AddListener(Hide);
-			tabakeJackpotBtn = Utils.FindChildByName<Button>(this.gameObject, ("ButtonTabLeft"));
-			tabakeJackpotBtn.onClick.AddListener(ClickTabTakeJackpot);
+			tabTakeJackpotBtn = Utils.FindChildByName<Button>(this.gameObject, ("ButtonTabLeft"));
+			tabTakeJackpotBtn.onClick.AddListener(ClickTabTakeJackpot);
 			tabTopWinJackpotBtn = Utils.FindChildByName<Button>(this.gameObject, ("ButtonTabFirst"));
 			tabTopWinJackpotBtn.onClick.AddListener(ClickTabTopWinJackpot);
 
@@ -115,7 +115,7 @@ namespace DorreRix
 		{
 			this.rankType = RANK_TYPE.TOP_JACKPOT;
 			tabTopWinJackpotBtn.interactable = false;
-			tabakeJackpotBtn.interactable = true;
+			tabTakeJackpotBtn.interactable = true;
 			headerTopJackpot.SetActive(true);
 			headerKillJAckpot.SetActive(false);
 			// A cache hit re-renders from page 0 and pushes lastTime forward, so repeated tab
@@ -137,7 +137,7 @@ namespace DorreRix
 		{
 			this.rankType = RANK_TYPE.TAKE_JACKPOT;
 			tabTopWinJackpotBtn.interactable = true;
-			tabakeJackpotBtn.interactable = false;
+			tabTakeJackpotBtn.interactable = false;
 			headerTopJackpot.SetActive(false);
 			headerKillJAckpot.SetActive(true);
 			if (listDataTakeJackpot != null && Time.time < (lastTime + TIME_CACHE_RANK))

@@ -29,7 +29,7 @@ namespace StandIn.Server
         public Dictionary<int, long> Bullets = new Dictionary<int, long>();
     }
 
-    /// <summary>Serialized as the client's DorreRixperties.</summary>
+    /// <summary>Serialized as the client's FishProperties.</summary>
     public class Fish
     {
         public int FishId;
