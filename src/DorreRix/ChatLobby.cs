@@ -188,19 +188,19 @@ namespace DorreRix
             // Shifts entries left by one and writes into the last slot, or into the last null slot
             // if one exists, dropping index 0. Expects the list to already hold maxLengthChat
             // entries, otherwise indexing throws.
-            int maxLength = maxLengthChat - 1;
+            int index = maxLengthChat - 1;
             for (int i = 0; i < listContentNotify.Count; i++)
             {
                 if (listContentNotify[i] == null)
                 {
-                    maxLength = i;
+                    index = i;
                 }
             }
-            for (int i = 0; i < maxLength; i++)
+            for (int i = 0; i < index; i++)
             {
                 listContentNotify[i] = listContentNotify[i + 1];
             }
-            listContentNotify[maxLength] = chatData;
+            listContentNotify[index] = chatData;
         }
 
         private void SendMessenger()
@@ -231,19 +231,19 @@ namespace DorreRix
         {
             // Same shift as CreateNewLineNotify: with 13 entries, items 1..12 move to 0..11 and
             // the new line goes to 12.
-            int maxLength = maxLengthChat - 1;
+            int index = maxLengthChat - 1;
             for (int i = 0; i < listContentChat.Count; i++)
             {
                 if (listContentChat[i] == null)
                 {
-                    maxLength = i;
+                    index = i;
                 }
             }
-            for (int i = 0; i < maxLength; i++)
+            for (int i = 0; i < index; i++)
             {
                 listContentChat[i] = listContentChat[i + 1];
             }
-            listContentChat[maxLength] = chatData;
+            listContentChat[index] = chatData;
         }
 
         private void PrintMessenger()

@@ -131,14 +131,14 @@ namespace DorreRix
             {
                 Transform temp = Instantiate(eventView.gameObject).transform;
                 temp.SetParent(eventView.transform.parent);
-                temp.transform.localScale = Vector3.one;
+                temp.localScale = Vector3.one;
                 temp.localPosition = Vector3.zero;
                 temp.localPosition = new Vector3(temp.localPosition.x, temp.localPosition.y, 0);
                 listRowEvent.Add(temp.GetComponent<EventView>());
                 // Copied into a local so each lambda keeps its own row index; capturing i would
                 // give every row the final loop value.
-                int temp1 = i + 1;
-                temp.GetComponent<EventView>().button.onClick.AddListener(() => { ClickEvent(temp1); });
+                int index = i + 1;
+                temp.GetComponent<EventView>().button.onClick.AddListener(() => { ClickEvent(index); });
             }
             eventView.button.onClick.AddListener(() => { ClickEvent(0); });
 
@@ -151,12 +151,12 @@ namespace DorreRix
             {
                 Transform temp = Instantiate(pageEventBtn.gameObject).transform;
                 temp.SetParent(pageEventBtn.transform.parent);
-                temp.transform.localScale = Vector3.one;
+                temp.localScale = Vector3.one;
                 temp.localPosition = Vector3.zero;
                 temp.GetComponentInChildren<Text>().text = i.ToString();
                 listButtonPageEvent.Add(temp.GetComponent<Button>());
-                int temp1 = i - 1;
-                temp.GetComponent<Button>().onClick.AddListener(() => { ClickPageEvent(temp1); });
+                int index = i - 1;
+                temp.GetComponent<Button>().onClick.AddListener(() => { ClickPageEvent(index); });
             }
             pageEventBtn.onClick.AddListener(() => { ClickPageEvent(0); });
         }

@@ -71,7 +71,7 @@ namespace DorreRix {
             for (int i = 0; i < numberRow - 1; i++) {
                 Transform cloneRow = GameObject.Instantiate(defaultRow.gameObject).transform;
                 cloneRow.SetParent(defaultRow.transform.parent);
-                cloneRow.transform.localScale = Vector3.one;
+                cloneRow.localScale = Vector3.one;
                 cloneRow.localPosition = Vector3.zero;
                 cloneRow.localPosition = new Vector3(cloneRow.localPosition.x, cloneRow.localPosition.y, 0);
                 listRow.Add(cloneRow.GetComponent<EventRankingView>());
@@ -85,7 +85,7 @@ namespace DorreRix {
             for (int i = 2; i <= numberPage; i++) {
                 Transform clonePage = GameObject.Instantiate(pageBtn.gameObject).transform;
                 clonePage.SetParent(pageBtn.transform.parent);
-                clonePage.transform.localScale = Vector3.one;
+                clonePage.localScale = Vector3.one;
                 clonePage.localPosition = Vector3.zero;
                 clonePage.GetComponentInChildren<UnityEngine.UI.Text>().text = "" + i;
                 listButtonPage.Add(clonePage.GetComponent<UnityEngine.UI.Button>());

@@ -329,7 +329,7 @@ namespace DorreRix
             Vector3 from = seat.transform.localPosition;
             Vector3 direction = (new Vector3(shot.X, shot.Y) - from).normalized;
             seat.transform.Find("Gun").localEulerAngles = new Vector3(0, 0, Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg - 90);
-            GameObject bullet = Object.Instantiate(InGameObjectFactory.Instance.GetBulletPrefabByFishType(shot.GunId), view.BulletLayer);
+            GameObject bullet = Object.Instantiate(InGameObjectFactory.Instance.GetBulletPrefabByBulletType(shot.GunId), view.BulletLayer);
             bullet.name = "Bullet_" + shot.PlayerId + "_" + shot.BulletId;
             bullet.transform.localPosition = from;
             bullet.AddComponent<BulletView>().Init(this, shot, direction);

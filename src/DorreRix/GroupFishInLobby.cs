@@ -17,8 +17,7 @@ namespace DorreRix
         public void EndTurn()
         {
             // Random.Range with ints excludes the max, so this picks 1 to 4.
-            int rand_ = Random.Range(1, 5);
-            PlayAnimation(rand_);
+            PlayAnimation(Random.Range(1, 5));
         }
 
         private void PlayAnimation(int i)

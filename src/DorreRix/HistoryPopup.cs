@@ -91,7 +91,7 @@ namespace DorreRix
             {
                 Transform newRow = Instantiate<GameObject>(rowView.gameObject).transform;
                 newRow.SetParent(rowView.transform.parent);
-                newRow.transform.localScale = Vector3.one;
+                newRow.localScale = Vector3.one;
                 newRow.localPosition = Vector3.zero;
                 // Keeps x and y and forces z to 0 so the clone sits on the canvas plane.
                 newRow.localPosition = new Vector3(newRow.localPosition.x, newRow.localPosition.y, 0);
@@ -101,16 +101,16 @@ namespace DorreRix
             listButtonPage.Add(pageBtn);
             for (int i = 2; i <= numberPage; i++)
             {
-                Transform newRow = Instantiate<GameObject>(pageBtn.gameObject).transform;
-                newRow.SetParent(pageBtn.transform.parent);
-                newRow.transform.localScale = Vector3.one;
-                newRow.localPosition = Vector3.zero;
-                newRow.GetComponentInChildren<Text>().text = i.ToString();
-                listButtonPage.Add(newRow.GetComponent<Button>());
+                Transform newPageBtn = Instantiate<GameObject>(pageBtn.gameObject).transform;
+                newPageBtn.SetParent(pageBtn.transform.parent);
+                newPageBtn.localScale = Vector3.one;
+                newPageBtn.localPosition = Vector3.zero;
+                newPageBtn.GetComponentInChildren<Text>().text = i.ToString();
+                listButtonPage.Add(newPageBtn.GetComponent<Button>());
                 // Copied into a local so each listener captures its own index; capturing i would
                 // make every button open the page after the last one.
                 int index = i - 1;
-                newRow.GetComponent<Button>().onClick.AddListener(() => { ClickPage(index); });
+                newPageBtn.GetComponent<Button>().onClick.AddListener(() => { ClickPage(index); });
             }
             // The template button gets its listener only here, after cloning, so the clones do not
             // copy it.

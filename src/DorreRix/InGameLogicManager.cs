@@ -43,7 +43,7 @@ namespace DorreRix
 		{
 			// Throws if key 200 is absent or not the enum's underlying type, because the unboxing
 			// cast must match exactly.
-			BaseNetWork.RESPONSE_CODE keyCode = (BaseNetWork.RESPONSE_CODE)operationResponse [(byte)200];
+			BaseNetWork.RESPONSE_CODE keyCode = (BaseNetWork.RESPONSE_CODE)operationResponse [(byte)BaseNetWork.RESPONSE_CODE.CTP_TAG];
 			if (keyCode == BaseNetWork.RESPONSE_CODE.MST_SERVER_LOGIN) {
 				//Nếu là gói tin login thì xóa phòng
 				HandleLoginResponse (operationResponse);
@@ -139,7 +139,7 @@ namespace DorreRix
                 Singleton<UIManager>.Instance.PopupView.HideLoading();
                 ScreenManager.Instance.ShowScreen(SCREEN_CODE.INGAME_NORMAL);
                 Singleton<SyncTimeControl>.Instance.SendPing();
-                string[] actorKeys = (string[])operationResponse[1];
+                string[] actorInfos = (string[])operationResponse[1];
                 string roomInfo = (string)operationResponse[2];
                 long syncTime = (long)operationResponse[3];
                 string mainData = (string)operationResponse[4];
@@ -154,12 +154,12 @@ namespace DorreRix
 
                 // Key 1 holds one JSON string per actor already in the room; key 4 holds the local
                 // player as a separate JSON string.
-                ActorProperties[] actorProperties = new ActorProperties[actorKeys.Length];
+                ActorProperties[] actorProperties = new ActorProperties[actorInfos.Length];
                 ActorProperties mainProperties = Newtonsoft.Json.JsonConvert.DeserializeObject<ActorProperties>(mainData);
                 RoomProperties roomProperties = Newtonsoft.Json.JsonConvert.DeserializeObject<RoomProperties>(roomInfo);
-                for (int i = 0; i < actorKeys.Length; i++)
+                for (int i = 0; i < actorInfos.Length; i++)
                 {
-                    actorProperties[i] = Newtonsoft.Json.JsonConvert.DeserializeObject<ActorProperties>(actorKeys[i]);
+                    actorProperties[i] = Newtonsoft.Json.JsonConvert.DeserializeObject<ActorProperties>(actorInfos[i]);
                 }
 
                 gameLogic.CreateIngameNormal(mainProperties, actorProperties, syncTime, roomProperties);
@@ -195,8 +195,8 @@ namespace DorreRix
 
 		void HandleOtherExitRoom (OperationResponse operationResponse)
 		{
-			string actorKey = (string)operationResponse [1];
-			ActorProperties ap = Newtonsoft.Json.JsonConvert.DeserializeObject<ActorProperties> (actorKey);
+			string actorInfo = (string)operationResponse [1];
+			ActorProperties ap = Newtonsoft.Json.JsonConvert.DeserializeObject<ActorProperties> (actorInfo);
 			gameLogic.OtherExitRoom (ap);
 		}
 
@@ -225,9 +225,9 @@ namespace DorreRix
 			long balance = (long)operationResponse [5];
 			// The fish id is passed through FishCollissionData and its fishId is used, not the raw
 			// string.
-			FishCollissionData fdd = new FishCollissionData (fishId);
+			FishCollissionData collisionData = new FishCollissionData (fishId);
 
-			gameLogic.KillFish (fdd.fishId,ownerId, deathTime, hitValue, balance);
+			gameLogic.KillFish (collisionData.fishId,ownerId, deathTime, hitValue, balance);
 		}
 
 		void HandleNotFindFish(OperationResponse operationResponse){
@@ -305,7 +305,7 @@ namespace DorreRix
 					string content = (string)operationResponse [3];
                     // A message counts as the local player's own when the nickname matches
                     // exactly.
-                    bool self = (MainPlayerInfo.Instance.NickName == nickName) ? true : false;
+                    bool self = MainPlayerInfo.Instance.NickName == nickName;
 					Singleton<UIManager>.Instance.InGameView.HandleChat (nickName, content, self);
 				} else {
 					int emoteId = (int)operationResponse [3];

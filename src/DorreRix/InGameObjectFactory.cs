@@ -16,8 +16,7 @@ namespace DorreRix
 		/// </summary>
 		private InGameObjectFactory()
 		{
-			TextAsset ta = Resources.Load<TextAsset>("MapObject");
-			this.map = JsonConvert.DeserializeObject<MapObject>(ta.ToString());
+			this.map = JsonConvert.DeserializeObject<MapObject>(Resources.Load<TextAsset>("MapObject").ToString());
 			fishMap = new Dictionary<int, GameObject>();
 			bulletMap = new Dictionary<int, GameObject>();
 		}
@@ -58,7 +57,7 @@ namespace DorreRix
 			}
 			return fishMap[fishType];
 		}
-		public GameObject GetBulletPrefabByFishType(int bulletType)
+		public GameObject GetBulletPrefabByBulletType(int bulletType)
 		{
 			// The bullet prefab file name uses the type number directly, with no table lookup.
 			if (!bulletMap.ContainsKey(bulletType))

@@ -19,7 +19,7 @@ namespace DorreRix
         private int indexRotation;
         private bool fakeAngle;
         private int angle;
-        private float duration;
+        private float rotationProgress;
         private Text[] listTextValue;
         private long[] listReward;
         private Text textValueWin;
@@ -196,7 +196,7 @@ namespace DorreRix
             // Each cell spans 15 degrees (24 cells make 360), plus 1 to 9 degrees of jitter; e.g.
             // cell 4 gives an angle of 61 to 69 degrees.
             angle = range + 15 * index;
-            duration = 0;
+            rotationProgress = 0;
             fakeAngle = true;
             // effect
             if (valueWin > 0)
@@ -213,16 +213,16 @@ namespace DorreRix
         {
             if (fakeAngle)
             {
-                // duration rises from 0 to 1 over TIME_FAKE seconds, driving the lerp toward the
+                // rotationProgress rises from 0 to 1 over TIME_FAKE seconds, driving the lerp toward the
                 // target angle.
-                duration += Time.deltaTime / TIME_FAKE;
-                if (duration >= 1)
+                rotationProgress += Time.deltaTime / TIME_FAKE;
+                if (rotationProgress >= 1)
                 {
                     fakeAngle = false;
                 }
                 // localRotation.z is a quaternion component, not degrees, so it stays near 0 as
                 // the start value and the wheel ends at the target angle.
-                imgCircle.transform.localEulerAngles = new Vector3(0, 0, Mathf.Lerp(imgCircle.transform.localRotation.z, angle, duration));
+                imgCircle.transform.localEulerAngles = new Vector3(0, 0, Mathf.Lerp(imgCircle.transform.localRotation.z, angle, rotationProgress));
             }
             if (timeCheckSend > 0)
                 timeCheckSend -= Time.deltaTime;

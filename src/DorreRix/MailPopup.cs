@@ -119,7 +119,7 @@ namespace DorreRix
             {
                 Transform createObj = GameObject.Instantiate(this.mailRowTemplate.gameObject).transform;
                 createObj.SetParent(this.mailRowTemplate.transform.parent);
-                createObj.transform.localScale = Vector3.one;
+                createObj.localScale = Vector3.one;
                 createObj.localPosition = Vector3.zero;
                 createObj.localPosition = new Vector3(createObj.localPosition.x, createObj.localPosition.y, 0);
 
@@ -133,7 +133,7 @@ namespace DorreRix
             {
                 Transform createObj = GameObject.Instantiate(this.pageMailBtn.gameObject).transform;
                 createObj.SetParent(this.pageMailBtn.transform.parent);
-                createObj.transform.localScale = Vector3.one;
+                createObj.localScale = Vector3.one;
                 createObj.localPosition = Vector3.zero;
                 createObj.GetComponentInChildren<Text>().text = i.ToString();
                 listButtonPageMail.Add(createObj.GetComponent<Button>());

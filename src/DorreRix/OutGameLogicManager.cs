@@ -35,7 +35,7 @@ namespace DorreRix
         /// </summary>
         public void OutGameHandleResponse(ExitGames.Client.Photon.OperationResponse operationResponse)
         {
-            BaseNetWork.RESPONSE_CODE responseCode = (BaseNetWork.RESPONSE_CODE)operationResponse[(byte)200];
+            BaseNetWork.RESPONSE_CODE responseCode = (BaseNetWork.RESPONSE_CODE)operationResponse[(byte)BaseNetWork.RESPONSE_CODE.CTP_TAG];
             if (responseCode == BaseNetWork.RESPONSE_CODE.MST_SERVER_LOGIN)
             {
                 HandleLoginResponse(operationResponse);

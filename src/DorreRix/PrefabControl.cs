@@ -45,8 +45,7 @@ namespace DorreRix
         /// </summary>
         static GameObject LoadPanelPrefab(string panelPath)
         {
-            GameObject prefab = LoadResource.Instance.Load<GameObject>(panelPath);
-            return prefab;
+            return LoadResource.Instance.Load<GameObject>(panelPath);
         }
 
         #endregion
@@ -117,8 +116,7 @@ namespace DorreRix
             // prefabName must include the extension: "RankPopup.prefab" becomes
             // Assets/CaPro/FishResources/Common/Popup/RankPopup.prefab.
             string preFabPath = "Assets/CaPro/FishResources/Common/Popup/" + prefabName;
-            GameObject prefab = LoadResource.Instance.Load<GameObject>(preFabPath);
-            return prefab;
+            return LoadResource.Instance.Load<GameObject>(preFabPath);
         }
 
         #endregion
@@ -130,8 +128,7 @@ namespace DorreRix
             // prefabName must include the extension: "Gun.prefab" becomes
             // Assets/CaPro/FishResources/InGame/Objects/Gun.prefab.
             string preFabPath = "Assets/CaPro/FishResources/InGame/Objects/" + prefabName;
-            GameObject prefab = LoadResource.Instance.Load<GameObject>(preFabPath);
-            return prefab;
+            return LoadResource.Instance.Load<GameObject>(preFabPath);
         }
 
         static GameObject actorInfoPrefab;
@@ -196,8 +193,7 @@ namespace DorreRix
         {
             // Takes a full asset path. The MiniSlot prefabs also come through here even though
             // they sit outside the MiniGame folder.
-            GameObject prefab = LoadResource.Instance.Load<GameObject>(miniGamePath);
-            return prefab;
+            return LoadResource.Instance.Load<GameObject>(miniGamePath);
         }
 
         static GameObject miniSlotPrefab;

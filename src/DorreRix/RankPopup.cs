@@ -74,7 +74,7 @@ namespace DorreRix
 			{
 				Transform temp = Instantiate(rowView.gameObject).transform;
 				temp.SetParent(rowView.transform.parent);
-				temp.transform.localScale = Vector3.one;
+				temp.localScale = Vector3.one;
 				temp.localPosition = Vector3.zero;
 				listRow.Add(temp.GetComponent<RankGameView>());
 			}
@@ -87,7 +87,7 @@ namespace DorreRix
 			{
 				Transform temp = Instantiate(pageBtn.gameObject).transform;
 				temp.SetParent(pageBtn.transform.parent);
-				temp.transform.localScale = Vector3.one;
+				temp.localScale = Vector3.one;
 				temp.localPosition = Vector3.zero;
 				temp.GetComponentInChildren<Text>().text = i.ToString();
 				listButtonPage.Add(temp.GetComponent<Button>());

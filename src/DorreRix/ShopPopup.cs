@@ -453,7 +453,7 @@ namespace DorreRix
             // Lấy giá trị nạp tiền
             if (listTelcoIn != null)
             {
-                GetStringNew(listTelcoIn);
+                ShowTelcoPrices(listTelcoIn);
             }
 
             serialIF.text = string.Empty;
@@ -474,7 +474,7 @@ namespace DorreRix
         /// rows are hidden first, then exactly Length rows are filled and shown, so surplus rows
         /// stay hidden. An empty list leaves every row hidden.
         /// </summary>
-        private void GetStringNew(CardTelcoTopup[] listDatatelco)
+        private void ShowTelcoPrices(CardTelcoTopup[] listDatatelco)
         {
             if (transelementValueTelco == null)
             {
@@ -486,8 +486,8 @@ namespace DorreRix
                 for (int i = 0; i < listDatatelco.Length - 1; i++)
                 {
                     Transform itemText = Instantiate(transelementValueTelco[0].gameObject).transform;
-                    itemText.SetParent(transelementValueTelco[0].transform.parent);
-                    itemText.transform.localScale = Vector3.one;
+                    itemText.SetParent(transelementValueTelco[0].parent);
+                    itemText.localScale = Vector3.one;
                     itemText.localPosition = Vector3.zero;
                     transelementValueTelco.Add(itemText);
                 }
@@ -497,8 +497,8 @@ namespace DorreRix
                 for (int i = transelementValueTelco.Count; i < listDatatelco.Length; i++)
                 {
                     Transform itemText = Instantiate(transelementValueTelco[0].gameObject).transform;
-                    itemText.SetParent(transelementValueTelco[0].transform.parent);
-                    itemText.transform.localScale = Vector3.one;
+                    itemText.SetParent(transelementValueTelco[0].parent);
+                    itemText.localScale = Vector3.one;
                     itemText.localPosition = Vector3.zero;
                     transelementValueTelco.Add(itemText);
                 }
@@ -612,15 +612,15 @@ namespace DorreRix
             else
             {
                 ResponseModel<List<ProductIap>> jsResAllData = JsonConvert.DeserializeObject<ResponseModel<List<ProductIap>>>(Utils.DecryptionData(response.data));
-                List<ProductIap> listproduct = jsResAllData.DataResponse;
-                if (listproduct == null || listproduct.Count == 0)
+                List<ProductIap> products = jsResAllData.DataResponse;
+                if (products == null || products.Count == 0)
                 {
                     Hide();
                     return;
                 }
 
-                listProduct = listproduct.ToArray();
-                InAppPurchaseStoreControler.Instance.InitIAP(listproduct);
+                listProduct = products.ToArray();
+                InAppPurchaseStoreControler.Instance.InitIAP(products);
                 for (int i = 0; i < 5; i++)
                 {
                     btnBuyIAP[i].transform.parent.gameObject.SetActive(i < listProduct.Length);
@@ -657,9 +657,9 @@ namespace DorreRix
         {
             Debug.Log(listProduct[index - 1].ProductId);
             string productID = listProduct[index - 1].ProductId;
-            MyConnector.instance.CreateIapOrder(productID, (ResponseData responsetxt) =>
+            MyConnector.instance.CreateIapOrder(productID, (ResponseData response) =>
             {
-                ResponseModel<ResponseCreateOrderIap> jsonResp = JsonConvert.DeserializeObject<ResponseModel<ResponseCreateOrderIap>>(Utils.DecryptionData(responsetxt.data));
+                ResponseModel<ResponseCreateOrderIap> jsonResp = JsonConvert.DeserializeObject<ResponseModel<ResponseCreateOrderIap>>(Utils.DecryptionData(response.data));
                 if(jsonResp==null)
                 {
                     return;
@@ -706,15 +706,15 @@ namespace DorreRix
 
             if (listTelcoOut != null)
             {
-                GetStringNewOut(listTelcoOut);
+                ShowTelcoPricesOut(listTelcoOut);
             }
         }
 
         /// <summary>
-        /// This uses the same grow-only pooling as GetStringNew, but with its own template under
+        /// This uses the same grow-only pooling as ShowTelcoPrices, but with its own template under
         /// TabCardOut.
         /// </summary>
-        private void GetStringNewOut(CardTelcoTopup[] listDatatelco)
+        private void ShowTelcoPricesOut(CardTelcoTopup[] listDatatelco)
         {
             if (transelementValueTelcoOut == null)
             {
@@ -726,8 +726,8 @@ namespace DorreRix
                 for (int i = 0; i < listDatatelco.Length - 1; i++)
                 {
                     Transform itemText = Instantiate(transelementValueTelcoOut[0].gameObject).transform;
-                    itemText.SetParent(transelementValueTelcoOut[0].transform.parent);
-                    itemText.transform.localScale = Vector3.one;
+                    itemText.SetParent(transelementValueTelcoOut[0].parent);
+                    itemText.localScale = Vector3.one;
                     itemText.localPosition = Vector3.zero;
                     transelementValueTelcoOut.Add(itemText);
                 }
@@ -737,8 +737,8 @@ namespace DorreRix
                 for (int i = transelementValueTelcoOut.Count; i < listDatatelco.Length; i++)
                 {
                     Transform itemText = Instantiate(transelementValueTelcoOut[0].gameObject).transform;
-                    itemText.SetParent(transelementValueTelcoOut[0].transform.parent);
-                    itemText.transform.localScale = Vector3.one;
+                    itemText.SetParent(transelementValueTelcoOut[0].parent);
+                    itemText.localScale = Vector3.one;
                     itemText.localPosition = Vector3.zero;
                     transelementValueTelcoOut.Add(itemText);
                 }

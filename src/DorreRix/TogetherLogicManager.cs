@@ -31,7 +31,7 @@ namespace DorreRix {
         /// </summary>
         public void TogetherHandleResponse(ExitGames.Client.Photon.OperationResponse operationResponse)
         {
-            BaseNetWork.RESPONSE_CODE responseCode = (BaseNetWork.RESPONSE_CODE)operationResponse[(byte)200];
+            BaseNetWork.RESPONSE_CODE responseCode = (BaseNetWork.RESPONSE_CODE)operationResponse[(byte)BaseNetWork.RESPONSE_CODE.CTP_TAG];
             if (responseCode == BaseNetWork.RESPONSE_CODE.MST_SERVER_LOGIN)
             {
                 HandleLoginResponse(operationResponse);
@@ -251,12 +251,12 @@ namespace DorreRix {
             // Each entry in key 1 is one gun's jackpot percent, and the whole list is passed to
             // JackpotManager.
             string[] r_data = (string[])operationResponse[(byte)1];
-            GunTakeJackpotPercentModel[] gunConfigModelsRoom2 = new GunTakeJackpotPercentModel[r_data.Length];
-            for (int i = 0; i < gunConfigModelsRoom2.Length; i++)
+            GunTakeJackpotPercentModel[] takeJackpotPercents = new GunTakeJackpotPercentModel[r_data.Length];
+            for (int i = 0; i < takeJackpotPercents.Length; i++)
             {
-                gunConfigModelsRoom2[i] = Newtonsoft.Json.JsonConvert.DeserializeObject<GunTakeJackpotPercentModel>(r_data[i]);
+                takeJackpotPercents[i] = Newtonsoft.Json.JsonConvert.DeserializeObject<GunTakeJackpotPercentModel>(r_data[i]);
             }
-            JackpotManager.Instance.AddListGunTakJackpot(gunConfigModelsRoom2);
+            JackpotManager.Instance.AddListGunTakJackpot(takeJackpotPercents);
         }
         private void HandleGetFeatureConfig(ExitGames.Client.Photon.OperationResponse operationResponse)
         {

@@ -76,7 +76,7 @@ namespace MiniGame
             {
                 Transform instance = GameObject.Instantiate(historyGameView.gameObject).transform;
                 instance.SetParent(historyGameView.transform.parent);
-                instance.transform.localScale = Vector3.one;
+                instance.localScale = Vector3.one;
                 instance.localPosition = Vector3.zero;
                 instance.localPosition = new Vector3(instance.localPosition.x, instance.localPosition.y, 0);
                 // Each clone gets its own CreateUI because Awake on a copied component does not
@@ -93,7 +93,7 @@ namespace MiniGame
             {
                 Transform instance = GameObject.Instantiate(pageHistoryGameBtn.gameObject).transform;
                 instance.SetParent(pageHistoryGameBtn.transform.parent);
-                instance.transform.localScale = Vector3.one;
+                instance.localScale = Vector3.one;
                 instance.localPosition = Vector3.zero;                
                 instance.GetComponentInChildren<Text>().text = i.ToString();
                 listButtonPage.Add(instance.GetComponent<Button>());

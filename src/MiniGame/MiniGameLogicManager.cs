@@ -28,7 +28,7 @@ namespace MiniGame
 		/// Uses the same key 200 reply code as the in-game dispatcher; unknown codes are ignored.
 		/// </summary>
 		public void MiniGameHandleResponse(OperationResponse operationResponse){
-            BaseNetWork.RESPONSE_CODE keyCode = (BaseNetWork.RESPONSE_CODE)operationResponse[(byte)200];
+            BaseNetWork.RESPONSE_CODE keyCode = (BaseNetWork.RESPONSE_CODE)operationResponse[(byte)BaseNetWork.RESPONSE_CODE.CTP_TAG];
             if (keyCode == BaseNetWork.RESPONSE_CODE.MST_SERVER_MINIPOKER_SPIN_RESPONSE)
             {
                 HandleResultSpinMiniPoker(operationResponse);
@@ -48,33 +48,34 @@ namespace MiniGame
         }
 
         /// <summary>
-        /// Key 1 holds the card strings, key 3 the win, key 4 the new balance and key 5 the change.
-        /// The view receives balance before winValue, which is not the key order.
+        /// Key 1 holds the card strings, key 3 the win, key 4 the room's jackpot and key 5 the new
+        /// balance. The view receives the jackpot before winValue, which is not the key order.
         /// </summary>
         private void HandleResultSpinMiniPoker(OperationResponse operationResponse)
         {
             string[] result = (string[])operationResponse[1];
             CARD_RESULT_TYPE typeResult = (CARD_RESULT_TYPE)operationResponse[2];
             long winValue = (long)operationResponse[3];
-            long balance = (long)operationResponse[4];
-            long delta = (long)operationResponse[5];
-            Singleton<DorreRix.UIManager>.Instance.LobbyView.MiniPokerView.OnGetResult(result, typeResult, balance, winValue, delta);
+            long jackpotValue = (long)operationResponse[4];
+            long accountBalance = (long)operationResponse[5];
+            Singleton<DorreRix.UIManager>.Instance.LobbyView.MiniPokerView.OnGetResult(result, typeResult, jackpotValue, winValue, accountBalance);
         }
 
         /// <summary>
-        /// Key 1 is read but not passed on; keys 7 and 8 carry the big-win flag and its prize.
+        /// Key 1, the room, is read but not passed on; key 7 tells whether the spin took the jackpot
+        /// and key 8 is the new balance.
         /// </summary>
         private void HandleResultSpinMioniSlot(OperationResponse operationResponse)
         {
-            int level = (int)operationResponse[1];
+            int room = (int)operationResponse[1];
             string[] items = (string[])operationResponse[2];
             int[] result = (int[])operationResponse[3];
-            long prize = (long)operationResponse[4];
-            long balance = (long)operationResponse[5];
-            long delta = (long)operationResponse[6];
-            bool isBigwin = (bool)operationResponse[7];
-            long bigwinPrize = (long)operationResponse[8];
-            Singleton<DorreRix.UIManager>.Instance.LobbyView.MiniSlotView.OnGetResult(items, result, prize, balance, delta, isBigwin, bigwinPrize);
+            long totalBet = (long)operationResponse[4];
+            long totalPrize = (long)operationResponse[5];
+            long jackpotValue = (long)operationResponse[6];
+            bool isJackpot = (bool)operationResponse[7];
+            long accountBalance = (long)operationResponse[8];
+            Singleton<DorreRix.UIManager>.Instance.LobbyView.MiniSlotView.OnGetResult(items, result, totalBet, totalPrize, jackpotValue, isJackpot, accountBalance);
         }
 
         /// <summary>
@@ -85,8 +86,8 @@ namespace MiniGame
             Singleton<DorreRix.UIManager>.Instance.LobbyView.MiniSlotView.UpdateJackpot(jackpots);
         }
         void HandleJackpotMiniPoker(OperationResponse operationResponse){
-            string[] jackpots2 = (string[])operationResponse[1];
-            Singleton<DorreRix.UIManager>.Instance.LobbyView.MiniPokerView.UpdateJackpot(jackpots2);
+            string[] jackpots = (string[])operationResponse[1];
+            Singleton<DorreRix.UIManager>.Instance.LobbyView.MiniPokerView.UpdateJackpot(jackpots);
         }
 
         void HandleMiniSlotHistory(OperationResponse operationResponse){

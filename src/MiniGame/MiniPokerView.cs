@@ -61,7 +61,7 @@ namespace MiniGame
 
         /// <summary>
         /// Seconds since the current spin began; Update force-closes the game once it reaches
-        /// NUMBER_VIBRATE_SECOND.
+        /// SPIN_TIMEOUT_SECONDS.
         /// </summary>
         private float countTime = 0;
 
@@ -81,10 +81,9 @@ namespace MiniGame
         private static Action fl = null;
 
         /// <summary>
-        /// Despite its name, this is the timeout in seconds for a spin waiting on a result, not a
-        /// shake length.
+        /// The timeout in seconds for a spin waiting on a result.
         /// </summary>
-        private const int NUMBER_VIBRATE_SECOND = 15;
+        private const int SPIN_TIMEOUT_SECONDS = 15;
 
         private void Awake()
         {
@@ -459,8 +458,8 @@ namespace MiniGame
                 {
                     if (count % 2 == 0)
                     {
-                        x = UnityEngine.Random.Range(-5, 5);
-                        y = UnityEngine.Random.Range(-5, 5);
+                        x = UnityEngine.Random.Range(-OSCILLATE_X, OSCILLATE_X);
+                        y = UnityEngine.Random.Range(-OSCILLATE_Y, OSCILLATE_Y);
                     }
                     else if (count % 3 == 0)
                     {
@@ -499,7 +498,7 @@ namespace MiniGame
             {
 
                 countTime += Time.deltaTime;
-                if (countTime >= NUMBER_VIBRATE_SECOND)
+                if (countTime >= SPIN_TIMEOUT_SECONDS)
                 {
                     ForceStop();
                 }

@@ -105,15 +105,15 @@ namespace DorreRix.Login
             }
             else
             {
-                ResponseModel<ConfigUrlModel> loginData = JsonConvert.DeserializeObject<ResponseModel<ConfigUrlModel>>(Utils.DecryptionData(response.data));
+                ResponseModel<ConfigUrlModel> configData = JsonConvert.DeserializeObject<ResponseModel<ConfigUrlModel>>(Utils.DecryptionData(response.data));
 
-                if (loginData.Code != 0)
+                if (configData.Code != 0)
                 {
-                    getDataFail(loginData.Messenger);
+                    getDataFail(configData.Messenger);
                 }
                 else
                 {
-                    configModel = loginData.DataResponse;
+                    configModel = configData.DataResponse;
                     MyLocalization.ReadLocalizationCfg(configModel.Localization);
                     CONFIG.CONFIG_GAME_URL = configModel.GameConfigUrl;
                     CONFIG.LIST_PRODUCT = configModel.GetListProductIap;

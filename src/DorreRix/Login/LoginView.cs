@@ -343,14 +343,14 @@ namespace DorreRix.Login
 
         public static bool CheckPassword(string content)
         {
-            Regex reg1 = new Regex(@"^[\S]+$");
-            Regex reg2 = new Regex(@"^(\S{2,20})$");
-            if (!reg1.IsMatch(content))
+            Regex noSpaceRegex = new Regex(@"^[\S]+$");
+            Regex lengthRegex = new Regex(@"^(\S{2,20})$");
+            if (!noSpaceRegex.IsMatch(content))
             {
                 Singleton<MiniGame.MiniGameManager>.Instance.ShowCommandPopup(MyLocalization.GetText("PASSWORD_KHOANG_TRANG"), null);
                 return false;
             }
-            if (!reg2.IsMatch(content))
+            if (!lengthRegex.IsMatch(content))
             {
                 Singleton<MiniGame.MiniGameManager>.Instance.ShowCommandPopup(MyLocalization.GetText("PASSWORD_DO_DAI"), null);
                 return false;
@@ -360,14 +360,14 @@ namespace DorreRix.Login
 
         public static bool CheckName(string content)
         {
-            Regex reg1 = new Regex(@"^[\S]+$");
-            Regex reg2 = new Regex(@"^(\S{2,20})$");
-            if (!reg1.IsMatch(content))
+            Regex noSpaceRegex = new Regex(@"^[\S]+$");
+            Regex lengthRegex = new Regex(@"^(\S{2,20})$");
+            if (!noSpaceRegex.IsMatch(content))
             {
                 Singleton<MiniGame.MiniGameManager>.Instance.ShowCommandPopup(MyLocalization.GetText("NAME_KHOANG_TRANG"), null);
                 return false;
             }
-            if (!reg2.IsMatch(content))
+            if (!lengthRegex.IsMatch(content))
             {
                 Singleton<MiniGame.MiniGameManager>.Instance.ShowCommandPopup(MyLocalization.GetText("NAME_DO_DAI"), null);
                 return false;
