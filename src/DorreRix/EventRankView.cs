@@ -181,7 +181,7 @@ namespace DorreRix {
 
         public void HandleResponseData() {
             // Ten entries per page, rounded up: 10 values give 1 page, 11 give 2.
-            totalPage = (values.Length - 1) / 10 + 1;
+            totalPage = (values.Length - 1) / numberRow + 1;
             for (int i = 0; i < listButtonPage.Count; i++) {
                 if (i < totalPage) {
                     listButtonPage[i].gameObject.SetActive(true);
@@ -230,9 +230,9 @@ namespace DorreRix {
 
             for (int i = 0; i < listRow.Count; i++) {
                 // The row's index into values is currentPage * 10 + i.
-                if (currentPage * 10 + i < values.Length) {
+                if (currentPage * numberRow + i < values.Length) {
                     listRow[i].gameObject.SetActive(true);
-                    string data = values[currentPage * 10 + i];
+                    string data = values[currentPage * numberRow + i];
                     listRow[i].SetInfo(data, keys);
                 } else {
                     listRow[i].gameObject.SetActive(false);

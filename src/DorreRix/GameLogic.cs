@@ -457,10 +457,10 @@ namespace DorreRix
         }
 
         /// <summary>
-        /// A bomb fish went off: the fish of fishIds die, each paying its data to playerUsingId,
-        /// pot in all.
+        /// A bomb fish went off: the fish of fishIds die, each paying its reward to playerUsingId,
+        /// totalReward in all.
         /// </summary>
-        public void TakeBombFish(int[] fishIds, int[] data, int[] bulletIds, long time, int playerUsingId, long pot)
+        public void TakeBombFish(int[] fishIds, int[] rewards, int[] bulletIds, long time, int playerUsingId, long totalReward)
         {
             for (int i = 0; i < fishIds.Length; i++)
             {
@@ -469,7 +469,7 @@ namespace DorreRix
                 {
                     bool bomb = fish.data.FishType == BOMB_FISH;
                     Effect(bomb ? PrefabControl.BoomPrefab : PrefabControl.BoomNormalPrefab, fish.transform.localPosition, 1.5f);
-                    ShowReward(fish.transform.localPosition, playerUsingId, data[i]);
+                    ShowReward(fish.transform.localPosition, playerUsingId, rewards[i]);
                     RemoveFish(fishIds[i]);
                 }
             }
@@ -477,7 +477,7 @@ namespace DorreRix
             ActorProperties player;
             if (players.TryGetValue(playerUsingId, out player))
             {
-                UpdateBalane(playerUsingId, player.Balance + pot);
+                UpdateBalane(playerUsingId, player.Balance + totalReward);
             }
         }
 
@@ -587,13 +587,13 @@ namespace DorreRix
         }
 
         /// <summary>
-        /// A free turn played: stage is the gold it won and pot the balance after, which is shown
-        /// once the envelope is opened.
+        /// A free turn played: reward is the gold it won and balance the balance after, which is
+        /// shown once the envelope is opened.
         /// </summary>
-        public void PlayFreeTurn(long stage, long pot, int userId)
+        public void PlayFreeTurn(long reward, long balance, int userId)
         {
             freeTurns--;
-            view.FreeTurn.PlayFreeTurn(this, stage, pot, freeTurns);
+            view.FreeTurn.PlayFreeTurn(this, reward, balance, freeTurns);
         }
 
         public void UpdateMainBalance(long balance)
@@ -626,13 +626,13 @@ namespace DorreRix
         }
 
         /// <summary>
-        /// A spin played: stage is the gold it won and pot the balance after, shown when the wheel
-        /// stops.
+        /// A spin played: reward is the gold it won and balance the balance after, shown when the
+        /// wheel stops.
         /// </summary>
-        public void UpdateSpinResult(long stage, long pot, int userId)
+        public void UpdateSpinResult(long reward, long balance, int userId)
         {
             UpdateNumberSpin(spins - 1);
-            Singleton<UIManager>.Instance.PopupView.LuckySpin.PlaySpin(stage, spins, () => UpdateMainBalance(pot));
+            Singleton<UIManager>.Instance.PopupView.LuckySpin.PlaySpin(reward, spins, () => UpdateMainBalance(balance));
         }
     }
 }

@@ -39,9 +39,7 @@ namespace DorreRix
         private float TIME_CACHE_HISTORY = 30;
         private HISTORY_TYPE historyType;
         /// <summary>
-        /// numberPage is how many page buttons exist and numberRow how many row views exist; paging
-        /// math elsewhere uses a literal 10, so changing numberRow alone breaks the row-to-record
-        /// mapping.
+        /// numberPage is how many page buttons exist and numberRow how many row views exist.
         /// </summary>
         protected int numberPage = 10;
         protected int numberRow = 10;
@@ -267,7 +265,7 @@ namespace DorreRix
             listDataCashIn = log.ToArray();
             // Ceiling division by the page size: 1..10 records give 1 page, 11 give 2, 100 give
             // 10; an empty list also gives 1 because (-1)/10 truncates to 0.
-            totalPage = (listDataCashIn.Length - 1) / 10 + 1;
+            totalPage = (listDataCashIn.Length - 1) / numberRow + 1;
             // A single page is stored as 0 so no page buttons are shown and the next button stays
             // hidden.
             if (totalPage == 1)
@@ -307,7 +305,7 @@ namespace DorreRix
                 }
             }
             listDataCashOut = log.ToArray();
-            totalPage = (listDataCashOut.Length - 1) / 10 + 1;
+            totalPage = (listDataCashOut.Length - 1) / numberRow + 1;
             if (totalPage == 1)
             {
                 totalPage = 0;
@@ -359,7 +357,7 @@ namespace DorreRix
             {
                 listPlayHistory = data;
             }
-            totalPage = (listPlayHistory.Length - 1) / 10 + 1;
+            totalPage = (listPlayHistory.Length - 1) / numberRow + 1;
             if (totalPage == 1)
             {
                 totalPage = 0;
@@ -490,10 +488,10 @@ namespace DorreRix
             {
                 // Row i shows record currentPage*10 + i; e.g. page 2, row 3 shows record 23, and
                 // rows past the end of the list are hidden.
-                if (((this.currentPage * 10) + i) < listDataCashIn.Length)
+                if (((this.currentPage * numberRow) + i) < listDataCashIn.Length)
                 {
                     listRow[i].gameObject.SetActive(true);
-                    BillingLogModel log = listDataCashIn[((this.currentPage * 10) + i)];
+                    BillingLogModel log = listDataCashIn[((this.currentPage * numberRow) + i)];
                     listRow[i].SetInfo(i, log.DateTime.ToString(), Utils.formatMoney(log.BeforeActionBalance, false), Utils.formatMoney(log.AfterActionBalance, false), Utils.formatMoney(log.ActionMoney, false), historyType);
                 }
                 else
@@ -508,10 +506,10 @@ namespace DorreRix
             SetStateButtonPage(currentPage);
             for (int i = 0; i < listRow.Count; i++)
             {
-                if (((this.currentPage * 10) + i) < listDataCashOut.Length)
+                if (((this.currentPage * numberRow) + i) < listDataCashOut.Length)
                 {
                     listRow[i].gameObject.SetActive(true);
-                    BillingLogModel log = listDataCashOut[((this.currentPage * 10) + i)];
+                    BillingLogModel log = listDataCashOut[((this.currentPage * numberRow) + i)];
                     listRow[i].SetInfo(i, log.DateTime.ToString(), Utils.formatMoney(log.BeforeActionBalance, false), Utils.formatMoney(log.AfterActionBalance, false), Utils.formatMoney(log.ActionMoney, false), historyType);
                 }
                 else
@@ -526,10 +524,10 @@ namespace DorreRix
             SetStateButtonPage(currentPage);
             for (int i = 0; i < listRow.Count; i++)
             {
-                if (((this.currentPage * 10) + i) < listPlayHistory.Length)
+                if (((this.currentPage * numberRow) + i) < listPlayHistory.Length)
                 {
                     listRow[i].gameObject.SetActive(true);
-                    AccountLogModel log = listPlayHistory[((this.currentPage * 10) + i)];
+                    AccountLogModel log = listPlayHistory[((this.currentPage * numberRow) + i)];
                     listRow[i].SetInfo(i, log.DateTime.ToString(), log.Nickname, Utils.formatMoney(log.NewAccountBalance, false), log.ActionDescription, historyType);
                 }
                 else

@@ -253,19 +253,19 @@ namespace DorreRix
 
 		}
 		/// <summary>
-		/// Keys 1 to 3 are parallel int arrays of fish ids, per-fish data and bullet ids; key 5 is
+		/// Keys 1 to 3 are parallel int arrays of fish ids, per-fish rewards and bullet ids; key 5 is
 		/// the player who used the bomb.
 		/// </summary>
 		void HandleTakeBombFish(OperationResponse operationResponse){
 			int[] fishIds = (int[])operationResponse [1];
-            int[] data = (int[])operationResponse[2];
+            int[] rewards = (int[])operationResponse[2];
 			int[] buletIds = (int[])operationResponse [3];
 
 			long time = (long)operationResponse [4];
 			int playerUsingID = (int)operationResponse [5];
-			long pot = (long)operationResponse [6];
+			long totalReward = (long)operationResponse [6];
 			
-			gameLogic.TakeBombFish (fishIds,data,buletIds, time, playerUsingID,pot);
+			gameLogic.TakeBombFish (fishIds,rewards,buletIds, time, playerUsingID,totalReward);
 
 		}
       
@@ -434,10 +434,10 @@ namespace DorreRix
 
 		private void HandlePlayFreeTurn(OperationResponse operationResponse){
 			if(ScreenManager.Instance.currentScreen == SCREEN_CODE.INGAME_BOSS || ScreenManager.Instance.currentScreen == SCREEN_CODE.INGAME_NORMAL){
-				long stage = (long)operationResponse [1];
-				long pot = (long)operationResponse [2];
+				long reward = (long)operationResponse [1];
+				long balance = (long)operationResponse [2];
 				int userId = (int)operationResponse [3];
-				gameLogic.PlayFreeTurn (stage, pot, userId);
+				gameLogic.PlayFreeTurn (reward, balance, userId);
 			}
 		}
 
@@ -463,10 +463,10 @@ namespace DorreRix
 
 		private void HandlePlaySpin(OperationResponse operationResponse){
 			if(ScreenManager.Instance.currentScreen == SCREEN_CODE.INGAME_BOSS || ScreenManager.Instance.currentScreen == SCREEN_CODE.INGAME_NORMAL){
-				long stage = (long)operationResponse [1];
-				long pot = (long)operationResponse [2];
+				long reward = (long)operationResponse [1];
+				long balance = (long)operationResponse [2];
 				int userId = (int)operationResponse [3];
-				gameLogic.UpdateSpinResult (stage,pot,userId);
+				gameLogic.UpdateSpinResult (reward,balance,userId);
 			}
 		}
 	}

@@ -184,7 +184,7 @@ namespace DorreRix
 			this.listDataTakeJackpot = data;
 			// Ceiling division by 10 rows per page: 25 rows give 3 pages, 10 give 1. An empty
 			// array gives (−1)/10+1 = 1, since integer division truncates toward zero.
-			this.totalPage = (listDataTakeJackpot.Length - 1) / 10 + 1;
+			this.totalPage = (listDataTakeJackpot.Length - 1) / numberRow + 1;
 			// Only the first totalPage buttons are shown; more than numberPage pages cannot get a
 			// button.
 			for (int i = 0; i < listButtonPage.Count; i++)
@@ -205,7 +205,7 @@ namespace DorreRix
 		public void SetInfoTopWinJackpot(TrackingTopTakeJackpot[] data)
 		{
 			this.listDataTopWinJackpot = data;
-			this.totalPage = (listDataTopWinJackpot.Length - 1) / 10 + 1;
+			this.totalPage = (listDataTopWinJackpot.Length - 1) / numberRow + 1;
 			for (int i = 0; i < listButtonPage.Count; i++)
 			{
 				if (i < totalPage)
@@ -279,10 +279,10 @@ namespace DorreRix
 			for (int i = 0; i < listRow.Count; i++)
 			{
 				// Row i on page p shows entry p * 10 + i; rows past the end are hidden.
-				if ((this.currentPage * 10 + i) < listDataTakeJackpot.Length)
+				if ((this.currentPage * numberRow + i) < listDataTakeJackpot.Length)
 				{
 					this.listRow[i].gameObject.SetActive(true);
-					var data = listDataTakeJackpot[this.currentPage * 10 + i];
+					var data = listDataTakeJackpot[this.currentPage * numberRow + i];
 					// The row's first column gets the create date here, and its rank number on the
 					// other tab.
 					this.listRow[i].SetInfo(i, data.CreateDate.ToString(), data.NickName, Utils.formatMoney(data.RewardMoney, false));
@@ -300,11 +300,11 @@ namespace DorreRix
 
 			for (int i = 0; i < listRow.Count; i++)
 			{
-				if ((this.currentPage * 10 + i) < listDataTopWinJackpot.Length)
+				if ((this.currentPage * numberRow + i) < listDataTopWinJackpot.Length)
 				{
 					this.listRow[i].gameObject.SetActive(true);
-					var data = listDataTopWinJackpot[this.currentPage * 10 + i];
-					this.listRow[i].SetInfo(i, (this.currentPage * 10 + i + 1).ToString(), data.NickName, Utils.formatMoney(data.TotalMoney, false));
+					var data = listDataTopWinJackpot[this.currentPage * numberRow + i];
+					this.listRow[i].SetInfo(i, (this.currentPage * numberRow + i + 1).ToString(), data.NickName, Utils.formatMoney(data.TotalMoney, false));
 				}
 				else
 				{

@@ -128,11 +128,11 @@ namespace MiniGame
             
             // Ceiling of Count/10, e.g. 23 entries give (22)/10+1 = 3 pages; 0 entries give
             // (-1)/10+1 = 1.
-            totalPage = (listDataHistoryGame.Count - 1) / 10 + 1;
+            totalPage = (listDataHistoryGame.Count - 1) / numberRow + 1;
             // Capped at 10 because only numberPage buttons exist; entries past row 100 are never
             // shown.
-            if (totalPage > 10)
-                totalPage = 10;
+            if (totalPage > numberPage)
+                totalPage = numberPage;
             // A single page is stored as 0 so no page buttons appear and the next button stays
             // hidden.
             if (totalPage == 1)
@@ -185,10 +185,10 @@ namespace MiniGame
             SetStateButtonPage(currentPage);
             for (int i = 0; i < listRowHistoryGame.Count; i++)
             {
-                if (currentPage * 10 + i < listDataHistoryGame.Count)
+                if (currentPage * numberRow + i < listDataHistoryGame.Count)
                 {
                     listRowHistoryGame[i].gameObject.SetActive(true);
-                    MiniSlotHistoryModel data = listDataHistoryGame[currentPage * 10 + i];
+                    MiniSlotHistoryModel data = listDataHistoryGame[currentPage * numberRow + i];
 
                     listRowHistoryGame[i].SetInfo(data.RoomType.ToString(), data.LogTime.ToString(), data.LineCollection, Utils.formatMoney2(data.TotalBet), MiniGameUtils.formatMoney(data.TotalReward), data.TotalLineCollection, data.WinLineCollection);
                 }
