@@ -13,7 +13,7 @@ public class SpinCardRunning : MonoBehaviour {
     public void Init() {
         imgSpin = transform.Find("ImgSpin");
         blur = transform.Find("Blur").gameObject;
-        imgCard = DorreRix.Utils.FindChildByName<Image>(gameObject, "ImgCard");
+        imgCard = Utils.FindChildByName<Image>(gameObject, "ImgCard");
     }
 
     public void Force() {

@@ -435,7 +435,7 @@ namespace DorreRix
                 if(!chatData.isPlayer)
                 {
                     // Names are shortened by Utils.formatUsername to 12; yellow marks other
-                    // players, and orange at 395 marks the local player.
+                    // players, and orange marks the local player.
                     messenger = SetColorText(Utils.formatUsername(chatData.name, 12), COLOR_CHAT.YELLOW, true) + ": " + chatData.content;
                 }
                 else
@@ -557,8 +557,8 @@ namespace DorreRix
         {
             // Payload key 1 holds the message kind and key 2 the body; for CONTENT the body is the
             // text string.
-            MST_Client_Chat_Ingame(new Dictionary<byte, object> { { (byte)1, CHAT_TYPE_INGAME.CONTENT },
-            { (byte)2, messenger} });
+            MST_Client_Chat_Ingame(new Dictionary<byte, object> { { 1, CHAT_TYPE_INGAME.CONTENT },
+            { 2, messenger} });
         }
 
         // hành động khi ấn nút để gửi đi dòng tin nhắn
@@ -579,8 +579,8 @@ namespace DorreRix
             toggleChat.isOn = false;
 
             // For EMOTICON, key 2 holds the 1-based icon number instead of text.
-            MST_Client_Chat_Ingame(new Dictionary<byte, object> { { (byte)1, CHAT_TYPE_INGAME.EMOTICON },
-            { (byte)2, type } });
+            MST_Client_Chat_Ingame(new Dictionary<byte, object> { { 1, CHAT_TYPE_INGAME.EMOTICON },
+            { 2, type } });
         }
         /// <summary>
         /// Hiển thị tin nhắn đã được gửi đi thành công từ phía nào đó

@@ -221,7 +221,7 @@ namespace DorreRix
         /// <param name="messenger">nội dung chat</param>
         public void SendChatLobby(string messenger)
         {
-            Dictionary<byte, System.Object> data = new Dictionary<byte, object>();
+            Dictionary<byte, object> data = new Dictionary<byte, object>();
             // Key 1 carries the message text in the request payload.
             data[1] = messenger;
             SendRequest.MST_Client_Chat_Lobby(data);
@@ -439,7 +439,7 @@ namespace DorreRix
             {
                 return;
             }
-            Dictionary<byte, System.Object> data = new Dictionary<byte, object>();
+            Dictionary<byte, object> data = new Dictionary<byte, object>();
             SendRequest.MST_Client_Rank_Take_Jackpot(data);
         }
 

@@ -32,7 +32,7 @@ namespace DorreRix {
         /// </summary>
         private int numberRow = 10;
         private Button nextPageBtn, previousPageBtn, pageBtn;
-        private List<UnityEngine.UI.Button> listButtonPage;
+        private List<Button> listButtonPage;
         private List<EventRankingView> listRow;
         string[] keys = new string[0];
         string[] values = new string[0];
@@ -87,12 +87,12 @@ namespace DorreRix {
                 clonePage.SetParent(pageBtn.transform.parent);
                 clonePage.localScale = Vector3.one;
                 clonePage.localPosition = Vector3.zero;
-                clonePage.GetComponentInChildren<UnityEngine.UI.Text>().text = "" + i;
-                listButtonPage.Add(clonePage.GetComponent<UnityEngine.UI.Button>());
+                clonePage.GetComponentInChildren<Text>().text = "" + i;
+                listButtonPage.Add(clonePage.GetComponent<Button>());
                 // Copied into a fresh local so each lambda keeps its own zero-based page index
                 // instead of sharing the loop variable.
                 int index = i - 1;
-                clonePage.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => { ClickPage(index); });
+                clonePage.GetComponent<Button>().onClick.AddListener(() => { ClickPage(index); });
             }
             // The template button jumps to the first page, index 0.
             pageBtn.onClick.AddListener(() => { ClickPage(0); });
@@ -122,7 +122,7 @@ namespace DorreRix {
                 EventRankDetailData tableRankDetailData = listDataRanking[indexRanking].listContent[i];
                 // Each header and cell takes its size and position from the data entry, so layout
                 // is driven by the data.
-                Text header = ObjectPool.Spawn(defaultHeader.gameObject, defaultHeader.transform.parent).GetComponent<UnityEngine.UI.Text>();
+                Text header = ObjectPool.Spawn(defaultHeader.gameObject, defaultHeader.transform.parent).GetComponent<Text>();
                 header.rectTransform.sizeDelta = new Vector2(tableRankDetailData.headerSizeX, tableRankDetailData.headerSizeY);
                 header.rectTransform.localPosition = new Vector2(tableRankDetailData.headerPosX, tableRankDetailData.headerPosY);
                 header.gameObject.SetActive(true);
@@ -130,7 +130,7 @@ namespace DorreRix {
                 header.transform.localScale = Vector3.one;
                 listHeaderRanking.Add(header.gameObject);
 
-                Text content = ObjectPool.Spawn(defaultElement.gameObject, defaultElement.transform.parent).GetComponent<UnityEngine.UI.Text>();
+                Text content = ObjectPool.Spawn(defaultElement.gameObject, defaultElement.transform.parent).GetComponent<Text>();
                 content.rectTransform.sizeDelta = new Vector2(tableRankDetailData.contentSizeX, tableRankDetailData.contentSizeY);
                 content.rectTransform.localPosition = new Vector2(tableRankDetailData.contentPosX, tableRankDetailData.contentPosY);
                 content.gameObject.SetActive(true);
@@ -257,15 +257,15 @@ namespace DorreRix {
     /// One table row whose text cells are found by child name.
     /// </summary>
     public class EventRankingView : MonoBehaviour {
-        [HideInInspector] public List<UnityEngine.UI.Text> contents;
+        [HideInInspector] public List<Text> contents;
         /// <summary>
         /// Only children that are active in the hierarchy when this runs are collected, so run it
         /// after the cells are shown.
         /// </summary>
         public void Init() {
-            contents = new List<UnityEngine.UI.Text>();
+            contents = new List<Text>();
             for (int i = 0; i < transform.childCount; i++) {
-                UnityEngine.UI.Text cell = transform.GetChild(i).GetComponent<UnityEngine.UI.Text>();
+                Text cell = transform.GetChild(i).GetComponent<Text>();
                 if (cell != null && cell.gameObject.activeInHierarchy) {
                     contents.Add(cell);
                 }

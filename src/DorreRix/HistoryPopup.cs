@@ -561,7 +561,7 @@ namespace DorreRix
             Dictionary<byte, object> data = new Dictionary<byte, object>();
             // Key 1 carries the requested log type so the reply can be matched to the cash-in or
             // cash-out tab.
-            data.Add((byte)1, telcoType);
+            data.Add(1, telcoType);
             SendRequest.MST_Client_Account_Telco_History(data);
         }
     }

@@ -69,7 +69,7 @@ namespace DorreRix {
             // The read request and the lobby update go out only on the first open of an unread
             // mail.
             if (mailObject.IsReaded == 0) {
-                BaseNetWork.SendRequest.MST_Client_Read_Mail(new Dictionary<byte, System.Object>()
+                SendRequest.MST_Client_Read_Mail(new Dictionary<byte, object>()
                 {
                     {(byte)MST_Stage_Key.MAIL_ID, mailObject.MailId}
                 });
@@ -98,7 +98,7 @@ namespace DorreRix {
         void SendDeleteMail() {
             // Nothing is sent when there is no connection; the row itself is never removed here.
             if (!MyNetworkManager.Inst.IsConnecting) return;
-            BaseNetWork.SendRequest.MST_Client_Delete_Mail(new Dictionary<byte, System.Object>(){
+            SendRequest.MST_Client_Delete_Mail(new Dictionary<byte, object>(){
                 {(byte)MST_Stage_Key.MAIL_ID, mailObject.MailId}
             });
         }

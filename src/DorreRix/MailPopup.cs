@@ -114,7 +114,7 @@ namespace DorreRix
             this.mailRowTemplate.gameObject.SetActive(false);
             listRowMail = new List<MailElementView>();
             listRowMail.Add(this.mailRowTemplate);
-            // Starts at 1 because the template row is already in the list.
+            // numberRow - 1 clones, because the template row is already in the list.
             for (int i = 0; i < numberRow - 1; i++)
             {
                 Transform createObj = GameObject.Instantiate(this.mailRowTemplate.gameObject).transform;

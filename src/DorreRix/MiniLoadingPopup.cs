@@ -46,7 +46,7 @@ namespace DorreRix
         }
 
         /// <summary>
-        /// The timer uses unscaled frame deltas via Time.deltaTime, so it follows Time.timeScale.
+        /// The timer adds Time.deltaTime, so it follows Time.timeScale.
         /// </summary>
         void Update()
         {

@@ -101,7 +101,7 @@ namespace DorreRix
         {
             if (ScreenManager.Instance.currentScreen == SCREEN_CODE.LOBBY || ScreenManager.Instance.currentScreen == SCREEN_CODE.LOBBY_BOSS)
             {
-                string r_userinfo = (string)operationResponse[(byte)1];
+                string r_userinfo = (string)operationResponse[1];
                 // Player info is stored before the lobby view reads NickName and InGameBalance
                 // back from it, so the view shows the new values.
                 UserProperties userProperties = Newtonsoft.Json.JsonConvert.DeserializeObject<UserProperties>(r_userinfo);
@@ -128,7 +128,7 @@ namespace DorreRix
             // Single chat line. It is only shown while a lobby screen is active.
             if (ScreenManager.Instance.currentScreen == SCREEN_CODE.LOBBY || ScreenManager.Instance.currentScreen == SCREEN_CODE.LOBBY_BOSS)
             {
-                string r_chat = (string)operationResponse[(byte)1];
+                string r_chat = (string)operationResponse[1];
                 ChatObject chatObject = Newtonsoft.Json.JsonConvert.DeserializeObject<ChatObject>(r_chat);
                 Singleton<UIManager>.Instance.LobbyView.HandleChatLobby(chatObject);
             }
@@ -139,7 +139,7 @@ namespace DorreRix
             // empty list, and a null array fails on its Length.
             if (ScreenManager.Instance.currentScreen == SCREEN_CODE.LOBBY || ScreenManager.Instance.currentScreen == SCREEN_CODE.LOBBY_BOSS)
             {
-                string[] r_chat = (string[])operationResponse[(byte)1];
+                string[] r_chat = (string[])operationResponse[1];
                 ChatObject[] chatObjects = new ChatObject[r_chat.Length];
                 for (int i = 0; i < r_chat.Length; i++)
                 {
@@ -154,16 +154,16 @@ namespace DorreRix
         /// </summary>
         private void HandleConfirmResponce(ExitGames.Client.Photon.OperationResponse operationResponse)
         {
-            string r_message = (string)operationResponse[(byte)1];
-            CONFIRM_CODE confirmCode = (CONFIRM_CODE)operationResponse[(byte)2];
+            string r_message = (string)operationResponse[1];
+            CONFIRM_CODE confirmCode = (CONFIRM_CODE)operationResponse[2];
             Singleton<MiniGame.MiniGameManager>.Instance.ShowTogetherConfirmMessenge(r_message, confirmCode);
         }
         private void HandleUpdateBalanceResponce(ExitGames.Client.Photon.OperationResponse operationResponse)
         {
             if (ScreenManager.Instance.currentScreen == SCREEN_CODE.LOBBY || ScreenManager.Instance.currentScreen == SCREEN_CODE.LOBBY_BOSS)
             {
-                int r_playerId = (int)operationResponse[(byte)1];
-                long r_balance = (long)operationResponse[(byte)2];
+                int r_playerId = (int)operationResponse[1];
+                long r_balance = (long)operationResponse[2];
                 // Balance pushes for other player IDs are ignored here.
                 if (r_playerId == MainPlayerInfo.Instance.PlayerID)
                 {
@@ -181,7 +181,7 @@ namespace DorreRix
             // Rebuilds the whole mailbox from key 1 and counts the unread mails.
             if (ScreenManager.Instance.currentScreen == SCREEN_CODE.LOBBY || ScreenManager.Instance.currentScreen == SCREEN_CODE.LOBBY_BOSS)
             {
-                string[] r_mainMail = (string[])operationResponse[(byte)1];
+                string[] r_mainMail = (string[])operationResponse[1];
                 MailObject[] mailObjects = new MailObject[r_mainMail.Length];
                 int dem = 0;
                 for (int i = 0; i < mailObjects.Length; i++)
@@ -212,9 +212,9 @@ namespace DorreRix
             if (ScreenManager.Instance.currentScreen == SCREEN_CODE.LOBBY || ScreenManager.Instance.currentScreen == SCREEN_CODE.LOBBY_BOSS)
             {
                 // Key 1 holds the user name, key 2 the amount and key 3 the notice type.
-                string userName = (string)operationResponse[(byte)1];
-                long numberCash = (long)operationResponse[(byte)2];
-                NSP_TYPE type = (NSP_TYPE)operationResponse[(byte)3];
+                string userName = (string)operationResponse[1];
+                long numberCash = (long)operationResponse[2];
+                NSP_TYPE type = (NSP_TYPE)operationResponse[3];
                 Singleton<UIManager>.Instance.LobbyView.ShowNotifyCash(userName, numberCash, type);
             }
         }
@@ -223,18 +223,18 @@ namespace DorreRix
             if (ScreenManager.Instance.currentScreen == SCREEN_CODE.LOBBY || ScreenManager.Instance.currentScreen == SCREEN_CODE.LOBBY_BOSS)
             {
                 // Each string in key 1 becomes one lobby notification, in the order received.
-                string[] r_data = (string[])operationResponse[(byte)1];
-                List<global::DorreRix.Lobby.LobbyNotification> lobbyNotifications = new List<global::DorreRix.Lobby.LobbyNotification>();
+                string[] r_data = (string[])operationResponse[1];
+                List<Lobby.LobbyNotification> lobbyNotifications = new List<Lobby.LobbyNotification>();
                 for (int i = 0; i < r_data.Length; i++)
                 {
-                    global::DorreRix.Lobby.LobbyNotification lobbyNotification = new global::DorreRix.Lobby.LobbyNotification(r_data[i]);
+                    Lobby.LobbyNotification lobbyNotification = new Lobby.LobbyNotification(r_data[i]);
                     lobbyNotifications.Add(lobbyNotification);
                 }
                 Singleton<UIManager>.Instance.LobbyView.UpdateNotify(lobbyNotifications);
                 // The chat cache is cleared before the admin message is posted, so the admin line
                 // is not mixed with earlier cached chat.
                 CacheChatManager.Instance.Clear();
-                string adminMessage = (string)operationResponse[(byte)2];
+                string adminMessage = (string)operationResponse[2];
                 // The admin line is stamped with local device time, not a time sent by the server.
                 Singleton<UIManager>.Instance.LobbyView.HandleNotifyLobby(new ChatObject("Admin", adminMessage, System.DateTime.Now));
             }
@@ -246,8 +246,8 @@ namespace DorreRix
                 // Two jackpot values are read, key 1 into slot 0 and key 2 into slot 1, and the
                 // view reads them by that index.
                 long[] data = new long[2];
-                data[0] = (long)operationResponse[(byte)1];
-                data[1] = (long)operationResponse[(byte)2];
+                data[0] = (long)operationResponse[1];
+                data[1] = (long)operationResponse[2];
                 Singleton<UIManager>.Instance.LobbyView.GetJackpotValue(data);
             }
         }
@@ -258,7 +258,7 @@ namespace DorreRix
                 // The loading indicator is hidden before parsing, so it clears even when the list
                 // is empty.
                 Singleton<UIManager>.Instance.PopupView.HideLoading();
-                string[] r_data = (string[])operationResponse[(byte)1];
+                string[] r_data = (string[])operationResponse[1];
                 AccountLogModel[] objects = new AccountLogModel[r_data.Length];
                 for (int i = 0; i < objects.Length; i++)
                 {
@@ -272,7 +272,7 @@ namespace DorreRix
             if (ScreenManager.Instance.currentScreen == SCREEN_CODE.LOBBY || ScreenManager.Instance.currentScreen == SCREEN_CODE.LOBBY_BOSS)
             {
                 Singleton<UIManager>.Instance.PopupView.HideLoading();
-                string[] r_data = (string[])operationResponse[(byte)1];
+                string[] r_data = (string[])operationResponse[1];
                 BillingLogModel[] objects = new BillingLogModel[r_data.Length];
                 for (int i = 0; i < objects.Length; i++)
                 {
@@ -286,7 +286,7 @@ namespace DorreRix
             if (ScreenManager.Instance.currentScreen == SCREEN_CODE.LOBBY || ScreenManager.Instance.currentScreen == SCREEN_CODE.LOBBY_BOSS)
             {
                 Singleton<UIManager>.Instance.PopupView.HideLoading();
-                string[] r_data = (string[])operationResponse[(byte)1];
+                string[] r_data = (string[])operationResponse[1];
                 TopTakeJackpotModel[] objects = new TopTakeJackpotModel[r_data.Length];
                 for (int i = 0; i < objects.Length; i++)
                 {
@@ -306,7 +306,7 @@ namespace DorreRix
             if (ScreenManager.Instance.currentScreen == SCREEN_CODE.LOBBY || ScreenManager.Instance.currentScreen == SCREEN_CODE.LOBBY_BOSS)
             {
                 Singleton<UIManager>.Instance.PopupView.HideLoading();
-                string[] r_data = (string[])operationResponse[(byte)1];
+                string[] r_data = (string[])operationResponse[1];
                 TrackingTopTakeJackpot[] objects = new TrackingTopTakeJackpot[r_data.Length];
                 for (int i = 0; i < objects.Length; i++)
                 {

@@ -44,17 +44,17 @@ namespace DorreRix
 
 		public void CreateReference()
 		{
-			this.closeBtn = Utils.FindChildByName<Button>(this.gameObject, ("btnClose"));
+			this.closeBtn = Utils.FindChildByName<Button>(this.gameObject, "btnClose");
 			this.closeBtn.onClick.AddListener(Hide);
-			tabTakeJackpotBtn = Utils.FindChildByName<Button>(this.gameObject, ("ButtonTabLeft"));
+			tabTakeJackpotBtn = Utils.FindChildByName<Button>(this.gameObject, "ButtonTabLeft");
 			tabTakeJackpotBtn.onClick.AddListener(ClickTabTakeJackpot);
-			tabTopWinJackpotBtn = Utils.FindChildByName<Button>(this.gameObject, ("ButtonTabFirst"));
+			tabTopWinJackpotBtn = Utils.FindChildByName<Button>(this.gameObject, "ButtonTabFirst");
 			tabTopWinJackpotBtn.onClick.AddListener(ClickTabTopWinJackpot);
 
-			this.pageBtn = Utils.FindChildByName<Button>(this.gameObject, ("Box/ContentPage/ButtonPage"));
-			this.nextPageBtn = Utils.FindChildByName<Button>(this.gameObject, ("Box/BtnNextPage"));
+			this.pageBtn = Utils.FindChildByName<Button>(this.gameObject, "Box/ContentPage/ButtonPage");
+			this.nextPageBtn = Utils.FindChildByName<Button>(this.gameObject, "Box/BtnNextPage");
 			this.nextPageBtn.onClick.AddListener(this.ClickNextPage);
-			this.previousPageBtn = Utils.FindChildByName<Button>(this.gameObject, ("Box/BtnPreviousPage"));
+			this.previousPageBtn = Utils.FindChildByName<Button>(this.gameObject, "Box/BtnPreviousPage");
 			this.previousPageBtn.onClick.AddListener(this.ClickPreviousePage);
 			// The template row becomes listRow[0]; CreateTable clones it for the rest.
 			rowView = this.transform.Find("Box/ContentRow/RankRow").gameObject.AddComponent<RankGameView>();
@@ -123,7 +123,7 @@ namespace DorreRix
 			if (listDataTopWinJackpot != null && Time.time < (lastTime + TIME_CACHE_RANK))
 			{
 				SetInfoTopWinJackpot(listDataTopWinJackpot);
-				lastTime = (Time.time);
+				lastTime = Time.time;
 				return;
 			}
 			// The data arrives later through SetInfo; the failure callback only shows a message.
@@ -143,7 +143,7 @@ namespace DorreRix
 			if (listDataTakeJackpot != null && Time.time < (lastTime + TIME_CACHE_RANK))
 			{
 				SetInfoTakeJackpot(listDataTakeJackpot);
-				lastTime = (Time.time);
+				lastTime = Time.time;
 				return;
 			}
 			Singleton<UIManager>.Instance.PopupView.ShowMiniLoading(LoadInfoFail);

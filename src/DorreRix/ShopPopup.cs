@@ -331,7 +331,7 @@ namespace DorreRix
                 CheckCashIn();
                 tabCashIn.SetActive(true);
                 tabCashOut.SetActive(false);
-                if (isReCast == false)
+                if (!isReCast)
                 {
                     if (GameConfig.Instance.gameData.FeatureConfig.CashInByIAPFeature == EFeatureStatus.Open)
                     {

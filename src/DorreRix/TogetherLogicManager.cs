@@ -146,7 +146,7 @@ namespace DorreRix {
         /// </summary>
         private void HandleNewMail(ExitGames.Client.Photon.OperationResponse operationResponse)
         {
-            string r_mail = (string)operationResponse[(byte)1];
+            string r_mail = (string)operationResponse[1];
             MailObject mailObject = Newtonsoft.Json.JsonConvert.DeserializeObject<MailObject>(r_mail);
             MainPlayerInfo.Instance.UpdateNewMail(mailObject);
             if (ScreenManager.Instance.currentScreen == SCREEN_CODE.LOBBY || ScreenManager.Instance.currentScreen == SCREEN_CODE.LOBBY_BOSS)
@@ -173,8 +173,8 @@ namespace DorreRix {
         /// </summary>
         private void HandleTopupInfoShop(ExitGames.Client.Photon.OperationResponse operationResponse)
         {
-            string[] r_data = (string[])operationResponse[(byte)1];
-            string[] r_data2 = (string[])operationResponse[(byte)2];
+            string[] r_data = (string[])operationResponse[1];
+            string[] r_data2 = (string[])operationResponse[2];
             CardTelcoTopup[] cardTopupOuts = new CardTelcoTopup[r_data.Length];
             for (int i = 0; i < cardTopupOuts.Length; i++)
             {
@@ -195,8 +195,8 @@ namespace DorreRix {
         /// </summary>
         private void HandleGunInfo(ExitGames.Client.Photon.OperationResponse operationResponse)
         {
-            string[] r_data = (string[])operationResponse[(byte)1];
-            string[] r_data2 = (string[])operationResponse[(byte)2];
+            string[] r_data = (string[])operationResponse[1];
+            string[] r_data2 = (string[])operationResponse[2];
             GunConfigModel[] gunConfigModelsRoom1 = new GunConfigModel[r_data.Length];
             for (int i = 0; i < gunConfigModelsRoom1.Length; i++)
             {
@@ -216,7 +216,7 @@ namespace DorreRix {
         /// </summary>
         private void HandleDeleteMail(ExitGames.Client.Photon.OperationResponse operationResponse)
         {
-            string[] r_mainMail = (string[])operationResponse[(byte)1];
+            string[] r_mainMail = (string[])operationResponse[1];
             MailObject[] mailObjects = new MailObject[r_mainMail.Length];
             int dem = 0;
             for (int i = 0; i < mailObjects.Length; i++)
@@ -239,7 +239,7 @@ namespace DorreRix {
         }
         private void HandleUpdatePhoneNumber(ExitGames.Client.Photon.OperationResponse operationResponse)
         {
-            string r_phone = (string)operationResponse[(byte)1];
+            string r_phone = (string)operationResponse[1];
             // The profile popup is closed and success is shown before the new number is stored, so
             // nothing in those two calls sees the new value yet.
             Singleton<UIManager>.Instance.PopupView.HideProflieLobby();
@@ -250,7 +250,7 @@ namespace DorreRix {
         {
             // Each entry in key 1 is one gun's jackpot percent, and the whole list is passed to
             // JackpotManager.
-            string[] r_data = (string[])operationResponse[(byte)1];
+            string[] r_data = (string[])operationResponse[1];
             GunTakeJackpotPercentModel[] takeJackpotPercents = new GunTakeJackpotPercentModel[r_data.Length];
             for (int i = 0; i < takeJackpotPercents.Length; i++)
             {
@@ -263,7 +263,7 @@ namespace DorreRix {
             // Each entry of key 1 is one feature switch. Names are matched exactly and are
             // case-sensitive. Unknown names are ignored, and features missing from the reply keep
             // their previous status.
-            string[] r_data = (string[])operationResponse[(byte)1];
+            string[] r_data = (string[])operationResponse[1];
             FeatureStatusModel[] models = new FeatureStatusModel[r_data.Length];
             for (int i = 0; i < r_data.Length; i++)
             {
