@@ -23,26 +23,26 @@ namespace StandIn.Server
 
         WebReply WebConfig(WebContext web)
         {
-            string b = web.BaseUrl;
+            string baseUrl = web.BaseUrl;
             return Ok(new
             {
                 LastestClientVersion,
                 IsForceUpdate,
-                LoginUrl = b + "/api/login",
-                LoginFbUrl = b + "/api/login-facebook",
-                UpdateInfoUrl = b + "/api/update-nickname",
-                RegisterUrl = b + "/api/register",
-                GameConfigUrl = b + "/api/game-config",
-                UpdateNewestAndroid = b + "/store/android",
-                UpdateNewestIos = b + "/store/ios",
-                UpdateNewestPc = b + "/store/pc",
+                LoginUrl = baseUrl + "/api/login",
+                LoginFbUrl = baseUrl + "/api/login-facebook",
+                UpdateInfoUrl = baseUrl + "/api/update-nickname",
+                RegisterUrl = baseUrl + "/api/register",
+                GameConfigUrl = baseUrl + "/api/game-config",
+                UpdateNewestAndroid = baseUrl + "/store/android",
+                UpdateNewestIos = baseUrl + "/store/ios",
+                UpdateNewestPc = baseUrl + "/store/pc",
                 ServerLogicStatus,
                 RegisterFeature,
                 HotLine,
                 Localization = Json(Texts),
-                GetListProductIap = b + "/api/iap/products",
-                CreateIapOrder = b + "/api/iap/create-order",
-                ConfirmIapOrder = b + "/api/iap/confirm-order",
+                GetListProductIap = baseUrl + "/api/iap/products",
+                CreateIapOrder = baseUrl + "/api/iap/create-order",
+                ConfirmIapOrder = baseUrl + "/api/iap/confirm-order",
             });
         }
 

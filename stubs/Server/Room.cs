@@ -338,8 +338,8 @@ namespace StandIn.Server
             }
             Dictionary<int, int> caught;
             FishCaught.TryGetValue(accountId, out caught);
-            string fish = string.Concat((caught ?? new Dictionary<int, int>()).Select(c => c.Key + "|" + c.Value + ";"));
-            Send(session, RESPONSE_CODE.MST_SERVER_GET_PLAYER_INFO, (1, Actor(seat)), (2, fish));
+            string caughtList = string.Concat((caught ?? new Dictionary<int, int>()).Select(c => c.Key + "|" + c.Value + ";"));
+            Send(session, RESPONSE_CODE.MST_SERVER_GET_PLAYER_INFO, (1, Actor(seat)), (2, caughtList));
         }
     }
 }

@@ -244,10 +244,10 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
-                cc.Attach(copy);
-                copy.components.Add(cc);
-                map[c] = cc;
+                Component componentCopy = (Component)Activator.CreateInstance(c.GetType(), true);
+                componentCopy.Attach(copy);
+                copy.components.Add(componentCopy);
+                map[c] = componentCopy;
             }
             foreach (Transform child in transformComponent.children)
             {

@@ -123,14 +123,14 @@ namespace UnityEngine
             }
         }
 
-        static MethodInfo Find(System.Type type, string method)
+        static MethodInfo Find(Type type, string method)
         {
             string key = type.FullName + ":" + method;
             if (!methods.TryGetValue(key, out MethodInfo found))
             {
-                for (System.Type t = type; t != null && found == null; t = t.BaseType)
+                for (Type t = type; t != null && found == null; t = t.BaseType)
                 {
-                    found = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
+                    found = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
                 }
                 methods[key] = found;
             }
@@ -491,7 +491,7 @@ namespace UnityEngine
             Invoke(component, method, args);
         }
 
-        static object Convert(string value, System.Type type)
+        static object Convert(string value, Type type)
         {
             if (type.IsEnum)
             {

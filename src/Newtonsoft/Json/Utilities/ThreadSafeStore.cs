@@ -66,13 +66,13 @@ namespace Newtonsoft.Json.Utilities
                 else
                 {
                     //check value by key
-                    TValue val2;
+                    TValue existingValue;
                     // Another thread stored this key first, so return its value and drop ours;
                     // every caller then gets the same value.
-                    if (_store.TryGetValue(key, out val2))
+                    if (_store.TryGetValue(key, out existingValue))
                     {
                         //return the stored value because the key already exists
-                        return val2;
+                        return existingValue;
                     }
 
                     //set new Dictionary for the _store
