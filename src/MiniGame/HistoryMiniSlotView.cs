@@ -129,8 +129,8 @@ namespace MiniGame
             // Ceiling of Count/10, e.g. 23 entries give (22)/10+1 = 3 pages; 0 entries give
             // (-1)/10+1 = 1.
             totalPage = (listDataHistoryGame.Count - 1) / numberRow + 1;
-            // Capped at 10 because only numberPage buttons exist; entries past row 100 are never
-            // shown.
+            // Capped at numberPage because only that many page buttons exist; entries past
+            // numberPage * numberRow are never shown.
             if (totalPage > numberPage)
                 totalPage = numberPage;
             // A single page is stored as 0 so no page buttons appear and the next button stays
