@@ -108,12 +108,11 @@ namespace Tests
                 Array.ForEach(sessions, s => Server.WebSessions[s] = account);
                 for (int index = 3; index <= 72; index++)
                 {
-                    RankingEvent extra = new RankingEvent { Index = index, Title = "Extra event " + index };
-                    for (int i = 1; index == 72 && i <= 101; i++)
-                    {
-                        extra.Points["Extra" + i] = 1000 - i;
-                    }
-                    Server.Events.Add(extra);
+                    Server.Events.Add(new RankingEvent { Index = index, Title = "Extra event " + index });
+                }
+                for (int i = 1; i <= 101; i++)
+                {
+                    Server.Events.Last().Points["Extra" + i] = 1000 - i;
                 }
             }
             try
